@@ -1,0 +1,7 @@
+// Stand-in for Unity IAP's UnityEngine.Purchasing.Extension namespace: the purchasing-module interface.
+namespace UnityEngine.Purchasing.Extension
+{
+    public interface IPurchasingModule
+    {
+    }
+}

@@ -1,0 +1,287 @@
+// Stand-in for the Spine runtime's AnimationState (Spine): tracks of named animations with no art, each running for a stand-in length; Start/End/Complete/Event callbacks.
+using System;
+using System.Collections.Generic;
+
+namespace Spine
+{
+    /// <summary>An animation of an art-less skeleton: a name and a stand-in length.</summary>
+    public class Animation
+    {
+        public Animation(string name, float duration)
+        {
+            Name = name;
+            Duration = duration;
+        }
+
+        public string Name { get; private set; }
+        public float Duration { get; private set; }
+
+        public override string ToString() { return Name; }
+    }
+
+    /// <summary>An event keyed in an animation; its string form is the event's name.</summary>
+    public class Event
+    {
+        private readonly string name;
+
+        public Event(string name, float time)
+        {
+            this.name = name;
+            Time = time;
+        }
+
+        /// <summary>Time of the event within its animation, in seconds.</summary>
+        public float Time { get; private set; }
+
+        public override string ToString() { return name; }
+    }
+
+    /// <summary>An animation playing (or queued) on a track.</summary>
+    public class TrackEntry
+    {
+        internal TrackEntry next;
+        internal bool completedOnce;
+        internal bool firstUpdate = true;
+
+        internal TrackEntry(int trackIndex, Animation animation, bool loop, float delay)
+        {
+            TrackIndex = trackIndex;
+            Animation = animation;
+            Loop = loop;
+            Delay = delay;
+        }
+
+        public int TrackIndex { get; private set; }
+        public Animation Animation { get; private set; }
+        public bool Loop { get; set; }
+        /// <summary>For a queued entry: seconds after the start of the entry before it.</summary>
+        public float Delay { get; set; }
+        /// <summary>Seconds played, counting every loop.</summary>
+        public float Time { get; internal set; }
+
+        public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
+    }
+
+    public class AnimationState
+    {
+        public delegate void StartEndDelegate(AnimationState state, int trackIndex);
+        public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
+        public delegate void EventDelegate(AnimationState state, int trackIndex, Spine.Event e);
+
+        public event StartEndDelegate Start;
+        public event StartEndDelegate End;
+        public event CompleteDelegate Complete;
+        public event EventDelegate Event;
+
+        // ---- Host settings (there is no art to read lengths and keyframes from) ----
+
+        /// <summary>Length in seconds of an animation that has no entry in <see cref="Durations"/>.</summary>
+        public static float DefaultDuration = 1f;
+
+        /// <summary>Length in seconds per animation name; set by a test or the start.</summary>
+        public static readonly Dictionary<string, float> Durations = new Dictionary<string, float>();
+
+        /// <summary>Events keyed in an animation, by animation name: (time in seconds, event name).
+        /// They fire as the animation plays past them, as the art's keyframes would.</summary>
+        public static readonly Dictionary<string, List<KeyValuePair<float, string>>> KeyframeEvents =
+            new Dictionary<string, List<KeyValuePair<float, string>>>();
+
+        static AnimationState()
+        {
+            UnityEngine.Engine.Resetting += ResetSettings;
+        }
+
+        private static void ResetSettings()
+        {
+            DefaultDuration = 1f;
+            Durations.Clear();
+            KeyframeEvents.Clear();
+        }
+
+        /// <summary>Sets the stand-in length of an animation (by name) for every skeleton.</summary>
+        public static void SetDuration(string animationName, float seconds)
+        {
+            Durations[animationName] = seconds;
+        }
+
+        /// <summary>Keys an event into an animation (by name) at a time, for every skeleton.</summary>
+        public static void AddKeyframeEvent(string animationName, float time, string eventName)
+        {
+            List<KeyValuePair<float, string>> list;
+            if (!KeyframeEvents.TryGetValue(animationName, out list))
+            {
+                list = new List<KeyValuePair<float, string>>();
+                KeyframeEvents[animationName] = list;
+            }
+            list.Add(new KeyValuePair<float, string>(time, eventName));
+            list.Sort((x, y) => x.Key.CompareTo(y.Key));
+        }
+
+        public static float DurationOf(string animationName)
+        {
+            float d;
+            return animationName != null && Durations.TryGetValue(animationName, out d) ? d : DefaultDuration;
+        }
+
+        // ---- Tracks ----
+
+        private readonly List<TrackEntry> tracks = new List<TrackEntry>();
+        internal object owner; // the component that made this state
+
+        /// <summary>Multiplies the time given to <see cref="Update"/>.</summary>
+        public float TimeScale = 1f;
+
+        public TrackEntry GetCurrent(int trackIndex)
+        {
+            return trackIndex >= 0 && trackIndex < tracks.Count ? tracks[trackIndex] : null;
+        }
+
+        /// <summary>Plays an animation now on a track, replacing the current one and the queue.</summary>
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            if (animationName == null) throw new ArgumentNullException("animationName");
+            if (trackIndex < 0) throw new ArgumentOutOfRangeException("trackIndex");
+            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(animationName)), loop, 0f);
+            SetCurrent(trackIndex, entry);
+            return entry;
+        }
+
+        /// <summary>Queues an animation after the last one on a track. A delay of 0 or less counts
+        /// from the end of the entry before it; with nothing playing, it starts now.</summary>
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            if (animationName == null) throw new ArgumentNullException("animationName");
+            if (trackIndex < 0) throw new ArgumentOutOfRangeException("trackIndex");
+            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(animationName)), loop, delay);
+            TrackEntry last = GetCurrent(trackIndex);
+            if (last == null)
+            {
+                entry.Delay = 0f;
+                SetCurrent(trackIndex, entry);
+                return entry;
+            }
+            while (last.next != null) last = last.next;
+            if (delay <= 0f) entry.Delay = last.Animation.Duration + delay;
+            last.next = entry;
+            return entry;
+        }
+
+        public void ClearTrack(int trackIndex)
+        {
+            TrackEntry current = GetCurrent(trackIndex);
+            if (current == null) return;
+            current.next = null;
+            if (End != null) End(this, trackIndex);
+            if (GetCurrent(trackIndex) == current) tracks[trackIndex] = null;
+        }
+
+        public void ClearTracks()
+        {
+            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
+        }
+
+        private void SetCurrent(int index, TrackEntry entry)
+        {
+            while (tracks.Count <= index) tracks.Add(null);
+            TrackEntry old = tracks[index];
+            if (old != null)
+            {
+                old.next = null;
+                // End is raised while the old animation is still current, so the handler sees it.
+                if (End != null) End(this, index);
+            }
+            tracks[index] = entry;
+            if (Start != null) Start(this, index);
+        }
+
+        /// <summary>Advances every track by delta seconds (times <see cref="TimeScale"/>): keyed
+        /// events, then Complete at the end of each loop (a non-looping animation completes once and
+        /// stays current), then a queued entry starts when its delay is reached.</summary>
+        public void Update(float delta)
+        {
+            delta *= TimeScale;
+            for (int i = 0; i < tracks.Count; i++)
+            {
+                TrackEntry entry = tracks[i];
+                if (entry == null) continue;
+                float last = entry.Time;
+                bool first = entry.firstUpdate;
+                entry.firstUpdate = false;
+                entry.Time = last + delta;
+                float now = entry.Time;
+                float duration = entry.Animation.Duration;
+
+                if (!FireKeyframes(i, entry, last, now, first)) continue;
+
+                if (entry.Loop && duration > 0f)
+                {
+                    int before = (int)(last / duration), after = (int)(now / duration);
+                    if (after > before && Complete != null) Complete(this, i, after);
+                }
+                else if (!entry.completedOnce && now >= duration)
+                {
+                    entry.completedOnce = true;
+                    if (Complete != null) Complete(this, i, 1);
+                }
+                if (GetCurrent(i) != entry) continue;
+
+                TrackEntry next = entry.next;
+                if (next != null && now >= next.Delay)
+                {
+                    float carry = now - next.Delay;
+                    SetCurrent(i, next);
+                    next.Time = carry;
+                }
+            }
+        }
+
+        // Fires the keyed events passed in (last, now]; false if a handler replaced the entry.
+        private bool FireKeyframes(int index, TrackEntry entry, float last, float now, bool first)
+        {
+            List<KeyValuePair<float, string>> keys;
+            if (!KeyframeEvents.TryGetValue(entry.Animation.Name, out keys) || keys.Count == 0) return true;
+            float duration = entry.Animation.Duration;
+            var due = new List<KeyValuePair<float, string>>();
+            if (entry.Loop && duration > 0f)
+            {
+                for (int n = (int)(last / duration); n <= (int)(now / duration); n++)
+                    foreach (var k in keys)
+                    {
+                        if (k.Key > duration) continue;
+                        float at = n * duration + k.Key;
+                        if ((at > last || (first && at == 0f)) && at <= now) due.Add(k);
+                    }
+            }
+            else
+            {
+                foreach (var k in keys)
+                    if ((k.Key > last || (first && k.Key == 0f)) && k.Key <= now && k.Key <= duration) due.Add(k);
+            }
+            foreach (var k in due)
+            {
+                if (Event != null) Event(this, index, new Spine.Event(k.Value, k.Key));
+                if (GetCurrent(index) != entry) return false;
+            }
+            return true;
+        }
+
+        /// <summary>Host hook: raises a named event on a track now, as the art would at a keyframe
+        /// of the animation playing there. Returns false (and raises nothing) if the track is empty.</summary>
+        public bool RaiseEvent(string eventName, int trackIndex = 0)
+        {
+            TrackEntry entry = GetCurrent(trackIndex);
+            if (entry == null) return false;
+            if (Event != null) Event(this, trackIndex, new Spine.Event(eventName, entry.Time));
+            return true;
+        }
+
+        /// <summary>The names of the animations playing, track by track ("&lt;none&gt;" if none).</summary>
+        public override string ToString()
+        {
+            var names = new List<string>();
+            foreach (TrackEntry entry in tracks)
+                if (entry != null) names.Add(entry.Animation.Name);
+            return names.Count == 0 ? "<none>" : string.Join(", ", names);
+        }
+    }
+}

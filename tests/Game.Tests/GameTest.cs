@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a clean engine, a fresh persistentDataPath and the game's static state as
+/// a new launch has it.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataPath;
+
+    protected GameTest()
+    {
+        DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+        Engine.Reset();
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
+            }
+            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+        }
+    }
+
+    public virtual void Dispose()
+    {
+        Engine.Reset();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+
+    /// <summary>A scene object with the given component, as a scene would hold it.</summary>
+    protected static T Make<T>(string name = null) where T : Component
+    {
+        return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+    }
+}
