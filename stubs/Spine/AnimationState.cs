@@ -128,9 +128,6 @@ namespace Spine
         private readonly List<TrackEntry> tracks = new List<TrackEntry>();
         internal object owner; // the component that made this state
 
-        /// <summary>Multiplies the time given to <see cref="Update"/>.</summary>
-        public float TimeScale = 1f;
-
         public TrackEntry GetCurrent(int trackIndex)
         {
             return trackIndex >= 0 && trackIndex < tracks.Count ? tracks[trackIndex] : null;
@@ -175,11 +172,6 @@ namespace Spine
             if (GetCurrent(trackIndex) == current) tracks[trackIndex] = null;
         }
 
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
-        }
-
         private void SetCurrent(int index, TrackEntry entry)
         {
             while (tracks.Count <= index) tracks.Add(null);
@@ -194,12 +186,11 @@ namespace Spine
             if (Start != null) Start(this, index);
         }
 
-        /// <summary>Advances every track by delta seconds (times <see cref="TimeScale"/>): keyed
-        /// events, then Complete at the end of each loop (a non-looping animation completes once and
-        /// stays current), then a queued entry starts when its delay is reached.</summary>
+        /// <summary>Advances every track by delta seconds: keyed events, then Complete at the end
+        /// of each loop (a non-looping animation completes once and stays current), then a queued
+        /// entry starts when its delay is reached.</summary>
         public void Update(float delta)
         {
-            delta *= TimeScale;
             for (int i = 0; i < tracks.Count; i++)
             {
                 TrackEntry entry = tracks[i];

@@ -45,14 +45,9 @@ namespace Spine
         // Every attachment this slot has shown, by name, so SetAttachment can find it again.
         internal readonly Dictionary<string, Attachment> known = new Dictionary<string, Attachment>();
 
-        internal Slot(string name, Skeleton skeleton)
-        {
-            Name = name;
-            Skeleton = skeleton;
-        }
+        internal Slot(string name) { Name = name; }
 
         public string Name { get; private set; }
-        public Skeleton Skeleton { get; private set; }
 
         public Attachment Attachment
         {
@@ -86,7 +81,7 @@ namespace Spine
             if (slotName == null) throw new ArgumentNullException("slotName");
             foreach (Slot slot in slots)
                 if (slot.Name == slotName) return slot;
-            var created = new Slot(slotName, this);
+            var created = new Slot(slotName);
             slots.Add(created);
             return created;
         }

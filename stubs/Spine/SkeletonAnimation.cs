@@ -141,7 +141,14 @@ namespace Spine.Unity
             foreach (SkeletonAnimation sa in live.ToArray())
             {
                 if (sa == null || !sa.isActiveAndEnabled || !ReferenceEquals(sa.stateInstance.owner, sa)) continue;
-                sa.stateInstance.Update(dt * sa.timeScale);
+                // As in Unity, an exception in a callback ends this skeleton's update only: it is
+                // logged and recorded, and the frame goes on.
+                try { sa.stateInstance.Update(dt * sa.timeScale); }
+                catch (Exception ex)
+                {
+                    Engine.Errors.Add(ex);
+                    Debug.LogException(ex);
+                }
             }
         }
     }

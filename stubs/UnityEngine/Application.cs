@@ -20,38 +20,24 @@ namespace UnityEngine
         Unknown = 42, Hungarian = 18
     }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
     public static class Application
     {
         /// <summary>Host-set platform facts (not environment settings); Engine.Reset restores the defaults.</summary>
         public static RuntimePlatform PlatformSetting = RuntimePlatform.Android;
         public static string IdentifierSetting = "com.example.actionrpg";
         public static string VersionSetting = "1.0";
-        public static NetworkReachability ReachabilitySetting = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         internal static void ResetState()
         {
             PlatformSetting = RuntimePlatform.Android;
             IdentifierSetting = "com.example.actionrpg";
             VersionSetting = "1.0";
-            ReachabilitySetting = NetworkReachability.ReachableViaLocalAreaNetwork;
-            targetFrameRate = -1;
         }
 
         public static RuntimePlatform platform { get { return PlatformSetting; } }
         public static string identifier { get { return IdentifierSetting; } }
-        public static string bundleIdentifier { get { return IdentifierSetting; } }
         public static string version { get { return VersionSetting; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return "Company"; } }
-        public static string unityVersion { get { return "5.6.0f3"; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return PlatformSetting == RuntimePlatform.Android || PlatformSetting == RuntimePlatform.IPhonePlayer; } }
-        public static NetworkReachability internetReachability { get { return ReachabilitySetting; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static SystemLanguage systemLanguage
         {
@@ -75,9 +61,6 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string temporaryCachePath { get { string p = Path.Combine(persistentDataPath, "Cache"); Directory.CreateDirectory(p); return p; } }
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
         public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
         public static void Quit()
@@ -85,6 +68,5 @@ namespace UnityEngine
             Debug.Log("[quit]");
             if (!Engine.QuitRequested) { Engine.QuitRequested = true; Engine.SendApplicationQuit(); }
         }
-        public static void Quit(int exitCode) { Quit(); }
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
             map[src.transform] = dst.transform;
             dst.tag = src.tag;
             dst.layer = src.layer;
-            dst.isStatic = src.isStatic;
             dst.active = src.active;
             dst.transform.CopyFrom(src.transform);
             pairs.Add(new KeyValuePair<Component, Component>(src.transform, dst.transform));
@@ -122,7 +121,7 @@ namespace UnityEngine
         }
         static bool IsSerializableClass(Type t)
         {
-            return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly
+            return t.IsClass && Attribute.IsDefined(t, typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly
                 && !(t.Namespace ?? "").StartsWith("System", StringComparison.Ordinal);
         }
 

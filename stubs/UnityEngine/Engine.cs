@@ -113,6 +113,7 @@ namespace UnityEngine
             Application.ResetState();
             Random.ResetState();
             Camera.ResetState();
+            EventSystems.EventSystem.PointerOverUI = false;
             if (Resetting != null) Resetting();
         }
 
@@ -252,7 +253,7 @@ namespace UnityEngine
         // ---- destroy ----
         internal static void QueueDestroy(Object o)
         {
-            if (!destroyQueue.Contains(o)) destroyQueue.Add(o);
+            if (!destroyQueue.Exists(x => ReferenceEquals(x, o))) destroyQueue.Add(o);
         }
         internal static void DestroyNow(Object o)
         {
@@ -271,7 +272,7 @@ namespace UnityEngine
                     mb.StopAllCoroutines();
                 }
                 c.destroyed = true;
-                c.go.components.Remove(c);
+                c.go.components.RemoveAll(x => ReferenceEquals(x, c));
                 return;
             }
             o.destroyed = true;
@@ -296,7 +297,7 @@ namespace UnityEngine
                     }
             }
             Transform p = go.transform.parentTf;
-            if (p != null) p.children.Remove(go.transform);
+            if (p != null) p.children.RemoveAll(x => ReferenceEquals(x, go.transform));
             go.transform.parentTf = null;
             foreach (GameObject g in all) MarkDestroyed(g);
         }
@@ -377,9 +378,13 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in list) if (Runnable(mb) && mb.started) Call(mb, "FixedUpdate");
                 Physics2D.Simulate(Time.deltaTime);
                 foreach (MonoBehaviour mb in list) if (Runnable(mb)) { StartIfNeeded(mb); Call(mb, "Update"); }
-                RunTimers();
                 RunCoroutines(false);
-                if (Ticked != null) Ticked();
+                RunTimers();
+                if (Ticked != null)
+                    foreach (Action a in Ticked.GetInvocationList())
+                    {
+                        try { a(); } catch (Exception ex) { ReportException(ex); }
+                    }
                 list = behaviours.ToArray();
                 foreach (MonoBehaviour mb in list) if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
                 RunCoroutines(true);

@@ -43,7 +43,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagName; } set { tagName = value; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -54,7 +53,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool active_ { get { return active; } }
         internal bool IsAsset { get { return tf.root.go.asset; } }
         public Scene scene { get { return SceneManager.GetActiveScene(); } }
 
@@ -67,7 +65,6 @@ namespace UnityEngine
             if (!was && now) Engine.Activated(this);
             else if (was && !now) Engine.Deactivated(this);
         }
-        public void SetActiveRecursively(bool value) { SetActive(value); }
         public bool CompareTag(string t) { return tagName == t; }
 
         // ---- components ----
@@ -225,12 +222,5 @@ namespace UnityEngine
             foreach (GameObject go in Engine.LiveObjects()) if (go.activeInHierarchy && go.tagName == tag) r.Add(go);
             return r.ToArray();
         }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            return go;
-        }
     }
-
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool awoken, started, enabledState;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-        public bool runInEditMode { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         // ---- coroutines ----
@@ -31,7 +29,6 @@ namespace UnityEngine
             catch (TargetInvocationException ex) { Engine.ReportException(ex.InnerException ?? ex); return null; }
             return StartCoroutineNamed(e, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
         {
@@ -76,7 +73,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -92,19 +88,6 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> pred;
-        public WaitUntil(Func<bool> predicate) { pred = predicate; }
-        public override bool keepWaiting { get { return !pred(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> pred;
-        public WaitWhile(Func<bool> predicate) { pred = predicate; }
-        public override bool keepWaiting { get { return pred(); } }
-    }
-
     // A running coroutine: a stack of enumerators (nested IEnumerators run inside their parent).
     public sealed class Coroutine : YieldInstruction
     {
@@ -185,7 +168,6 @@ namespace UnityEngine
                 if (y == null) { wait = Wait.NextFrame; waitFrame = Time.frameCount; return; }
                 if (y is WaitForSeconds) { wait = Wait.ScaledTime; waitUntil = Time.time + ((WaitForSeconds)y).seconds; return; }
                 if (y is WaitForEndOfFrame) { wait = Wait.EndOfFrame; return; }
-                if (y is WaitForFixedUpdate) { wait = Wait.NextFrame; waitFrame = Time.frameCount; return; }
                 if (y is Coroutine)
                 {
                     waitRoutine = (Coroutine)y;
@@ -196,19 +178,8 @@ namespace UnityEngine
                 if (y is CustomYieldInstruction) { wait = Wait.Custom; waitCustom = (CustomYieldInstruction)y; return; }
                 if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
                 // any other value (numbers, AsyncOperation that is done...): wait one frame
-                if (y is AsyncOperation) { wait = Wait.NextFrame; waitFrame = Time.frameCount; return; }
                 wait = Wait.NextFrame; waitFrame = Time.frameCount; return;
             }
         }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; progress = 1f; if (completed != null) completed(this); }
     }
 }

@@ -54,7 +54,7 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         public static float TimeoutSeconds = 20f;
-        static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+        static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
 
         readonly string requested;
         readonly Task task;
@@ -133,8 +133,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { WaitDone(); return !done; } }
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0.5f; } }
-        public float uploadProgress { get { return done ? 1f : 0.5f; } }
-        public int bytesDownloaded { get { return done ? body.Length : 0; } }
         public string url { get { return requested; } }
         public string error { get { WaitDone(); return err; } }
         public byte[] bytes { get { WaitDone(); return body; } }
@@ -148,11 +146,7 @@ namespace UnityEngine
             }
         }
         public Dictionary<string, string> responseHeaders { get { WaitDone(); return headersIn; } }
-        public Texture2D texture { get { WaitDone(); Texture2D t = new Texture2D(2, 2); t.LoadImage(body); return t; } }
-        public AudioClip GetAudioClip() { return new AudioClip(); }
         public void Dispose() { if (!done) cancel.Cancel(); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
     }
 
     public static class JsonUtility

@@ -6,31 +6,20 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum RigidbodyInterpolation2D { None = 0, Interpolate = 1, Extrapolate = 2 }
-    public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
-    public enum RigidbodySleepMode2D { NeverSleep = 0, StartAwake = 1, StartAsleep = 2 }
     [Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
     public sealed class Rigidbody2D : Component
     {
-        [NonSerialized] internal Vector2 pendingForce;
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool simulated = true;
         public bool freezeRotation;
-        public bool useAutoMass;
         public RigidbodyConstraints2D constraints;
-        public RigidbodyInterpolation2D interpolation;
-        public CollisionDetectionMode2D collisionDetectionMode;
-        public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
-        public PhysicsMaterial2D sharedMaterial;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool isKinematic
         {
@@ -39,7 +28,6 @@ namespace UnityEngine
         }
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
         public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0f, 0f, value); } }
-        public Vector2 worldCenterOfMass { get { return position; } }
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
@@ -49,35 +37,19 @@ namespace UnityEngine
             if (mode == ForceMode2D.Impulse) velocity += force / m;
             else velocity += force / m * Time.fixedDeltaTime;
         }
-        public void AddRelativeForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { AddForce((Vector2)transform.TransformDirection(force), mode); }
-        public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force) { AddForce(force, mode); }
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
             angularVelocity += mode == ForceMode2D.Impulse ? torque / mass : torque / mass * Time.fixedDeltaTime;
         }
         public void MovePosition(Vector2 p) { position = p; }
-        public void MoveRotation(float angle) { rotation = angle; }
-        public bool IsSleeping() { return false; }
-        public bool IsAwake() { return true; }
-        public void Sleep() { }
-        public void WakeUp() { }
         public bool IsTouching(Collider2D collider) { foreach (Collider2D c in GetComponentsInChildren<Collider2D>()) if (c.IsTouching(collider)) return true; return false; }
-    }
-
-    public class PhysicsMaterial2D : Object
-    {
-        public float friction = 0.4f;
-        public float bounciness;
     }
 
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public bool usedByEffector;
-        public float density = 1f;
-        public PhysicsMaterial2D sharedMaterial;
         public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
         public abstract Bounds bounds { get; }
         internal Vector3 Center { get { return transform.TransformPoint(new Vector3(offset.x, offset.y, 0f)); } }
@@ -90,7 +62,6 @@ namespace UnityEngine
             foreach (Collider2D c in Physics2D.AllColliders()) if (c != this && ((1 << c.gameObject.layer) & layerMask) != 0 && IsTouching(c)) return true;
             return false;
         }
-        public float Distance2D(Collider2D other) { return Vector2.Distance(Center, other.Center); }
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -118,35 +89,6 @@ namespace UnityEngine
                 Vector3 s = transform.lossyScale;
                 float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
                 return new Bounds(Center, new Vector3(2 * r, 2 * r, 0f));
-            }
-        }
-    }
-
-    public sealed class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
-        public override Bounds bounds
-        {
-            get
-            {
-                Bounds b = new Bounds(transform.TransformPoint(offset + points[0]), Vector3.zero);
-                foreach (Vector2 p in points) b.Encapsulate(transform.TransformPoint(offset + p));
-                b.extents = new Vector3(b.extents.x, b.extents.y, 0f);
-                return b;
-            }
-        }
-    }
-
-    public sealed class EdgeCollider2D : Collider2D
-    {
-        public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-        public override Bounds bounds
-        {
-            get
-            {
-                Bounds b = new Bounds(transform.TransformPoint(offset + points[0]), Vector3.zero);
-                foreach (Vector2 p in points) b.Encapsulate(transform.TransformPoint(offset + p));
-                return b;
             }
         }
     }
@@ -195,7 +137,7 @@ namespace UnityEngine
         static readonly HashSet<long> ignoredLayers = new HashSet<long>();
         static readonly List<KeyValuePair<Collider2D, Collider2D>> ignoredPairs = new List<KeyValuePair<Collider2D, Collider2D>>();
         // pairs in contact at the end of the last step, with whether the contact is a trigger
-        static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
+        static Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D, bool)>();
         const float Touch = 0.01f;
 
         internal static void ResetState()
@@ -206,6 +148,7 @@ namespace UnityEngine
             ignoredLayers.Clear();
             ignoredPairs.Clear();
             contacts.Clear();
+            rbOf.Clear();
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
@@ -254,6 +197,8 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = AllColliders();
+            rbOf.Clear();
+            foreach (Collider2D c in all) rbOf[c] = c.attachedRigidbody;
             List<Rigidbody2D> bodies = new List<Rigidbody2D>();
             foreach (GameObject go in Engine.LiveObjects())
             {
@@ -284,16 +229,19 @@ namespace UnityEngine
             SendContacts(all);
         }
 
+        static readonly Dictionary<Collider2D, Rigidbody2D> rbOf = new Dictionary<Collider2D, Rigidbody2D>(ReferenceEqualityComparer.Instance);
+        static Rigidbody2D Body(Collider2D c) { Rigidbody2D rb; return rbOf.TryGetValue(c, out rb) ? rb : c.attachedRigidbody; }
+
         // pushes a dynamic body out of every solid collider that is not part of a dynamic body
         static void Resolve(Rigidbody2D rb, List<Collider2D> all)
         {
             foreach (Collider2D mine in all)
             {
-                if (mine.isTrigger || mine.attachedRigidbody != rb) continue;
+                if (mine.isTrigger || Body(mine) != rb) continue;
                 foreach (Collider2D other in all)
                 {
                     if (other.isTrigger || other == mine) continue;
-                    Rigidbody2D orb = other.attachedRigidbody;
+                    Rigidbody2D orb = Body(other);
                     if (orb == rb || IsDynamic(orb) || Ignored(mine, other)) continue;
                     Bounds a = mine.bounds, b = other.bounds;
                     if (!Overlap(a, b, 0f)) continue;
@@ -319,32 +267,27 @@ namespace UnityEngine
 
         static void SendContacts(List<Collider2D> all)
         {
-            Dictionary<(Collider2D, Collider2D), bool> now = new Dictionary<(Collider2D, Collider2D), bool>();
+            Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> now = new Dictionary<(int, int), (Collider2D, Collider2D, bool)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
+                    Rigidbody2D ra = Body(a), rbb = Body(b);
                     if (ra != null && ra == rbb) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && ra == null && rbb == null) continue;
                     if (Ignored(a, b)) continue;
                     if (!Overlap(a.bounds, b.bounds, trigger ? -1e-4f : Touch)) continue;
                     if (a.GetInstanceID() > b.GetInstanceID()) { Collider2D t = a; a = b; b = t; }
-                    now[(a, b)] = trigger;
+                    now[(a.GetInstanceID(), b.GetInstanceID())] = (a, b, trigger);
                 }
-            Dictionary<(Collider2D, Collider2D), bool> before = contacts;
+            Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> before = contacts;
             contacts = now;
-            foreach (KeyValuePair<(Collider2D, Collider2D), bool> kv in now)
-            {
-                bool was = before.ContainsKey(kv.Key);
-                Send(kv.Key.Item1, kv.Key.Item2, kv.Value, was ? "Stay" : "Enter");
-            }
-            foreach (KeyValuePair<(Collider2D, Collider2D), bool> kv in before)
-            {
-                if (now.ContainsKey(kv.Key)) continue;
-                Send(kv.Key.Item1, kv.Key.Item2, kv.Value, "Exit");
-            }
+            rbOf.Clear();
+            foreach (var kv in now)
+                Send(kv.Value.a, kv.Value.b, kv.Value.trigger, before.ContainsKey(kv.Key) ? "Stay" : "Enter");
+            foreach (var kv in before)
+                if (!now.ContainsKey(kv.Key)) Send(kv.Value.a, kv.Value.b, kv.Value.trigger, "Exit");
         }
 
         static void Send(Collider2D a, Collider2D b, bool trigger, string phase)
@@ -499,10 +442,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public PhysicMaterial sharedMaterial;
-        public PhysicMaterial material;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal bool Live { get { return !destroyed && enabled && gameObject.activeInHierarchy && !gameObject.IsAsset; } }
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -512,10 +452,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit { collider = this, point = ray.GetPoint(t), distance = t, normal = -ray.direction };
             return true;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { return bounds.ClosestPoint(p); }
     }
-    public class PhysicMaterial : Object { }
-
     public sealed class BoxCollider : Collider
     {
         public Vector3 center;
@@ -529,31 +466,6 @@ namespace UnityEngine
             }
         }
     }
-    public sealed class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r);
-            }
-        }
-    }
-    public sealed class MeshCollider : Collider { }
-
-    public sealed class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1f;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force / mass * Time.fixedDeltaTime; }
-    }
-
     public struct Ray
     {
         Vector3 o, d;
@@ -571,7 +483,6 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -579,7 +490,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~4;
         public const int AllLayers = -1;
         public const int IgnoreRaycastLayer = 4;
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         static List<Collider> AllColliders()
         {
@@ -643,13 +553,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> r = new List<Collider>();
-            foreach (Collider c in AllColliders())
-                if (((1 << c.gameObject.layer) & layerMask) != 0 && (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius) r.Add(c);
-            return r.ToArray();
         }
     }
 }

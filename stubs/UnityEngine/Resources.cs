@@ -56,7 +56,5 @@ namespace UnityEngine
                 if ((prefix == "" || kv.Key.StartsWith(prefix, StringComparison.Ordinal) || kv.Key == path) && Object.Alive(kv.Value) && type.IsInstanceOfType(kv.Value)) r.Add(kv.Value);
             return r.ToArray();
         }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Complete(); return op; }
     }
 }

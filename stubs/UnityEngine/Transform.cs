@@ -119,7 +119,7 @@ namespace UnityEngine
             for (Transform t = p; t != null; t = t.parentTf) if (t == this) return;
             bool was = go.activeInHierarchy;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 wsc = lossyScale;
-            if (parentTf != null) parentTf.children.Remove(this);
+            if (parentTf != null) parentTf.children.RemoveAll(x => ReferenceEquals(x, this));
             parentTf = p;
             if (p != null) p.children.Add(this);
             if (worldPositionStays)
@@ -150,11 +150,11 @@ namespace UnityEngine
         }
         public Transform FindChild(string n) { return Find(n); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTf) if (t == p) return true; return false; }
-        public int GetSiblingIndex() { return parentTf == null ? Engine.RootIndex(this) : parentTf.children.IndexOf(this); }
+        public int GetSiblingIndex() { return parentTf == null ? Engine.RootIndex(this) : parentTf.children.FindIndex(x => ReferenceEquals(x, this)); }
         public void SetSiblingIndex(int index)
         {
             if (parentTf == null) return;
-            parentTf.children.Remove(this);
+            parentTf.children.RemoveAll(x => ReferenceEquals(x, this));
             index = Mathf.Clamp(index, 0, parentTf.children.Count);
             parentTf.children.Insert(index, this);
         }

@@ -38,6 +38,21 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }
 
+    /// <summary>
+    /// A DataController fed the shipped catalogues, as the first scene hands them to it.
+    /// </summary>
+    protected static DataController LoadCatalogues()
+    {
+        DataController data = null;
+        Engine.Build(() =>
+        {
+            data = new GameObject("DataController").AddComponent<DataController>();
+            data.textAssetInstance = TextAsset.FromFile(Path.Combine(AppContext.BaseDirectory, "Data", "weapon.json"));
+            data.textAssetjewel = TextAsset.FromFile(Path.Combine(AppContext.BaseDirectory, "Data", "jewel.json"));
+        });
+        return data;
+    }
+
     /// <summary>A scene object with the given component, as a scene would hold it.</summary>
     protected static T Make<T>(string name = null) where T : Component
     {
