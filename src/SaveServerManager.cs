@@ -80,8 +80,8 @@ public class SaveServerManager : MonoBehaviour {
 		yield return StartCoroutine (UploadIntData(GameManager.TimeRefreshItem,"TimeRefreshItem"));
 		yield return StartCoroutine (UploadIntData(GameManager._saveDay,"_saveDay"));
 		yield return StartCoroutine (UploadIntData(GameManager.DayRefreshItem,"DayRefreshItem"));
-		yield return StartCoroutine (UploadIntData(GameManager.DayRefreshItem,"TimeDailyStart"));
-		yield return StartCoroutine (UploadIntData(GameManager.DayRefreshItem,"InstanceItem"));
+		yield return StartCoroutine (UploadIntData(GameManager.TimeDailyStart,"TimeDailyStart"));
+		yield return StartCoroutine (UploadIntData(GameManager.InstanceItem,"InstanceItem"));
 		yield return StartCoroutine (UploadArrayIntData(GameManager.IndexType,"IndexType"));
 		yield return StartCoroutine (UploadArrayIntData(GameManager.idBonusMap,"idBonusMap"));
 		yield return StartCoroutine (UploadArrayIntData(GameManager.MaxClip,"MaxClip"));

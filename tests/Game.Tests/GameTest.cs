@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -27,8 +28,18 @@ public abstract class GameTest : IDisposable
             {
                 if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
             }
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            if (type.TypeInitializer != null) RunStaticConstructor(type);
         }
+    }
+
+    /// <summary>Runs a type's static constructor again (reflection's Invoke would not).</summary>
+    static void RunStaticConstructor(Type type)
+    {
+        DynamicMethod method = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     public virtual void Dispose()
