@@ -100,6 +100,7 @@ public class ShopController : MonoBehaviour
 		// JewelStart is set to 1 after the first starter gem is given, so it is added only once.
 		if (GameManager.JewelStart == 0)
 		{
+			GameManager.CountListJewels++;
 			DataController.JewelBags.Add(InfoJewel.Create(GameManager.CountListJewels, 0, 0, 8, 5, "Ruby", DataController.JewelBags.Count, 1));
 			GameManager.JewelStart++;
 		}

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Bag window: one icon per unworn item in BoxItem, in posList order, and the worn items in
 /// BoxInUse, one slot per item type 0 to 5. It keeps GameManager's worn slots (indexItem,
-/// IndexType, wear) and the weapon fields in step with the bag.
+/// IndexType, wear) and the weapon fields in step with the bag; idWeapon is the worn weapon's
+/// levelID + 1, and 0 without a weapon, as the opponent's weapon is kept in wearEnemyPVP[0].
 /// </summary>
 public class SystemBagController : MonoBehaviour
 {
@@ -20,6 +21,12 @@ public class SystemBagController : MonoBehaviour
     public GameObject Item;
 
     public GameObject ItemUse;
+
+    /// <summary>
+    /// The hero shown beside the bag: after each change it takes the model of the worn weapon
+    /// (idWeapon) and the worn wings (wear[5]) again.
+    /// </summary>
+    public InfoPlayerController infoPlayer;
 
     private void OnEnable()
     {
@@ -65,12 +72,13 @@ public class SystemBagController : MonoBehaviour
         GameManager.wear[type] = item.levelID;
         if (type == 0)
         {
-            GameManager.idWeapon = item.levelID;
+            GameManager.idWeapon = item.levelID + 1;
             GameManager.colorWeapon = item.Information.color;
             GameManager.typeWeapon = item.typesOfWeapon;
         }
         InstanceInUse(item);
         SapXep();
+        ShowPlayer();
     }
 
     /// <summary>
@@ -90,9 +98,14 @@ public class SystemBagController : MonoBehaviour
             GameManager.indexItem[type] = -1;
             GameManager.IndexType[type] = -1;
             GameManager.wear[type] = -1;
+            if (type == 0)
+            {
+                GameManager.idWeapon = 0;
+            }
         }
         InstanceInBag(item);
         SapXep();
+        ShowPlayer();
     }
 
     /// <summary>
@@ -121,6 +134,15 @@ public class SystemBagController : MonoBehaviour
         {
             GameManager.ListAllItem[i].transform.parent = BoxItem[i].transform;
             GameManager.ListAllItem[i].transform.position = BoxItem[i].transform.position;
+        }
+    }
+
+    private void ShowPlayer()
+    {
+        if (infoPlayer != null)
+        {
+            infoPlayer.ChangePlayer();
+            infoPlayer.ChangeWings();
         }
     }
 

@@ -341,7 +341,7 @@ namespace UnityEngine
             foreach (Timer t in timers.ToArray())
             {
                 if (t.dead || Time.time < t.due - 1e-5f) continue;
-                if (t.owner != null)
+                if ((object)t.owner != null)
                 {
                     if (t.owner.destroyed) { t.dead = true; continue; }
                     if (t.repeat > 0f) t.due += t.repeat; else t.dead = true;
