@@ -143,6 +143,7 @@ public class DialogJewelController : MonoBehaviour
         AudioController.Instance.SoundSellItem();
         // -1 marks the join slot at IdPos as empty before the box and jewel list are redrawn.
         GameManager.IdjewelJoin[IdPos] = -1;
+        GameManager.typeJoinJewel[IdPos] = -1;
         Destroy(IconItem);
         systemUP.SetBoxJoin();
         systemjewel.InstanceJoin();

@@ -423,6 +423,7 @@ public class SaveGameController : MonoBehaviour
 
         GameManager.userID = GetString(GameManager.userID, "userID");
         GameManager.TimeRefreshItem = GetInt(GameManager.TimeRefreshItem, "TimeRefreshItem");
+        GameManager.isRefreshPVPBattle = GetInt(GameManager.isRefreshPVPBattle, "isRefreshPVPBattle");
         GameManager._saveDay = GetInt(GameManager._saveDay, "_saveDay");
         GameManager._saveDay = GetInt(GameManager._saveDay, "_saveDay");
         GameManager.DayRefreshItem = GetInt(GameManager.DayRefreshItem, "DayRefreshItem");

@@ -442,8 +442,6 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			else
 			{
-				this.CheckBoxJoin();
-				this.systemJewel.GetComponent<SystemJewel>().Instance();
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
 				// The notice type follows the first failed rule: mismatch 10, max level 11, too
 				// few gems 12.
@@ -472,6 +470,8 @@ public class SystemUpgradeController : MonoBehaviour
 						}
 					}
 				}
+				this.CheckBoxJoin();
+				this.systemJewel.GetComponent<SystemJewel>().Instance();
 			}
 		}
 	}

@@ -20,6 +20,15 @@ public abstract class GameTest : IDisposable
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+        Relaunch();
+    }
+
+    /// <summary>
+    /// A new launch on the same device: the engine and every static of the game as a fresh
+    /// process has them; saved files stay.
+    /// </summary>
+    protected static void Relaunch()
+    {
         Engine.Reset();
         foreach (Type type in typeof(GameManager).Assembly.GetTypes())
         {

@@ -1,0 +1,94 @@
+// The start: the host's part of launching the game (server stand-in, data folder, scenes, frames).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        List<string> taps = new List<string>();
+        float seconds = 2f;
+        string scene = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            string value = i + 1 < args.Length ? args[i + 1] : null;
+            if (args[i] == "--tap" && value != null) { taps.Add(value); i++; }
+            else if (args[i] == "--seconds" && value != null) { seconds = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; }
+            else if (args[i] == "--scene" && value != null) { scene = value; i++; }
+            else { Console.Error.WriteLine("usage: start [--tap <Method>]... [--seconds <n>] [--scene <name>]"); return 2; }
+        }
+
+        string data = Path.GetFullPath("start-data");
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(data, "profile"));
+        Server.GameServer server = new Server.GameServer(Path.Combine(data, "server"), Application.version);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        Console.WriteLine("[start] server " + server.Url + ", profile in " + Path.Combine(data, "profile"));
+        try
+        {
+            Scenes.Register();
+            // The first scene holds the objects that live through every scene; elsewhere they are made first.
+            if (scene != null && scene != "Menu")
+            {
+                Engine.Build(Scenes.Persistent);
+                Run(0.1f);
+            }
+            Engine.LoadScene(scene ?? "Menu");
+            Run(0.5f);
+            if (scene == null)
+            {
+                // A new player signs in as a guest; a saved sign-in leaves the dialog closed: tap to start.
+                Tap(tk2dUIItem.FindWiredTo("LoginWithGuest") != null ? "LoginWithGuest" : "OnTapStart");
+                Until("Shop", 10f);
+            }
+            foreach (string tap in taps) Tap(tap);
+            Run(seconds);
+            Console.WriteLine("[start] scene " + SceneManager.GetActiveScene().name + ": level " + (int)GameManager.lvPlayer + ", coins " + (int)GameManager.totalCoin
+                + ", gems " + (int)GameManager.totalGem + ", bag " + DataController.ItemBags.Count + " items, " + DataController.JewelBags.Count + " jewels"
+                + (Engine.Errors.Count > 0 ? ", " + Engine.Errors.Count + " script errors" : ""));
+            Engine.SendApplicationQuit();
+        }
+        finally
+        {
+            server.Stop();
+        }
+        return Engine.Errors.Count > 0 ? 1 : 0;
+    }
+
+    /// <summary>
+    /// Taps the button wired to the method ("Method:n": the one with index n); of several, the
+    /// newest (the popup on top). Then lets half a second run.
+    /// </summary>
+    static void Tap(string method)
+    {
+        string[] parts = method.Split(':');
+        tk2dUIItem item = null;
+        foreach (tk2dUIItem button in UnityEngine.Object.FindObjectsOfType<tk2dUIItem>())
+        {
+            IndexController index = button.GetComponent<IndexController>();
+            if (button.SendMessageOnClickMethodName == parts[0] && (parts.Length == 1 || (index != null && index.index.ToString() == parts[1]))) item = button;
+        }
+        Console.WriteLine("[tap] " + method + (item == null ? ": no such button here" : ""));
+        if (item != null && !item.SimulateClick()) Console.WriteLine("[tap] " + method + ": not clickable");
+        Run(0.5f);
+    }
+
+    /// <summary>Runs frames of 1/60 s, giving web replies a moment to arrive between them.</summary>
+    static void Run(float seconds)
+    {
+        for (int i = 0; i < (int)Math.Round(seconds * 60); i++)
+        {
+            Engine.Step(1f / 60f);
+            Thread.Sleep(1);
+        }
+    }
+
+    static void Until(string scene, float maxSeconds)
+    {
+        for (float t = 0; t < maxSeconds && SceneManager.GetActiveScene().name != scene; t += 0.1f) Run(0.1f);
+    }
+}
