@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// An item that UIArena drops into the online arena. StartItem sets it up while it is still
-/// inactive; a fighter that touches it (PlayerPVP, by the tag "ItemPVP") plays the pick-up sound
-/// and destroys it.
+/// inactive; a fighter that touches it wears it (PlayerPVP.ChangeWeaponOL, acting for the
+/// fighter's own client only), then PlayerPVP, by the tag "ItemPVP", plays the pick-up sound and
+/// destroys it.
 /// </summary>
 public class ItemDropPVP : MonoBehaviour
 {
@@ -44,5 +45,18 @@ public class ItemDropPVP : MonoBehaviour
         spriteItem.SetSprite(nameSprite);
         spriteLight.SetSprite(nameSprite);
         spriteLight.color = GameManager.colorLight[type];
+    }
+
+    /// <summary>
+    /// A weapon is worn by its weapon type, levelID + 1 (0 being bare hands, as idWeapon counts);
+    /// a piece of clothing by its levelID; both with the item's colour.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        PlayerPVP player = other.GetComponent<PlayerPVP>();
+        if (player != null)
+        {
+            player.ChangeWeaponOL(kind == 0 ? id + 1 : id, kind, kind == 0, type);
+        }
     }
 }

@@ -186,7 +186,7 @@ public class PVPShopController : MonoBehaviour {
     character0.transform.localPosition = new Vector3(0f, 0f, UnityEngine.Random.Range(-1f, 0.1f));
     character0.transform.localScale = Vector3.one;
     character0.GetComponent<MeshRenderer>().sortingLayerName = "Layer1";
-    character0.GetComponent<EquipmentController>().ChangeWeaponPVP(listItems[index]);
+    character0.GetComponent<EquipmentController>().ChangeWeaponPVP(listsWp.GetRange(checkIndex, 1));
     character0.GetComponent<ClothesPVP>().SetClothesPVP(listItems[index]);
     listCharacters.Add(character0);
     for (int i = 0; i < count.Length; i++) {

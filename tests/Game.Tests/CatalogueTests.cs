@@ -35,7 +35,8 @@ public class CatalogueTests : GameTest
     public void TheCataloguesHoldAnEntryPerItemTypeLevelAndColourAndPerJewelType()
     {
         LoadCatalogues();
-        Assert.Equal(6 * 17 * 5, DataController.Items.Count);
+        // Weapons run to level 11 (the heroes 1-12), the other items to level 16 (17 sets).
+        Assert.Equal((12 + 5 * 17) * 5, DataController.Items.Count);
         ItemController wings = DataController.GetInfoItemBytype(5, 16, 4);
         Assert.Equal(new[] { 5, 16, 4 }, new[] { wings.typeOfItem, wings.levelID, wings.Information.color });
         Assert.True(wings.Information.hp > DataController.GetInfoItemBytype(5, 15, 4).Information.hp);
