@@ -111,13 +111,13 @@ public class InstanceEnemyController : MonoBehaviour
     if (currentStage < 200)
     {
       // Stages below 200 are shown as chapter-level in groups of ten, so stage 23 reads "Stage
-      // 3-4". Higher stages are shown as a boss number cycling every 15.
+      // 3-4". Stages 200-214 are the big bosses, numbered 1-15 from stage 200.
       textMeshStage.text = "Stage " + (currentStage / 10 + 1).ToString() + "-" + (currentStage % 10 + 1).ToString();
       textMeshStage.Commit();
     }
     else
     {
-      textMeshStage.text = "Boss -" + (currentStage % 15 + 1).ToString();
+      textMeshStage.text = "Boss -" + (currentStage - 200 + 1).ToString();
       textMeshStage.Commit();
     }
 

@@ -187,8 +187,9 @@ namespace Spine
         }
 
         /// <summary>Advances every track by delta seconds: keyed events, then Complete at the end
-        /// of each loop (a non-looping animation completes once and stays current), then a queued
-        /// entry starts when its delay is reached.</summary>
+        /// of each loop (a non-looping animation completes once), then a queued entry starts when
+        /// its delay is reached; a finished non-looping animation with nothing queued ends (its
+        /// track is cleared) on the update after the one that completed it, as in Spine 2.</summary>
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
@@ -223,6 +224,7 @@ namespace Spine
                     SetCurrent(i, next);
                     next.Time = carry;
                 }
+                else if (next == null && !entry.Loop && last >= duration) ClearTrack(i);
             }
         }
 
