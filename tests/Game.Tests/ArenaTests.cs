@@ -1,4 +1,3 @@
-using System.Reflection;
 using HedgehogTeam.EasyTouch;
 using Spine.Unity;
 using Spine.Unity.Modules;
@@ -11,39 +10,10 @@ public class ArenaTests : GameTest
     UIArena ui;
     GameObject attackButton;
 
-    static GameObject Obj(string name, GameObject parent = null, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, GameObject parent = null) where T : Component
-    {
-        return Obj(name, parent).AddComponent<T>();
-    }
-
-    // A body whose feet are at its transform.
-    static void Body(GameObject go, Vector2 size, bool trigger)
-    {
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.offset = new Vector2(0f, size.y / 2f);
-        box.isTrigger = trigger;
-    }
-
-    static Sprite[] Sprites(string prefix, int count)
-    {
-        Sprite[] sprites = new Sprite[count];
-        for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = prefix + i };
-        return sprites;
-    }
-
     // The networked prefabs the arena loads through PhotonNetwork.Instantiate.
     static void RegisterPrefabs()
     {
-        GameObject number = Engine.NewPrefab("Number", go => go.AddComponent<TextmeshBlood>().texhMeshblood = go.AddComponent<tk2dTextMesh>());
+        GameObject number = TextPrefab("Number");
         Engine.Resources["Network/GamePlay/Player"] = Engine.NewPrefab("Player", go =>
         {
             go.tag = "Player";
@@ -104,10 +74,7 @@ public class ArenaTests : GameTest
     // The GameArena scene, wired as the scene wires it.
     void BuildArena()
     {
-        GameObject ground = Obj("Ground");
-        ground.tag = "Platform";
-        ground.transform.position = new Vector3(25f, -6.91f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(90f, 10f);
+        Ground(25f, -6.91f, new Vector2(90f, 10f));
 
         GameObject manager = Obj("ArenaManager");
         manager.AddComponent<PhotonView>();
@@ -130,19 +97,7 @@ public class ArenaTests : GameTest
         attackButton = Obj("BtnAttack", ui._joytick);
         attackButton.AddComponent<BtnAttackArena>().controller = ui;
         ui._btnAttack = attackButton;
-        ui.BoxSkill = new GameObject[4];
-        ui._layerMaskBlack = new GameObject[4];
-        ui._numberCD = new GameObject[4];
-        ui._textMeshCD = new tk2dTextMesh[4];
-        for (int i = 0; i < 4; i++)
-        {
-            ui.BoxSkill[i] = Obj("Skill" + i, ui._joytick);
-            ui.BoxSkill[i].AddComponent<tk2dSprite>();
-            ui.BoxSkill[i].AddComponent<BoxCollider>();
-            ui._layerMaskBlack[i] = Obj("Mask" + i, ui.BoxSkill[i], false);
-            ui._numberCD[i] = Obj("CD" + i, ui.BoxSkill[i], false);
-            ui._textMeshCD[i] = ui._numberCD[i].AddComponent<tk2dTextMesh>();
-        }
+        SkillBoxes(ui._joytick, out ui.BoxSkill, out ui._layerMaskBlack, out ui._numberCD, out ui._textMeshCD);
         ui._camera = Obj("Camera");
         ui._camera.AddComponent<CameraFollowPVP>().controller = ui;
         ui._lightThumb = Obj("LightThumb", ui._joytick, false);
@@ -154,15 +109,7 @@ public class ArenaTests : GameTest
     {
         GameManager.Myname = "Tester";
         GameManager.MyCountry = "vn";
-        Engine.Build(() =>
-        {
-            AudioController audio = Make<AudioController>();
-            audio.BGmusic = audio.gameObject.AddComponent<AudioSource>();
-            foreach (FieldInfo f in typeof(AudioController).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, AudioClip.Create(f.Name, 4410, 1, 44100, false));
-            Make<AdsVideoController>();
-        });
-        Engine.Step(1f / 60f);
+        KeptFromEarlierScenes();
         RegisterPrefabs();
         Engine.Scenes["GameArena"] = BuildArena;
         Engine.LoadScene("GameArena");

@@ -4,33 +4,6 @@ using Xunit;
 
 public class CatalogueTests : GameTest
 {
-    // Fills every unset public field that holds a scene part (a GameObject, a plug-in component,
-    // an audio clip; arrays of them get `size` entries) with a new child, as the scene wires it.
-    static T Wired<T>(T script, int size = 5) where T : Component
-    {
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            System.Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (f.GetValue(script) != null || !(type == typeof(GameObject) || type == typeof(AudioClip) ||
-                type.Assembly == typeof(tk2dSprite).Assembly && typeof(Component).IsAssignableFrom(type))) continue;
-            System.Array parts = System.Array.CreateInstance(type, f.FieldType.IsArray ? size : 1);
-            for (int i = 0; i < parts.Length; i++)
-            {
-                if (type == typeof(AudioClip)) { parts.SetValue(new AudioClip { name = f.Name }, i); continue; }
-                GameObject part = new GameObject(f.Name + i);
-                part.transform.SetParent(script.transform);
-                parts.SetValue(type == typeof(GameObject) ? (object)part : part.AddComponent(type), i);
-            }
-            f.SetValue(script, f.FieldType.IsArray ? parts : parts.GetValue(0));
-        }
-        return script;
-    }
-
-    static GameObject Prefab<T>(int size = 5) where T : Component
-    {
-        return Engine.NewPrefab(typeof(T).Name, go => Wired(go.AddComponent<T>(), size));
-    }
-
     [Fact]
     public void TheCataloguesHoldAnEntryPerItemTypeLevelAndColourAndPerJewelType()
     {
@@ -56,7 +29,7 @@ public class CatalogueTests : GameTest
             ItemDropController[] drops = new ItemDropController[5];
             Engine.Build(() =>
             {
-                for (int type = 0; type < 5; type++) (drops[type] = Wired(Make<ItemDropController>())).typesItemDrop = type;
+                for (int type = 0; type < 5; type++) (drops[type] = Wire(Make<ItemDropController>())).typesItemDrop = type;
             });
             Engine.Step(0.02f);
             Assert.Equal(5, DataController.ItemBags.Count);
@@ -71,7 +44,7 @@ public class CatalogueTests : GameTest
             BonusChest chest = null;
             Engine.Build(() =>
             {
-                chest = Wired(Make<BonusChest>());
+                chest = Wire(Make<BonusChest>());
                 chest.idChest = tier;
                 chest.ItemBonus = itemBonus;
                 chest.JewelBonus = jewelBonus;
@@ -90,13 +63,8 @@ public class CatalogueTests : GameTest
             SystemItemController shop = null;
             Engine.Build(() =>
             {
-                shop = Wired(Make<SystemItemController>());
+                shop = Wire(Make<SystemItemController>(), 5);
                 shop.ItemRf = itemRefresh;
-                foreach (GameObject button in shop.btnBuy)
-                {
-                    button.AddComponent<BoxCollider>();
-                    button.AddComponent<tk2dSprite>();
-                }
             });
             Engine.Step(0.02f);
             Assert.Equal(5, DataController.ItemRefresh.Count);
@@ -115,13 +83,13 @@ public class CatalogueTests : GameTest
         Giftcode gift = null;
         Engine.Build(() =>
         {
-            Wired(Make<AudioController>());
+            Audio();
             store = Make<InappController>();
-            store._systemSetController = Wired(Make<SystemSetController>());
-            store._systemVip = Wired(Make<SystemVIP>());
-            daily = Wired(Make<DailyRewards>(), 28);
-            gift = Wired(Make<Giftcode>());
-            gift.systemBonusGiftCode = Prefab<BonusGiftCode>(GameManager.codeGame.Length);
+            store._systemSetController = Wire(Make<SystemSetController>());
+            store._systemVip = Wire(Make<SystemVIP>());
+            daily = Wire(Make<DailyRewards>(), 28);
+            gift = Wire(Make<Giftcode>());
+            gift.systemBonusGiftCode = Prefab<BonusGiftCode>(count: GameManager.codeGame.Length);
         });
         Engine.Step(0.02f);
         int items = 0;

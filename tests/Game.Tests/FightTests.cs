@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using HedgehogTeam.EasyTouch;
 using PathologicalGames;
@@ -16,34 +15,6 @@ public class FightTests : GameTest
     InstanceEnemyController instance;
     PlayerController hero;
     GameObject attackButton;
-
-    static GameObject Obj(string name, GameObject parent = null, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Add<T>(string name, GameObject parent = null) where T : Component
-    {
-        return Obj(name, parent).AddComponent<T>();
-    }
-
-    // A body standing on the ground: feet at the transform, two units tall.
-    static void Body(GameObject go, Vector2 size, bool trigger)
-    {
-        go.AddComponent<Rigidbody2D>();
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.offset = new Vector2(0f, size.y / 2f);
-        box.isTrigger = trigger;
-    }
-
-    static GameObject TextPrefab(string name)
-    {
-        return Engine.NewPrefab(name, go => go.AddComponent<TextmeshBlood>().texhMeshblood = go.AddComponent<tk2dTextMesh>());
-    }
 
     static void RegisterPrefabs()
     {
@@ -78,7 +49,7 @@ public class FightTests : GameTest
             {
                 go.tag = type < 24 ? "Enemy" : "Boss";
                 go.AddComponent<SkeletonAnimation>();
-                Body(go, new Vector2(1f, 2f), false);
+                Body(go, new Vector2(1f, 2f));
                 go.AddComponent<SkeletonRagdoll2D>();
                 go.AddComponent<ExplosionRagdoll2D>();
                 GameObject bar = Obj("HealthBar", go);
@@ -123,10 +94,7 @@ public class FightTests : GameTest
     void BuildGamePlay()
     {
         GameObject text = TextPrefab("Number");
-        GameObject ground = Obj("Ground");
-        ground.tag = "Platform";
-        ground.transform.position = new Vector3(6f, -3.5f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
+        Ground(6f, -3.5f, new Vector2(80f, 2f));
 
         GameObject joystick = Obj("Joystick");
         attackButton = Obj("BtnAttack", joystick);
@@ -140,7 +108,7 @@ public class FightTests : GameTest
         instance.posInstanceBG = Obj("BG").transform;
         instance.btnMenu = Obj("BtnMenu");
         instance.btnPause = Obj("BtnPause");
-        instance.btnPause.AddComponent<BoxCollider>();
+        Button(instance.btnPause, game, "OnclickPause");
         instance.ExpOfPlayer = Add<tk2dClippedSprite>("Exp");
         instance.ExpOfPlayer.ClipRect = new Rect(-1f, 0f, 1f, 1f); // empty
         instance.textMeshStage = Add<tk2dTextMesh>("Stage");
@@ -149,17 +117,12 @@ public class FightTests : GameTest
         instance.Notifice = Engine.NewPrefab("Notice");
         instance.AudioClipClip = new[] { AudioClip.Create("Music1", 44100, 1, 44100, false), AudioClip.Create("Music2", 44100, 1, 44100, false) };
         instance.BGMusic_GamePlay = game.AddComponent<AudioSource>();
-        tk2dUIItem pauseButton = instance.btnPause.AddComponent<tk2dUIItem>();
-        pauseButton.sendMessageTarget = game;
-        pauseButton.SendMessageOnClickMethodName = "OnclickPause";
 
         GameObject pause = Obj("SystemPause", null, false);
         PauseGameController pauseController = pause.AddComponent<PauseGameController>();
         pauseController.SoundOn = Obj("SoundOn", pause);
         pauseController.SoundOff = Obj("SoundOff", pause);
-        tk2dUIItem continueButton = Add<tk2dUIItem>("BtnContinue", pause);
-        continueButton.sendMessageTarget = pause;
-        continueButton.SendMessageOnClickMethodName = "OnclickContinue";
+        Button(pause, "BtnContinue", pause, "OnclickContinue");
         instance.systemPause = pause;
 
         GameObject win = Obj("SystemWin", null, false);
@@ -197,22 +160,10 @@ public class FightTests : GameTest
 
         GameObject player = Obj("Player");
         player.tag = "Player";
-        Body(player, new Vector2(1f, 2f), false);
+        Body(player, new Vector2(1f, 2f));
         player.transform.position = new Vector3(0f, -2.5f, 0f);
         hero = player.AddComponent<PlayerController>();
-        hero.Boxskill = new GameObject[4];
-        hero.layerMaskBlack = new GameObject[4];
-        hero.NumberCD = new GameObject[4];
-        hero.texhMeshNumberCountdown = new tk2dTextMesh[4];
-        for (int i = 0; i < 4; i++)
-        {
-            hero.Boxskill[i] = Obj("Skill" + i, joystick);
-            hero.Boxskill[i].AddComponent<tk2dSprite>();
-            hero.Boxskill[i].AddComponent<BoxCollider>();
-            hero.layerMaskBlack[i] = Obj("Mask" + i, hero.Boxskill[i], false);
-            hero.NumberCD[i] = Obj("CD" + i, hero.Boxskill[i], false);
-            hero.texhMeshNumberCountdown[i] = hero.NumberCD[i].AddComponent<tk2dTextMesh>();
-        }
+        SkillBoxes(joystick, out hero.Boxskill, out hero.layerMaskBlack, out hero.NumberCD, out hero.texhMeshNumberCountdown);
         hero.HealthClipPlayer = Add<tk2dClippedSprite>("HP");
         hero.HPBAR = hero.HealthClipPlayer.gameObject;
         hero.CMR = Obj("Camera");
@@ -264,15 +215,7 @@ public class FightTests : GameTest
         GameManager.DamagePlayer = damage;
         GameManager.HpPlayer = health;
         LoadCatalogues();
-        Engine.Build(() =>
-        {
-            AudioController audio = Make<AudioController>();
-            audio.BGmusic = audio.gameObject.AddComponent<AudioSource>();
-            foreach (FieldInfo f in typeof(AudioController).GetFields())
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, AudioClip.Create(f.Name, 4410, 1, 44100, false));
-            Make<AdsVideoController>();
-        });
-        Engine.Step(1f / 60f);
+        KeptFromEarlierScenes();
         RegisterPrefabs();
         Spine.AnimationState.SetDuration("attack", 0.5f);
         Spine.AnimationState.AddKeyframeEvent("attack", 0.2f, "attack");
@@ -404,13 +347,13 @@ public class FightTests : GameTest
         Assert.True(Engine.RunUntil(() => GameManager.AllEnemy.Count == 3, 5f));
         Engine.Run(0.5f);
         Transform enemy = GameManager.AllEnemy[0].transform;
-        Assert.True(tk2dUIItem.FindWiredTo("OnclickPause").SimulateClick());
+        Tap("OnclickPause");
         Assert.True(instance.systemPause.activeSelf);
         Vector3 at = enemy.position;
         Engine.Run(5f);
         Assert.Equal(at, enemy.position);
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(tk2dUIItem.FindWiredTo("OnclickContinue").SimulateClick());
+        Tap("OnclickContinue");
         Assert.False(instance.systemPause.activeSelf);
         Engine.Run(0.5f);
         Assert.NotEqual(at, enemy.position);

@@ -2,6 +2,7 @@ using AnimationState = Spine.AnimationState;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
+using static GameTest;
 
 /// <summary>
 /// The upgrade window of the shop scene, as it is wired there: tab buttons, the forge (Ren),
@@ -21,10 +22,7 @@ internal sealed class ForgeScene
         var s = new ForgeScene();
         Engine.Build(() =>
         {
-            var audio = new GameObject("Audio");
-            var sounds = audio.AddComponent<AudioController>();
-            sounds.BGmusic = audio.AddComponent<AudioSource>();
-            sounds.buttonAll = sounds.sell = sounds.Craft = sounds.error = sounds.Ren = new AudioClip { name = "clip", length = 0.1f };
+            Audio();
 
             GameObject effect = Engine.NewPrefab("Effect", go =>
             {
@@ -70,8 +68,7 @@ internal sealed class ForgeScene
                 go.AddComponent<DragJewels>().Jewel = dragJewel;
                 Button(go, go, "OnclickJewel");
             });
-            GameObject notice = Engine.NewPrefab("Notice", go =>
-                go.AddComponent<NotificeController>().textmesh = go.AddComponent<tk2dTextMesh>());
+            GameObject notice = Prefab<NotificeController>();
 
             GameObject win = s.Window = new GameObject("SystemUpgrade") { tag = "BoxItem" };
             win.SetActive(false);
@@ -224,22 +221,6 @@ internal sealed class ForgeScene
             DataController.JewelBags.Count, level);
         DataController.JewelBags.Add(jewel);
         return jewel;
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.transform.localPosition = new Vector3(x, y, 0f);
-        return go;
-    }
-
-    private static tk2dUIItem Button(GameObject on, GameObject target, string method)
-    {
-        var item = on.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
     }
 }
 

@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
-using System.Threading;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,93 +14,6 @@ public class HubTests : GameTest
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         if (server != null) server.Dispose();
         base.Dispose();
-    }
-
-    /// <summary>
-    /// Fills the public scene references a component still lacks (objects, tk2d sprites and texts,
-    /// transforms, sounds, and arrays of them) with parts under it, as the scene has them wired.
-    /// </summary>
-    internal static void Wire(Component owner, int count = 8)
-    {
-        foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(owner) != null) continue;
-            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (t != typeof(GameObject) && t != typeof(Transform) && t != typeof(tk2dSprite) && t != typeof(tk2dTextMesh) && t != typeof(AudioClip)) continue;
-            if (!f.FieldType.IsArray) { f.SetValue(owner, Part(owner, f.Name, t)); continue; }
-            Array a = Array.CreateInstance(t, count);
-            for (int i = 0; i < count; i++) a.SetValue(Part(owner, f.Name + i, t), i);
-            f.SetValue(owner, a);
-        }
-    }
-
-    static object Part(Component owner, string name, Type t)
-    {
-        if (t == typeof(AudioClip)) return new AudioClip { name = name };
-        GameObject go = new GameObject(name);
-        go.transform.parent = owner.transform;
-        tk2dSprite sprite = go.AddComponent<tk2dSprite>();
-        go.AddComponent<BoxCollider>();
-        if (t == typeof(GameObject)) return go;
-        if (t == typeof(Transform)) return go.transform;
-        if (t == typeof(tk2dSprite)) return sprite;
-        return go.AddComponent<tk2dTextMesh>();
-    }
-
-    /// <summary>A prefab holding one wired script, as the Resources folder has it.</summary>
-    internal static GameObject Prefab<T>(int count = 8) where T : Component
-    {
-        return Engine.NewPrefab(typeof(T).Name, go => Wire(go.AddComponent<T>(), count));
-    }
-
-    /// <summary>A tap on a tk2d button wired to the method of the target.</summary>
-    internal static void Tap(Component target, string method)
-    {
-        tk2dUIItem button = new GameObject(method).AddComponent<tk2dUIItem>();
-        button.sendMessageTarget = target.gameObject;
-        button.SendMessageOnClickMethodName = method;
-        Assert.True(button.SimulateClick());
-    }
-
-    /// <summary>
-    /// Loads the Shop scene: the music object, the sound controller, ShopController and what the
-    /// test adds to it. The ad controller of the first scene has run once before.
-    /// </summary>
-    internal static ShopController OpenHub(Action<ShopController> scene = null)
-    {
-        if (AdsVideoController.rewardBasedVideo == null)
-        {
-            Engine.Build(() => Make<AdsVideoController>());
-            Engine.Step(0.01f);
-        }
-        ShopController shop = null;
-        Engine.Scenes["Shop"] = () =>
-        {
-            new GameObject("Music") { tag = "Audio" }.AddComponent<AudioSource>();
-            AudioController sound = Make<AudioController>();
-            sound.BGmusic = sound.gameObject.AddComponent<AudioSource>();
-            Wire(sound);
-            shop = Make<ShopController>();
-            shop.gameObject.tag = "Shop";
-            if (scene != null) scene(shop);
-            Wire(shop, 3);
-            shop.Player.AddComponent<PlayerMenu>().BGChe = new GameObject("BGChe");
-            new GameObject("Hero").AddComponent<SkeletonAnimation>().transform.parent = shop.Player.transform;
-        };
-        Engine.LoadScene("Shop");
-        Engine.Step(0.02f);
-        return shop;
-    }
-
-    /// <summary>Frames with short sleeps until a background request has been answered.</summary>
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Engine.Step(1f / 60f);
-            Thread.Sleep(10);
-        }
-        Assert.True(done());
     }
 
     [Fact]
@@ -148,7 +58,7 @@ public class HubTests : GameTest
         GameManager.MaxClipDaily[0] = 3;
         GameManager.receiveDaily[0] = 1;
         LoadCatalogues();
-        Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>(28);
+        Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>(count: 28);
 
         OpenHub();
         Until(() => GameManager._saveDay == today);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using PathologicalGames;
 using Spine.Unity;
 using AnimationState = Spine.AnimationState;
@@ -10,39 +9,6 @@ using Xunit;
 /// <summary>Jobs 21 (the world map) and 23 (the tutorial).</summary>
 public class MapAndTutorialTests : GameTest
 {
-    static GameObject Obj(string name, GameObject parent = null, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    /// <summary>A tk2d button on the object, wired to the target's method as the scene wires it.</summary>
-    static tk2dUIItem Button(GameObject go, GameObject target, string method)
-    {
-        go.AddComponent<BoxCollider>();
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
-    static void Sound()
-    {
-        AudioController sound = Make<AudioController>();
-        sound.BGmusic = sound.gameObject.AddComponent<AudioSource>();
-        foreach (FieldInfo f in typeof(AudioController).GetFields())
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(sound, AudioClip.Create(f.Name, 4410, 1, 44100, false));
-    }
-
-    static void Tap(string method)
-    {
-        tk2dUIItem button = tk2dUIItem.FindWiredTo(method);
-        Assert.NotNull(button);
-        Assert.True(button.SimulateClick());
-    }
-
     CameraSelectMap map;
     BossSelectMap bosses;
 
@@ -105,7 +71,7 @@ public class MapAndTutorialTests : GameTest
     {
         GameManager.Tutorial = 10;
         GameManager.key_stage = 134;
-        Engine.Build(Sound);
+        Engine.Build(() => Audio());
         OpenMap();
         Engine.Run(3.1f);
 
@@ -182,14 +148,6 @@ public class MapAndTutorialTests : GameTest
         return UnityEngine.Object.FindObjectOfType<ManTutorialController>().texhMesh.text;
     }
 
-    static void Body(GameObject go)
-    {
-        go.AddComponent<Rigidbody2D>();
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1f, 2f);
-        box.offset = new Vector2(0f, 1f);
-    }
-
     InstanceEnemyController game;
     PlayerController hero;
 
@@ -199,11 +157,11 @@ public class MapAndTutorialTests : GameTest
     /// </summary>
     void BuildGamePlay()
     {
-        GameObject text = Engine.NewPrefab("Number", go => go.AddComponent<TextmeshBlood>().texhMeshblood = go.AddComponent<tk2dTextMesh>());
+        GameObject text = TextPrefab("Number");
         GameObject drop = Engine.NewPrefab("ItemDrop", go =>
         {
             go.AddComponent<Rigidbody2D>();
-            HubTests.Wire(go.AddComponent<ItemDropController>());
+            Wire(go.AddComponent<ItemDropController>());
         });
         GameObject coin = Engine.NewPrefab("Coin", go => go.AddComponent<Rigidbody2D>());
         for (int t = 0; t < 5; t++)
@@ -213,7 +171,7 @@ public class MapAndTutorialTests : GameTest
             {
                 go.tag = "Enemy";
                 go.AddComponent<SkeletonAnimation>();
-                Body(go);
+                Body(go, new Vector2(1f, 2f));
                 go.AddComponent<SkeletonRagdoll2D>();
                 go.AddComponent<ExplosionRagdoll2D>();
                 EnemyController enemy = go.AddComponent<EnemyController>();
@@ -223,14 +181,11 @@ public class MapAndTutorialTests : GameTest
                 enemy.systemBlood = text;
                 enemy.ItemDrop = drop;
                 enemy.coin = coin;
-                HubTests.Wire(enemy);
+                Wire(enemy);
             });
         }
         Engine.Resources["Player/0"] = Engine.NewPrefab("Hero0", go => go.AddComponent<SkeletonAnimation>());
-        GameObject ground = Obj("Ground");
-        ground.tag = "Platform";
-        ground.transform.position = new Vector3(6f, -3.5f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
+        Ground(6f, -3.5f, new Vector2(80f, 2f));
 
         GameObject joystick = Obj("Joystick");
         GameObject spawner = Obj("InstanceEnemy");
@@ -240,7 +195,7 @@ public class MapAndTutorialTests : GameTest
         GameObject player = Obj("Player");
         player.tag = "Player";
         player.transform.position = new Vector3(0f, -2.5f, 0f);
-        Body(player);
+        Body(player, new Vector2(1f, 2f));
         hero = player.AddComponent<PlayerController>();
         hero.Tutorial = game.Tutorial = Hand();
         hero.manTutorial = game.manTutorial = Man();
@@ -252,16 +207,16 @@ public class MapAndTutorialTests : GameTest
         hero.CMR.AddComponent<CameraFollow>().Player = player;
         hero.btnAtk = Obj("BtnAttack");
         hero.btnAtk.AddComponent<BtnAttackController>().Player = player;
-        HubTests.Wire(hero, 4);
+        Wire(hero, 4);
         game.Player = player;
         game.ExpOfPlayer = Obj("Exp").AddComponent<tk2dClippedSprite>();
         game.BGMusic_GamePlay = spawner.AddComponent<AudioSource>();
         game.systemWin = Obj("SystemWin", null, false);
         Obj("WinArt", game.systemWin).AddComponent<SkeletonAnimation>();
-        HubTests.Wire(game.systemWin.AddComponent<SystemWin>());
+        Wire(game.systemWin.AddComponent<SystemWin>());
         game.systemLose = Obj("SystemLose", null, false);
         game.systemPause = Obj("SystemPause", null, false);
-        HubTests.Wire(game, 3);
+        Wire(game, 3);
     }
 
     ShopController shop;
@@ -273,29 +228,7 @@ public class MapAndTutorialTests : GameTest
         shop = s;
         s.Tutorial = Hand();
         s.manTutorial = Man();
-        SystemBagController bag = Make<SystemBagController>("SystemBag");
-        bag.gameObject.SetActive(false);
-        bag.Item = Engine.NewPrefab("ItemNotUse", go =>
-        {
-            go.tag = "ItemNotUse";
-            HubTests.Wire(go.AddComponent<InfoItemController>());
-        });
-        bag.ItemUse = HubTests.Prefab<ItemInUse>();
-        HubTests.Wire(bag, 40);
-        bag.infoPlayer = Make<InfoPlayerController>();
-        HubTests.Wire(bag.infoPlayer, 13);
-        foreach (GameObject look in bag.infoPlayer.InfoPlayer)
-        {
-            EquipmentClothsController clothes = look.AddComponent<EquipmentClothsController>();
-            HubTests.Wire(clothes);
-            clothes.enabled = false;
-        }
-        DialogInfomationItem dialog = Make<DialogInfomationItem>("Info");
-        dialog.gameObject.tag = "Info";
-        dialog.systemBag = bag;
-        dialog.ShopCon = s.gameObject;
-        HubTests.Wire(dialog);
-        s.SystemBag = bag.gameObject;
+        Bag(s, out _);
         forge = ForgeScene.Build();
         forge.Up.ItemUpgrade.tag = "ItemUpgrade";
         forge.Ren.gameObject.tag = "Ren";
@@ -318,7 +251,7 @@ public class MapAndTutorialTests : GameTest
         // the first win pays (200), and the forge step would wait; these coins pay any colour.
         GameManager.totalCoin = 300;
         LoadCatalogues();
-        HubTests.OpenHub(BuildShop);
+        OpenHub(BuildShop);
         Assert.StartsWith("Welcome", Said());
         Engine.Run(2.1f);
         Assert.Equal("Let's come to explore it together!", Said());

@@ -3,51 +3,6 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
-    // A tk2d button under parent that sends method to target when tapped.
-    static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<tk2dSprite>();
-        go.AddComponent<BoxCollider>();
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
-    // The menu hub as the Shop scene holds it, with the parts its Awake, Start and Update read;
-    // the ads were started by an earlier scene.
-    static ShopController MakeHub()
-    {
-        Engine.Build(() => Make<AdsVideoController>());
-        Engine.Step(1f / 60f);
-        ShopController shop = null;
-        Engine.Build(() =>
-        {
-            GameObject audio = new GameObject("Audio");
-            audio.tag = "Audio";
-            AudioController sounds = audio.AddComponent<AudioController>();
-            sounds.BGmusic = audio.AddComponent<AudioSource>();
-            sounds.buttonAll = new AudioClip();
-            shop = Make<ShopController>("Shop");
-            shop.AudioClipClip = new AudioClip[2];
-            shop.btnGift = new GameObject("Gift");
-            shop.pointRed = new GameObject("PointRed");
-            shop._effectSet = new GameObject("EffectSet");
-            shop._pets = new[] { new GameObject("Pet0"), new GameObject("Pet1"), new GameObject("Pet2") };
-            shop.texhMeshCoin = Make<tk2dTextMesh>("Coin");
-            shop.texhMeshGem = Make<tk2dTextMesh>("Gem");
-        });
-        return shop;
-    }
-
     // The "UI/SystemMission" prefab: the level mission (tiers as in the game's tables) on the main
     // tab; "win stages" and "complete daily missions" on the daily tab.
     static void AddMissionPrefab()
@@ -80,6 +35,7 @@ public class MissionTests : GameTest
             level.texhMeshnameMission = Child(level.gameObject, "Name").AddComponent<tk2dTextMesh>();
             level.SpriteGemAndCoin = Child(level.gameObject, "Icon").AddComponent<tk2dSprite>();
             level.buttonReceive = Button(level.gameObject, "Claim", level.gameObject, "OnclickReceive").gameObject;
+            level.buttonReceive.AddComponent<tk2dSprite>();
 
             foreach (int type in new[] { 1, 7 })
             {
@@ -90,6 +46,7 @@ public class MissionTests : GameTest
                 daily.texhMeshMission1 = Child(daily.gameObject, "Value").AddComponent<tk2dTextMesh>();
                 daily.nameMission = Child(daily.gameObject, "Name").AddComponent<tk2dTextMesh>();
                 daily.buttonReceive = Button(daily.gameObject, "Claim", daily.gameObject, type == 1 ? "OnclickReceive" : "OnclickreceiAll").gameObject;
+                daily.buttonReceive.AddComponent<tk2dSprite>();
             }
         });
     }
@@ -103,7 +60,7 @@ public class MissionTests : GameTest
         GameManager._hasNetwork = true;
         int[] dailyGoals = { 3, 5, 10, 2, 200, 5, 5 };
         dailyGoals.CopyTo(GameManager.MaxClipDaily, 0);
-        ShopController shop = MakeHub();
+        ShopController shop = OpenHub();
         tk2dUIItem missions = Button(shop.gameObject, "Missions", shop.gameObject, "OnclickMission");
         Engine.Step(1f / 60f);
         Assert.Equal(12, GameManager.MaxClip[1]);
@@ -125,7 +82,7 @@ public class MissionTests : GameTest
         Assert.Equal(-0.2f, level.clip.ClipRect.x, 3);
         Assert.Equal("Reach a new level III", level.texhMeshnameMission.text);
 
-        Assert.True(tk2dUIItem.FindWiredTo("OnclickDailyQuest").SimulateClick());
+        Tap("OnclickDailyQuest");
         Assert.Equal(7, GameManager.MaxClipDaily[7]);
         foreach (BonusMissionDaily daily in panel.GetComponentsInChildren<BonusMissionDaily>())
         {

@@ -20,11 +20,11 @@ public class PurchaseAndPetTests : GameTest
         gems = ShopScene.GemShop(menu);
         Engine.Build(() =>
         {
-            sets = ShopScene.Wire(new GameObject("SystemSet").AddComponent<SystemSetController>());
+            sets = Wire(new GameObject("SystemSet").AddComponent<SystemSetController>());
             for (int i = 0; i < 10; i++) ShopScene.Button(sets, "OnClickBuy", i);
             vip = new GameObject("SystemVIP").AddComponent<SystemVIP>();
             vip.btnBuy = ShopScene.Button(vip, "OnclickBuyVIP");
-            ShopScene.Wire(vip);
+            Wire(vip);
             pets = new GameObject("SystemPet").AddComponent<SystemPet>();
             pets.btnBuy = new GameObject[3];
             pets.btnUpgrade = new GameObject[3];
@@ -33,7 +33,7 @@ public class PurchaseAndPetTests : GameTest
                 pets.btnBuy[i] = ShopScene.Button(pets, "OnclickBuy", i);
                 pets.btnUpgrade[i] = ShopScene.Button(pets, "OnclickUprade", i);
             }
-            ShopScene.Wire(pets, 3);
+            Wire(pets, 3);
             InappController store = new GameObject("Inapp").AddComponent<InappController>();
             store._systemSetController = sets;
             store._systemVip = vip;

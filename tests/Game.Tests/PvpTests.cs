@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using ES2Types;
 using HedgehogTeam.EasyTouch;
 using Server;
@@ -25,11 +24,10 @@ public class PvpTests : GameTest
         GameManager.key_sound = 0;
         Engine.Build(() =>
         {
-            AudioController audio = Make<AudioController>();
-            audio.BGmusic = audio.gameObject.AddComponent<AudioSource>();
+            Audio();
             Make<AdsVideoController>();
         });
-        Engine.Resources["UI/Notifice"] = Engine.NewPrefab("Notifice", go => go.AddComponent<NotificeController>().textmesh = go.AddComponent<tk2dTextMesh>());
+        Engine.Resources["UI/Notifice"] = Prefab<NotificeController>();
     }
 
     public override void Dispose()
@@ -39,34 +37,9 @@ public class PvpTests : GameTest
         base.Dispose();
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        return Child(parent, name).AddComponent<T>();
-    }
-
     static void Call(Component target, string method, params object[] args)
     {
         target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
-    }
-
-    // Frames with short sleeps while the requests finish in the background.
-    static void Until(Func<bool> done, float seconds = 10f)
-    {
-        DateTime end = DateTime.Now.AddSeconds(seconds);
-        while (!done() && DateTime.Now < end)
-        {
-            Engine.Step(1f / 60f);
-            Thread.Sleep(5);
-        }
-        if (!done()) { foreach (string l in Engine.Logs) Console.WriteLine("LOG " + l); foreach (Exception e in Engine.Errors) Console.WriteLine("ERR " + e); }
-        Assert.True(done());
     }
 
     static string Notice()
@@ -95,16 +68,16 @@ public class PvpTests : GameTest
         {
             SystemPVP hub = go.AddComponent<SystemPVP>();
             hub.board = Child(go, "Board");
-            hub.textmeshPVP = Child<tk2dTextMesh>(go, "PvpText");
-            hub.textmeshArena = Child<tk2dTextMesh>(go, "ArenaText");
+            hub.textmeshPVP = Add<tk2dTextMesh>("PvpText", go);
+            hub.textmeshArena = Add<tk2dTextMesh>("ArenaText", go);
         });
         Engine.Resources["UI/NamePVP"] = Engine.NewPrefab("NamePVP", go =>
         {
             EnterNamePVP prompt = go.AddComponent<EnterNamePVP>();
             prompt.Board = Child(go, "Board");
-            prompt.texhMeshCode = Child<TextMesh>(go, "Code");
-            prompt.txtName = Child<tk2dTextMesh>(go, "Name");
-            prompt.textIP = Child<tk2dUITextInput>(go, "Input");
+            prompt.texhMeshCode = Add<TextMesh>("Code", go);
+            prompt.txtName = Add<tk2dTextMesh>("Name", go);
+            prompt.textIP = Add<tk2dUITextInput>("Input", go);
             prompt.textIP.inputLabel = prompt.txtName;
         });
         Engine.Resources["UI/PVP"] = Engine.NewPrefab("PVP");
@@ -112,7 +85,7 @@ public class PvpTests : GameTest
     }
 
     // The hub's PvP button: the player is past level 15.
-    static SystemPVP OpenHub()
+    static SystemPVP OpenPvpHub()
     {
         GameManager.lvPlayer = 20;
         GameObject shopObject = new GameObject("Shop");
@@ -140,7 +113,7 @@ public class PvpTests : GameTest
         DataController.ItemBags.Add(sword);
         DataController.ItemBags.Add(Gear(1, 3, new Info()));
         RegisterHub();
-        SystemPVP hub = OpenHub();
+        SystemPVP hub = OpenPvpHub();
         Until(() => UnityEngine.Object.FindObjectOfType<EnterNamePVP>() != null);
 
         TypeName("abc");
@@ -162,7 +135,7 @@ public class PvpTests : GameTest
 
         // An older version is sent to update; a banned player is stopped; the arena loads.
         server.Version = "2.0";
-        hub = OpenHub();
+        hub = OpenPvpHub();
         Until(() => GameManager.Myname == "Hero");
         Assert.Equal(3, GameManager.MaxClip[9]);
         Call(hub, "OnclickPVP");
@@ -171,7 +144,7 @@ public class PvpTests : GameTest
         List<PvpUser> players = server.Players();
         players[2].ban = 1;
         server.SavePlayers(players);
-        hub = OpenHub();
+        hub = OpenPvpHub();
         Until(() => SystemPVP.isBlock == 1);
         Call(hub, "OnclickPVP");
         Assert.Equal("Hack Detected!", MNPopup.Shown[1].Title);
@@ -182,13 +155,6 @@ public class PvpTests : GameTest
     }
 
     // ---- job 25: the ladder fight ----
-
-    static Sprite[] Sprites(string prefix, int count)
-    {
-        Sprite[] sprites = new Sprite[count];
-        for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = prefix + i };
-        return sprites;
-    }
 
     // A dressable fighter: a skeleton with weapon and clothes slots, and two wings.
     static GameObject Fighter(string name)
@@ -206,7 +172,7 @@ public class PvpTests : GameTest
             clothes.Sprite = Sprites("c", 170);
             clothes.slot = new[] { "s0", "s1", "s2", "s3", "s4", "s5", "s6", "s7", "s8", "s9" };
             clothes.Special = new[] { Child(go, "Wing0"), Child(go, "Wing1") };
-            foreach (GameObject wing in clothes.Special) Child<MeshRenderer>(wing, "Art");
+            foreach (GameObject wing in clothes.Special) Add<MeshRenderer>("Art", wing);
         });
     }
 
@@ -214,8 +180,8 @@ public class PvpTests : GameTest
     {
         GameObject go = new GameObject("PVP");
         PVPShopController ladder = go.AddComponent<PVPShopController>();
-        ladder.textMeshpowerPlayer = Child<tk2dTextMesh>(go, "Power");
-        ladder.textMeshrankPlayer = Child<tk2dTextMesh>(go, "Rank");
+        ladder.textMeshpowerPlayer = Add<tk2dTextMesh>("Power", go);
+        ladder.textMeshrankPlayer = Add<tk2dTextMesh>("Rank", go);
         ladder.Question = Child(go, "Question");
         ladder.Question.SetActive(false);
         ladder.character = new[] { Fighter("Default"), Fighter("Char1"), Fighter("Char2"), Fighter("Char3") };
@@ -233,13 +199,11 @@ public class PvpTests : GameTest
             GameObject board = Child(go, "Board" + i);
             ladder.BoardCharacter[i] = board.AddComponent<BoxCollider>();
             board.AddComponent<IndexController>().index = i;
-            tk2dUIItem button = board.AddComponent<tk2dUIItem>();
-            button.sendMessageTarget = go;
-            button.SendMessageOnClickMethodName = "OnclickGame";
-            ladder.textMeshPowerUse[i] = Child<tk2dTextMesh>(board, "Power");
-            ladder.textMeshRankUse[i] = Child<tk2dTextMesh>(board, "Rank");
-            ladder.textMeshNameuse[i] = Child<TextMesh>(board, "Name");
-            ladder.textMeshLevelUse[i] = Child<tk2dTextMesh>(board, "Level");
+            Button(board, go, "OnclickGame");
+            ladder.textMeshPowerUse[i] = Add<tk2dTextMesh>("Power", board);
+            ladder.textMeshRankUse[i] = Add<tk2dTextMesh>("Rank", board);
+            ladder.textMeshNameuse[i] = Add<TextMesh>("Name", board);
+            ladder.textMeshLevelUse[i] = Add<tk2dTextMesh>("Level", board);
             ladder.flag[i] = Child(board, "Flag");
             ladder.flag[i].AddComponent<FlagsController>();
             ladder.pointInstance[i] = Child(board, "Point").transform;
@@ -259,16 +223,8 @@ public class PvpTests : GameTest
     {
         go.tag = tag;
         go.transform.position = new Vector3(x, 0f, 0f);
-        go.AddComponent<Rigidbody2D>();
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1f, 2f);
-        box.offset = new Vector2(0f, 1f);
+        Body(go, new Vector2(1f, 2f));
         return go;
-    }
-
-    static GameObject Blood()
-    {
-        return Engine.NewPrefab("Blood", go => go.AddComponent<TextmeshBlood>().texhMeshblood = go.AddComponent<tk2dTextMesh>());
     }
 
     // The GamePVP scene: its UI first (its Start clears the target list), then the two fighters.
@@ -287,26 +243,23 @@ public class PvpTests : GameTest
         GameObject win = Child(ui, "Win");
         win.SetActive(false);
         WinPVP winPvp = win.AddComponent<WinPVP>();
-        Child<SkeletonAnimation>(win, "Art");
+        Add<SkeletonAnimation>("Art", win);
         winPvp.systemButton = Child(win, "Buttons");
         winPvp.systemButton.SetActive(false);
         winPvp.RankALL = Child(win, "Ranks");
         winPvp.RankALL.SetActive(false);
         winPvp.RankEnemy = Child(winPvp.RankALL, "Enemy");
         winPvp.RankPlayer = Child(winPvp.RankALL, "Player");
-        winPvp.textMeshRankEnemy = Child<tk2dTextMesh>(winPvp.RankEnemy, "Rank");
-        winPvp.textMeshLevelEnemy = Child<tk2dTextMesh>(winPvp.RankEnemy, "Level");
-        winPvp.textMeshnameEnemy = Child<TextMesh>(winPvp.RankEnemy, "Name");
-        winPvp.textMeshRankPlayer = Child<tk2dTextMesh>(winPvp.RankPlayer, "Rank");
-        winPvp.textMeshLevelPlayer = Child<tk2dTextMesh>(winPvp.RankPlayer, "Level");
-        winPvp.flagEnemy = Child<FlagsController>(winPvp.RankEnemy, "Flag").gameObject;
-        winPvp.flagPlayer = Child<FlagsController>(winPvp.RankPlayer, "Flag").gameObject;
+        winPvp.textMeshRankEnemy = Add<tk2dTextMesh>("Rank", winPvp.RankEnemy);
+        winPvp.textMeshLevelEnemy = Add<tk2dTextMesh>("Level", winPvp.RankEnemy);
+        winPvp.textMeshnameEnemy = Add<TextMesh>("Name", winPvp.RankEnemy);
+        winPvp.textMeshRankPlayer = Add<tk2dTextMesh>("Rank", winPvp.RankPlayer);
+        winPvp.textMeshLevelPlayer = Add<tk2dTextMesh>("Level", winPvp.RankPlayer);
+        winPvp.flagEnemy = Add<FlagsController>("Flag", winPvp.RankEnemy).gameObject;
+        winPvp.flagPlayer = Add<FlagsController>("Flag", winPvp.RankPlayer).gameObject;
         uipvp.systemWin = win;
 
-        GameObject ground = new GameObject("Ground");
-        ground.tag = "Platform";
-        ground.transform.position = new Vector3(0f, -1f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
+        Ground(0f, -1f, new Vector2(80f, 2f));
 
         GameObject player = Body(new GameObject("Player"), "PlayerPVP", 0f);
         PlayerPVPOffline hero = player.AddComponent<PlayerPVPOffline>();
@@ -316,17 +269,17 @@ public class PvpTests : GameTest
         hero.texhMeshNumberCountdown = new tk2dTextMesh[4];
         for (int i = 0; i < 4; i++)
         {
-            hero.Boxskill[i] = Child<tk2dSprite>(uipvp.systemJoytick, "Skill" + i).gameObject;
+            hero.Boxskill[i] = Add<tk2dSprite>("Skill" + i, uipvp.systemJoytick).gameObject;
             hero.Boxskill[i].AddComponent<BoxCollider>();
             hero.NumberCD[i] = Child(hero.Boxskill[i], "CD");
             hero.layerMaskBlack[i] = Child(hero.Boxskill[i], "Mask");
             hero.texhMeshNumberCountdown[i] = hero.NumberCD[i].AddComponent<tk2dTextMesh>();
         }
-        hero.HealthClipPlayer = Child<tk2dClippedSprite>(ui, "HeroHP");
+        hero.HealthClipPlayer = Add<tk2dClippedSprite>("HeroHP", ui);
         hero.HPBAR = hero.HealthClipPlayer.gameObject;
         foreach (string f in new[] { "CMR", "lightright", "lightleft", "lightThumb", "Shield", "_vip", "_effectSet" })
             typeof(PlayerPVPOffline).GetField(f).SetValue(hero, Child(player, f));
-        hero.systemBlood = Blood();
+        hero.systemBlood = TextPrefab("Blood");
         hero.LockSkill = Engine.NewPrefab("Lock");
         hero._prefabcombo = Engine.NewPrefab("Combo");
         hero.pointIntanceCombo = Child(ui, "Combo").transform;
@@ -342,7 +295,7 @@ public class PvpTests : GameTest
         enemy.player = player;
         enemy.barHealth = Child(rival, "Bar");
         enemy.clipHealthBar = enemy.barHealth.AddComponent<tk2dClippedSprite>();
-        enemy.systemBlood = Blood();
+        enemy.systemBlood = TextPrefab("Blood");
         enemy.Shield = Child(rival, "Shield");
         enemy._effectSet = Child(rival, "Set");
         enemy._UIPVP = ui;
@@ -466,14 +419,14 @@ public class PvpTests : GameTest
             top.Flag = new GameObject[10];
             for (int i = 0; i < 10; i++)
             {
-                top.textMeshPower[i] = Child<tk2dTextMesh>(go, "Power" + i);
-                top.textMeshnameTop[i] = Child<TextMesh>(go, "Name" + i);
-                top.Flag[i] = Child<FlagsController>(go, "Flag" + i).gameObject;
+                top.textMeshPower[i] = Add<tk2dTextMesh>("Power" + i, go);
+                top.textMeshnameTop[i] = Add<TextMesh>("Name" + i, go);
+                top.Flag[i] = Add<FlagsController>("Flag" + i, go).gameObject;
             }
-            top.MyFlag = Child<FlagsController>(go, "MyFlag").gameObject;
-            top.textmeshMyPower = Child<tk2dTextMesh>(go, "MyPower");
-            top.textMeshMyname = Child<TextMesh>(go, "MyName");
-            top.textmeshMyRank = Child<tk2dTextMesh>(go, "MyRank");
+            top.MyFlag = Add<FlagsController>("MyFlag", go).gameObject;
+            top.textmeshMyPower = Add<tk2dTextMesh>("MyPower", go);
+            top.textMeshMyname = Add<TextMesh>("MyName", go);
+            top.textmeshMyRank = Add<tk2dTextMesh>("MyRank", go);
         });
         GameManager.HpPlayer = 2000f;
         GameManager.DamagePlayer = 50;
@@ -515,13 +468,11 @@ public class PvpTests : GameTest
             RewardPVP reward = go.AddComponent<RewardPVP>();
             reward.btnRecevie = Child(go, "Receive");
             reward.btnRecevie.SetActive(false);
-            tk2dUIItem button = reward.btnRecevie.AddComponent<tk2dUIItem>();
-            button.sendMessageTarget = go;
-            button.SendMessageOnClickMethodName = "OnclickbtnReceive";
-            reward.spriteGem = Child<tk2dSprite>(go, "Icon");
-            reward.textMeshReward = Child<tk2dTextMesh>(go, "Reward");
-            reward.textMeshRank = Child<tk2dTextMesh>(go, "Rank");
-            reward.textMeshNoti = Child<tk2dTextMesh>(go, "Note");
+            Button(reward.btnRecevie, go, "OnclickbtnReceive");
+            reward.spriteGem = Add<tk2dSprite>("Icon", go);
+            reward.textMeshReward = Add<tk2dTextMesh>("Reward", go);
+            reward.textMeshRank = Add<tk2dTextMesh>("Rank", go);
+            reward.textMeshNoti = Add<tk2dTextMesh>("Note", go);
         });
         GameManager.totalGem = 10;
         PVPShopController ladder = OpenLadder();

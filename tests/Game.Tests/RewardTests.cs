@@ -5,38 +5,6 @@ using Xunit;
 
 public class RewardTests : GameTest
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
-    // A tk2d button under parent that sends method to target when tapped.
-    static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<BoxCollider>();
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
-    static void MakeAudio()
-    {
-        GameObject audio = new GameObject("Audio");
-        AudioController sounds = audio.AddComponent<AudioController>();
-        sounds.BGmusic = audio.AddComponent<AudioSource>();
-        sounds.buttonAll = sounds.win = sounds.error = new AudioClip();
-    }
-
-    static GameObject NoticePrefab()
-    {
-        return Engine.NewPrefab("Notifice", go =>
-            go.AddComponent<NotificeController>().textmesh = Child(go, "Text").AddComponent<tk2dTextMesh>());
-    }
-
     static string[] NoticeTexts()
     {
         return Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text).ToArray();
@@ -51,10 +19,10 @@ public class RewardTests : GameTest
         DailyRewards daily = null;
         Engine.Build(() =>
         {
-            MakeAudio();
+            Audio();
             daily = Make<DailyRewards>();
             daily.Board = Child(daily.gameObject, "Board");
-            daily.Notifice = NoticePrefab();
+            daily.Notifice = Prefab<NotificeController>();
             daily.btnGet = new GameObject[28];
             daily.received = new GameObject[28];
             for (int i = 0; i < 28; i++)
@@ -94,10 +62,10 @@ public class RewardTests : GameTest
         tk2dUITextInput input = null;
         Engine.Build(() =>
         {
-            MakeAudio();
+            Audio();
             panel = Make<Giftcode>();
             panel.Board = Child(panel.gameObject, "Board");
-            panel.Notifice = NoticePrefab();
+            panel.Notifice = Prefab<NotificeController>();
             panel.systemBonusGiftCode = Engine.NewPrefab("BonusGiftCode", go =>
             {
                 BonusGiftCode bonus = go.AddComponent<BonusGiftCode>();
@@ -144,7 +112,7 @@ public class RewardTests : GameTest
         SystemGift gift = null;
         Engine.Build(() =>
         {
-            MakeAudio();
+            Audio();
             Make<AdsVideoController>();
             gift = Make<SystemGift>();
             gift.Board = Child(gift.gameObject, "Board");
@@ -185,7 +153,7 @@ public class RewardTests : GameTest
         SystemWin win = null;
         Engine.Build(() =>
         {
-            MakeAudio();
+            Audio();
             Make<AdsVideoController>();
             win = Make<SystemWin>();
             win.currentstage = 12;

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,41 +7,12 @@ static class ShopScene
 {
     public static readonly Color Red = new Color(1f, 0f, 0f, 1f);
 
-    /// <summary>
-    /// Fills every unset scene reference of a script (objects, transforms, sprites, texts; arrays
-    /// get n) with a child object of its own, as the scene hands them over.
-    /// </summary>
-    public static T Wire<T>(T script, int n = 8) where T : Component
-    {
-        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (f.GetValue(script) != null || t.Assembly != typeof(GameObject).Assembly ||
-                (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
-            Array array = f.FieldType.IsArray ? Array.CreateInstance(t, n) : null;
-            for (int i = 0; i < (array == null ? 1 : n); i++)
-            {
-                GameObject go = new GameObject(f.Name + i);
-                go.transform.parent = script.transform;
-                object value = t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.AddComponent(t);
-                if (array == null) f.SetValue(script, value); else array.SetValue(value, i);
-            }
-            if (array != null) f.SetValue(script, array);
-        }
-        return script;
-    }
-
     /// <summary>A tk2d button wired to target.method, with its index, as the scene's buttons are.</summary>
     public static GameObject Button(Component target, string method, int index = 0)
     {
-        GameObject go = new GameObject(method + index);
-        go.transform.parent = target.transform;
-        go.AddComponent<BoxCollider>();
+        GameObject go = GameTest.Button(target.gameObject, method + index, target.gameObject, method).gameObject;
         go.AddComponent<tk2dSprite>();
         go.AddComponent<IndexController>().index = index;
-        tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target.gameObject;
-        item.SendMessageOnClickMethodName = method;
         return go;
     }
 
@@ -55,41 +25,16 @@ static class ShopScene
         throw new ArgumentException("no button " + method + " " + index);
     }
 
-    /// <summary>A prefab asset holding the script T, its references wired.</summary>
-    public static GameObject Prefab<T>(Action<T> setup = null) where T : Component
-    {
-        return Engine.NewPrefab(typeof(T).Name, go =>
-        {
-            T script = go.AddComponent<T>();
-            if (setup != null) setup(script);
-            Wire(script);
-        });
-    }
-
     /// <summary>
-    /// The menu hub (ShopController) with its audio and the ads kept from the first scene, for a
-    /// profile past the tutorial whose server day is already checked.
+    /// The menu hub (ShopController), for a profile past the tutorial whose server day is already
+    /// checked and whose starter jewel is given.
     /// </summary>
     public static ShopController Menu()
     {
         GameManager.Tutorial = 10;
         GameManager.countSetTime = 1;
         GameManager.JewelStart = 1;
-        ShopController shop = null;
-        Engine.Build(() => new GameObject("Ads").AddComponent<AdsVideoController>());
-        Engine.Step(0.02f);
-        Engine.Build(() =>
-        {
-            GameObject music = new GameObject("Audio");
-            music.tag = "Audio";
-            music.AddComponent<AudioSource>();
-            AudioController audio = Wire(new GameObject("AudioController").AddComponent<AudioController>());
-            audio.buttonAll = audio.error = new AudioClip();
-            shop = Wire(new GameObject("Shop").AddComponent<ShopController>());
-            shop.AudioClipClip = new[] { new AudioClip(), new AudioClip() };
-        });
-        Engine.Step(0.02f);
-        return shop;
+        return GameTest.OpenHub();
     }
 
     /// <summary>The gems panel (SystemGemCoin): five gem packs and five exchanges.</summary>
@@ -115,18 +60,18 @@ public class ShopTests : GameTest
     /// <summary>The refresh shop (SystemItemController): five slots, the refresh button, the item dialog.</summary>
     static SystemItemController RefreshShop(ShopController menu)
     {
-        GameObject card = ShopScene.Prefab<ItemRefresh>(c => ShopScene.Button(c, "OnclickMySeft"));
+        GameObject card = Prefab<ItemRefresh>(c => ShopScene.Button(c, "OnclickMySeft"));
         SystemItemController panel = null;
         Engine.Build(() =>
         {
-            ShopScene.Wire(new GameObject("Info").AddComponent<DialogInfomationItem>()).gameObject.tag = "Info";
+            Wire(new GameObject("Info").AddComponent<DialogInfomationItem>()).gameObject.tag = "Info";
             panel = new GameObject("SystemItem").AddComponent<SystemItemController>();
             panel.ShopCon = menu;
             panel.ItemRf = card;
             panel.btnBuy = new GameObject[5];
             for (int i = 0; i < 5; i++) panel.btnBuy[i] = ShopScene.Button(panel, "OnclickBuyItem", i);
             ShopScene.Button(panel, "Onclickrefresh");
-            ShopScene.Wire(panel, 5);
+            Wire(panel, 5);
         });
         Engine.Step(0.02f);
         return panel;
@@ -135,9 +80,9 @@ public class ShopTests : GameTest
     /// <summary>The chest panel (SystemChestController, tagged "Chest"): one and ten of each of six chests.</summary>
     static SystemChestController ChestShop(ShopController menu)
     {
-        GameObject item = ShopScene.Prefab<ItemBonus>();
-        GameObject jewel = ShopScene.Prefab<JewelBonus>();
-        GameObject bonus = ShopScene.Prefab<BonusChest>(b =>
+        GameObject item = Prefab<ItemBonus>();
+        GameObject jewel = Prefab<JewelBonus>();
+        GameObject bonus = Prefab<BonusChest>(b =>
         {
             b.ItemBonus = item;
             b.JewelBonus = jewel;
@@ -156,7 +101,7 @@ public class ShopTests : GameTest
                 ShopScene.Button(panel, "OnclickOpenOneChest", i);
                 ShopScene.Button(panel, "OnclickOpenTenChest", i);
             }
-            ShopScene.Wire(panel);
+            Wire(panel);
         });
         return panel;
     }

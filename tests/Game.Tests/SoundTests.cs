@@ -4,14 +4,6 @@ using Xunit;
 
 public class SoundTests : GameTest
 {
-    static tk2dUIItem Button(string name, GameObject target, string method)
-    {
-        tk2dUIItem item = new GameObject(name).AddComponent<tk2dUIItem>();
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
     static int EffectsPlaying()
     {
         return System.Array.FindAll(Object.FindObjectsOfType<AudioSource>(), s => s.name.StartsWith("Audio: ")).Length;
@@ -25,13 +17,12 @@ public class SoundTests : GameTest
         Engine.Scenes["GamePlay"] = () =>
         {
             Make<SaveGameController>();
-            audio = Make<AudioController>();
-            audio.BGmusic = audio.gameObject.AddComponent<AudioSource>();
+            audio = Audio();
             audio.BGmusic.clip = new AudioClip { name = "Theme", length = 90f };
             audio.buttonAll = new AudioClip { name = "Button", length = 0.5f };
             PauseGameController pause = Make<PauseGameController>("Pause");
-            pause.SoundOn = (soundOn = Button("SoundOn", pause.gameObject, "OnclickSoundOn")).gameObject;
-            pause.SoundOff = (soundOff = Button("SoundOff", pause.gameObject, "OnclickSoundOff")).gameObject;
+            pause.SoundOn = (soundOn = Button(new GameObject("SoundOn"), pause.gameObject, "OnclickSoundOn")).gameObject;
+            pause.SoundOff = (soundOff = Button(new GameObject("SoundOff"), pause.gameObject, "OnclickSoundOff")).gameObject;
         };
         Engine.LoadScene("GamePlay");
         Engine.Step(0.02f);
