@@ -6,16 +6,17 @@ using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 
-static class Scenes
+static partial class Scenes
 {
     public static void Register()
     {
-        Engine.SceneList.AddRange(new[] { "Menu", "LoadingShop", "Shop", "Loading", "LoadingGamePlay" });
+        Engine.SceneList.AddRange(new[] { "Menu", "LoadingShop", "Shop", "Loading", "LoadingGamePlay", "SelectMap", "GamePlay", "GamePVP", "GameArena" });
         Engine.Scenes["Menu"] = Menu;
         Engine.Scenes["LoadingShop"] = () => Loading(2);
         Engine.Scenes["Loading"] = () => Loading(0);
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
+        Heroes();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>

@@ -61,6 +61,19 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// A launch as the start makes it: the start's scenes, prefabs and skeletons registered, the
+    /// first scene's kept objects made (the saved profile and the catalogues loaded), then the scene.
+    /// </summary>
+    internal static void Launch(string scene)
+    {
+        Scenes.Register();
+        Engine.Build(Scenes.Persistent);
+        Engine.Step(1f / 60f);
+        Engine.LoadScene(scene);
+        Engine.Step(1f / 60f);
+    }
+
+    /// <summary>
     /// A DataController fed the shipped catalogues, as the first scene hands them to it.
     /// </summary>
     protected static DataController LoadCatalogues()
