@@ -27,6 +27,7 @@ static class Program
         Server.GameServer server = new Server.GameServer(Path.Combine(data, "server"), Application.version);
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(server.ProxyUrl);
         Console.WriteLine("[start] server " + server.Url + ", profile in " + Path.Combine(data, "profile"));
         try
         {

@@ -1,4 +1,5 @@
-// Stand-in for the game's web server (PvPBattle.php, ES2_Fix.php, ES2PVP.php, the country look-up): an HttpListener on 127.0.0.1 keeping its data as JSON files in a folder.
+// Stand-in for the game's web server (PvPBattle.php, ES2_Fix.php, ES2PVP.php, the country look-up): an HttpListener on 127.0.0.1 keeping its data as JSON files in a folder;
+// beside it, an HTTP proxy on 127.0.0.1 that answers the connection check's page (http://google.com/) with a page of its own and refuses every other request.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,8 @@ namespace Server
     {
         HttpListener listener;
         Task loop;
+        TcpListener proxy;
+        Task proxyLoop;
         readonly object gate = new object();
 
         /// <summary>The folder that holds the server's data files.</summary>
@@ -34,6 +37,8 @@ namespace Server
         public int Port { get; private set; }
         /// <summary>The base address, e.g. http://127.0.0.1:5080 (what GAME_SERVER is set to).</summary>
         public string Url { get { return "http://127.0.0.1:" + Port; } }
+        /// <summary>The proxy's address (what the host sets as WebRequest's proxy), once started.</summary>
+        public string ProxyUrl { get; private set; }
         /// <summary>The server's clock (local time); the server day, daily turns and the rank reward follow it.</summary>
         public Func<DateTime> Clock { get; set; } = () => DateTime.Now;
         /// <summary>The hour of the server day from which the daily rank reward can be claimed ("after 21:00").</summary>
@@ -79,6 +84,10 @@ namespace Server
                 break;
             }
             loop = Task.Run(Serve);
+            proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            ProxyUrl = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
+            proxyLoop = Task.Run(ServeProxy);
         }
 
         public void Stop()
@@ -90,6 +99,8 @@ namespace Server
             l.Close();
             try { loop?.Wait(5000); } catch (AggregateException) { }
             loop = null;
+            proxy.Stop();
+            try { proxyLoop.Wait(5000); } catch (AggregateException) { }
         }
 
         public void Dispose() { Stop(); }
@@ -121,6 +132,38 @@ namespace Server
                 catch (Exception e)
                 {
                     try { Send(ctx, 500, "text/plain", "server error: " + e.Message); } catch (Exception) { }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The proxy: a GET of http://google.com/ (the connection check's page) is answered with a
+        /// plain page that names schema.org/WebPage; any other request gets 502, as no site is reached.
+        /// </summary>
+        async Task ServeProxy()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = await proxy.AcceptTcpClientAsync().ConfigureAwait(false); }
+                catch (Exception) { break; }
+                using (client)
+                {
+                    try
+                    {
+                        NetworkStream stream = client.GetStream();
+                        StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                        string[] request = (reader.ReadLine() ?? "").Split(' ');
+                        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                        Uri uri;
+                        bool page = request.Length == 3 && request[0] == "GET" && Uri.TryCreate(request[1], UriKind.Absolute, out uri)
+                            && uri.Scheme == "http" && uri.Host == "google.com" && uri.AbsolutePath == "/" && uri.Query == "";
+                        string body = page ? "<!doctype html><html itemscope itemtype=\"http://schema.org/WebPage\"><title>Stand-in page</title></html>" : "no site is reached from here";
+                        byte[] data = Encoding.UTF8.GetBytes((page ? "HTTP/1.1 200 OK" : "HTTP/1.1 502 Bad Gateway") + "\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: "
+                            + Encoding.UTF8.GetByteCount(body) + "\r\nConnection: close\r\n\r\n" + body);
+                        stream.Write(data, 0, data.Length);
+                    }
+                    catch (IOException) { }
                 }
             }
         }
