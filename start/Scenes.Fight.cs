@@ -184,6 +184,13 @@ static partial class Scenes
         GameObject ground = new GameObject("Ground") { tag = "Platform" };
         ground.transform.position = new Vector3(6f, -3.5f, 0f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
+        // The ends of the stage, beyond the hero's reach (-12 to 25.5).
+        foreach (float x in new[] { -14f, 27.5f })
+        {
+            GameObject wall = new GameObject("Wall");
+            wall.transform.position = new Vector3(x, 5f, 0f);
+            wall.AddComponent<BoxCollider2D>().size = new Vector2(2f, 20f);
+        }
         GameObject hand = Prefab<TutorialController>("OnclickhandTutorial", h =>
         {
             h._box = h.gameObject.AddComponent<BoxCollider>();

@@ -378,13 +378,15 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in list) if (Runnable(mb) && mb.started) Call(mb, "FixedUpdate");
                 Physics2D.Simulate(Time.deltaTime);
                 foreach (MonoBehaviour mb in list) if (Runnable(mb)) { StartIfNeeded(mb); Call(mb, "Update"); }
-                RunCoroutines(false);
-                RunTimers();
+                // The plug-ins' own Updates (skeletons, sprite animators, tweens, the network) run
+                // with the scripts' Updates, before coroutines and Invoke timers, as in Unity.
                 if (Ticked != null)
                     foreach (Action a in Ticked.GetInvocationList())
                     {
                         try { a(); } catch (Exception ex) { ReportException(ex); }
                     }
+                RunCoroutines(false);
+                RunTimers();
                 list = behaviours.ToArray();
                 foreach (MonoBehaviour mb in list) if (Runnable(mb) && mb.started) Call(mb, "LateUpdate");
                 RunCoroutines(true);

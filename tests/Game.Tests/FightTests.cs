@@ -2,10 +2,6 @@ using System;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using HedgehogTeam.EasyTouch;
-using PathologicalGames;
-using Spine;
-using Spine.Unity;
-using Spine.Unity.Modules;
 using UnityEngine;
 using Xunit;
 using Random = UnityEngine.Random;
@@ -14,214 +10,20 @@ public class FightTests : GameTest
 {
     InstanceEnemyController instance;
     PlayerController hero;
-    GameObject attackButton;
+    readonly bool[] cooled = new bool[4]; // the skill buttons seen cooling down
+    int skill; // the next skill the player taps
 
-    static void RegisterPrefabs()
-    {
-        GameObject text = TextPrefab("Number");
-        GameObject coin = Engine.NewPrefab("Coin", go =>
-        {
-            go.tag = "Coin";
-            Body(go, new Vector2(0.3f, 0.3f), true);
-            go.AddComponent<CoinGamePlay>().tMCoin = text;
-        });
-        GameObject item = Engine.NewPrefab("ItemDrop", go =>
-        {
-            go.tag = "Item";
-            Body(go, new Vector2(0.5f, 0.5f), true);
-            ItemDropController drop = go.AddComponent<ItemDropController>();
-            drop.spriteItemDrop = Add<tk2dSprite>("Icon", go);
-            drop.spriteLight = Add<tk2dSprite>("Light", go);
-            drop.nameItemDrop = Add<tk2dTextMesh>("Name", go);
-        });
-        GameObject jewel = Engine.NewPrefab("JewelDrop", go =>
-        {
-            go.tag = "Jewel";
-            Body(go, new Vector2(0.5f, 0.5f), true);
-            JewelDropController drop = go.AddComponent<JewelDropController>();
-            drop.spriteItem = Add<tk2dSprite>("Icon", go);
-            drop.texhMeshName = Add<tk2dTextMesh>("Name", go);
-        });
-        // Monsters 0-4 fight stage 0; boss 24 is the first big boss (stage 200).
-        foreach (int type in new[] { 0, 1, 2, 3, 4, 24 })
-        {
-            Engine.Resources["Enemy/" + type] = Engine.NewPrefab("Enemy" + type, go =>
-            {
-                go.tag = type < 24 ? "Enemy" : "Boss";
-                go.AddComponent<SkeletonAnimation>();
-                Body(go, new Vector2(1f, 2f));
-                go.AddComponent<SkeletonRagdoll2D>();
-                go.AddComponent<ExplosionRagdoll2D>();
-                GameObject bar = Obj("HealthBar", go);
-                if (type < 24)
-                {
-                    EnemyController enemy = go.AddComponent<EnemyController>();
-                    enemy.typeOfEnemy = type;
-                    enemy.speed = 1.5f;
-                    enemy.distanceAttack = 1.8f;
-                    enemy.distanceAttackNone = 2.5f;
-                    enemy.barHealth = bar;
-                    enemy.clipHealthBar = bar.AddComponent<tk2dClippedSprite>();
-                    enemy.blood = Engine.NewPrefab("Blood");
-                    enemy.systemBlood = text;
-                    enemy.coin = coin;
-                    enemy.ItemDrop = item;
-                    enemy.Jewels = jewel;
-                }
-                else
-                {
-                    BossController boss = go.AddComponent<BossController>();
-                    boss.typeOfBoss = type;
-                    boss.speed = 1f;
-                    boss.barHealth = bar;
-                    boss.healthClipBoss = bar.AddComponent<tk2dClippedSprite>();
-                    boss.blood = Engine.NewPrefab("Blood");
-                    boss.systemBlood = text;
-                    boss.coin = coin;
-                    boss.ItemDrop = item;
-                    boss.Jewels = jewel;
-                }
-            });
-        }
-        Engine.Resources["Player/0"] = Engine.NewPrefab("Hero0", go =>
-        {
-            go.AddComponent<SkeletonAnimation>();
-            go.AddComponent<ExplosionRagdoll2D>();
-        });
-    }
-
-    // The scene objects of GamePlay that the fight's scripts use, wired as the scene wires them.
-    void BuildGamePlay()
-    {
-        GameObject text = TextPrefab("Number");
-        Ground(6f, -3.5f, new Vector2(80f, 2f));
-
-        GameObject joystick = Obj("Joystick");
-        attackButton = Obj("BtnAttack", joystick);
-        GameObject game = Obj("InstanceEnemy");
-        game.tag = "InstanceEnemy";
-        game.AddComponent<SpawnPool>();
-        instance = game.AddComponent<InstanceEnemyController>();
-        instance.systemJoytick = joystick;
-        instance.Huong = Obj("Huong");
-        instance.systemExp = text;
-        instance.posInstanceBG = Obj("BG").transform;
-        instance.btnMenu = Obj("BtnMenu");
-        instance.btnPause = Obj("BtnPause");
-        Button(instance.btnPause, game, "OnclickPause");
-        instance.ExpOfPlayer = Add<tk2dClippedSprite>("Exp");
-        instance.ExpOfPlayer.ClipRect = new Rect(-1f, 0f, 1f, 1f); // empty
-        instance.textMeshStage = Add<tk2dTextMesh>("Stage");
-        instance.textMeshWave = Add<tk2dTextMesh>("Wave");
-        instance.pointIntanceNotifice = Obj("NoticePoint").transform;
-        instance.Notifice = Engine.NewPrefab("Notice");
-        instance.AudioClipClip = new[] { AudioClip.Create("Music1", 44100, 1, 44100, false), AudioClip.Create("Music2", 44100, 1, 44100, false) };
-        instance.BGMusic_GamePlay = game.AddComponent<AudioSource>();
-
-        GameObject pause = Obj("SystemPause", null, false);
-        PauseGameController pauseController = pause.AddComponent<PauseGameController>();
-        pauseController.SoundOn = Obj("SoundOn", pause);
-        pauseController.SoundOff = Obj("SoundOff", pause);
-        Button(pause, "BtnContinue", pause, "OnclickContinue");
-        instance.systemPause = pause;
-
-        GameObject win = Obj("SystemWin", null, false);
-        SystemWin systemWin = win.AddComponent<SystemWin>();
-        Add<SkeletonAnimation>("WinArt", win);
-        systemWin.systemButton = Obj("Buttons", win, false);
-        systemWin.btnNext = Obj("BtnNext", systemWin.systemButton);
-        systemWin.btnVideo = Obj("BtnVideo", systemWin.systemButton);
-        systemWin.Bonus = Obj("Bonus", win, false);
-        systemWin.texhMeshBonusCoin = Add<tk2dTextMesh>("Coin", systemWin.Bonus);
-        systemWin.texhMeshBonusGem = Add<tk2dTextMesh>("Gem", systemWin.Bonus);
-        systemWin.ItemDropShow = Obj("Drops", win, false);
-        InstanceItemDrop drops = systemWin.ItemDropShow.AddComponent<InstanceItemDrop>();
-        drops.ItemDropShow = Engine.NewPrefab("ItemShow", go =>
-        {
-            ItemDropShow show = go.AddComponent<ItemDropShow>();
-            show.spriteItem = go.AddComponent<tk2dSprite>();
-            show.spriteLight = Add<tk2dSprite>("Light", go);
-            show.spriteBorderBox = Add<tk2dSprite>("Border", go);
-            show.spriteBgBox = Add<tk2dSprite>("Bg", go);
-            show.EffPurple = Obj("Purple", go);
-            show.EffYellow = Obj("Yellow", go);
-        });
-        drops.JewelDropShow = Engine.NewPrefab("JewelShow", go => go.AddComponent<JewelDropShow>().spriteJewel = go.AddComponent<tk2dSprite>());
-        drops.coinDrop = Engine.NewPrefab("CoinShow", go => go.AddComponent<CoinDropShow>().textMeshCoin = go.AddComponent<tk2dTextMesh>());
-        instance.systemWin = win;
-
-        GameObject lose = Obj("SystemLose", null, false);
-        SystemLose systemLose = lose.AddComponent<SystemLose>();
-        Add<SkeletonAnimation>("LoseArt", lose);
-        systemLose.systemButton = Obj("Buttons", lose, false);
-        systemLose.Bonus = Obj("Bonus", lose, false);
-        systemLose.ItemDropShow = Obj("Drops", lose, false);
-        instance.systemLose = lose;
-
-        GameObject player = Obj("Player");
-        player.tag = "Player";
-        Body(player, new Vector2(1f, 2f));
-        player.transform.position = new Vector3(0f, -2.5f, 0f);
-        hero = player.AddComponent<PlayerController>();
-        SkillBoxes(joystick, out hero.Boxskill, out hero.layerMaskBlack, out hero.NumberCD, out hero.texhMeshNumberCountdown);
-        hero.HealthClipPlayer = Add<tk2dClippedSprite>("HP");
-        hero.HPBAR = hero.HealthClipPlayer.gameObject;
-        hero.CMR = Obj("Camera");
-        hero.CMR.AddComponent<CameraFollow>().Player = player;
-        hero.lightright = Obj("LightRight", joystick);
-        hero.lightleft = Obj("LightLeft", joystick);
-        hero.lightThumb = Obj("LightThumb", joystick);
-        hero.systemBlood = text;
-        hero.Instan = game;
-        hero.LockSkill = Engine.NewPrefab("Lock");
-        hero.EffOfLevelUp = Engine.NewPrefab("LevelUp");
-        hero.btnAtk = attackButton;
-        hero._prefabcombo = Engine.NewPrefab("Combo");
-        hero.pointIntanceCombo = Obj("ComboPoint").transform;
-        hero._vip = Obj("Vip", player);
-        hero._effectSet = Obj("SetEffect", player);
-        hero.Shield = Obj("Shield", player, false);
-        hero.systemJoytick = joystick;
-        attackButton.AddComponent<BtnAttackController>().Player = player;
-        instance.Player = player;
-
-        // Pets 0 and 1 fly along with the hero; pet 2 fights.
-        instance.pets = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            instance.pets[i] = Obj("Pet" + i, null, false);
-            instance.pets[i].transform.position = new Vector3(-10f, -2.5f, 0f);
-            instance.pets[i].AddComponent<SkeletonAnimation>();
-            if (i == 2) instance.pets[i].AddComponent<PetAttack>();
-            else
-            {
-                PetBuff buff = instance.pets[i].AddComponent<PetBuff>();
-                buff.Player = player;
-                buff.speed = 4f;
-                buff.distanceCanFly = 3f;
-                buff.distancefly = 1f;
-                buff.timeMin = 1f;
-                buff.timeMax = 2f;
-            }
-        }
-    }
-
-    // A profile past the tutorial with its stats as the Shop computed them, the objects kept from
-    // the earlier scenes, then the GamePlay scene loaded at the stage.
+    // A profile past the tutorial with its stats as the Shop computed them and the stage the map
+    // chose, then the GamePlay scene loaded through the start.
     void StartStage(int stage, int damage, float health = 1000f)
     {
         GameManager.Tutorial = 10;
         GameManager.stage = stage;
         GameManager.DamagePlayer = damage;
         GameManager.HpPlayer = health;
-        LoadCatalogues();
-        KeptFromEarlierScenes();
-        RegisterPrefabs();
-        Spine.AnimationState.SetDuration("attack", 0.5f);
-        Spine.AnimationState.AddKeyframeEvent("attack", 0.2f, "attack");
-        Engine.Scenes["GamePlay"] = BuildGamePlay;
-        Engine.LoadScene("GamePlay");
-        Engine.Step(1f / 60f);
+        Launch("GamePlay");
+        instance = UnityEngine.Object.FindObjectOfType<InstanceEnemyController>();
+        hero = UnityEngine.Object.FindObjectOfType<PlayerController>();
     }
 
     // The nearest enemy still alive, or else a coin lying on the ground.
@@ -245,7 +47,7 @@ public class FightTests : GameTest
 
     // The player's hands on the pad: walk to the nearest enemy, face it and tap attack (or walk
     // over the coins), until done.
-    bool Fight(Func<bool> done, float maxSeconds)
+    bool Fight(Func<bool> done, float maxSeconds, bool skills = false)
     {
         for (int frame = 0; frame < maxSeconds * 60; frame++)
         {
@@ -258,11 +60,17 @@ public class FightTests : GameTest
                 if (Mathf.Abs(dx) < 1.5f && !target.CompareTag("Coin"))
                 {
                     hero.OnStopPlayer();
-                    if (frame % 10 == 0) EasyTouch.RaiseTouchDown(attackButton, Vector2.zero);
+                    // With skills: a second of blows, then the next skill, in turn (a button takes
+                    // the tap only when ready: its collider is off while locked or cooling down).
+                    bool casting = skills && frame % 120 >= 60;
+                    if (frame % 10 == 0 && !casting) EasyTouch.RaiseTouchDown(hero.btnAtk, Vector2.zero);
+                    if (frame % 10 == 0 && casting) hero.Boxskill[1 + skill].GetComponent<tk2dUIItem>().SimulateClick();
                 }
             }
             else hero.OnStopPlayer();
             Engine.Step(1f / 60f);
+            for (int i = 0; i < 4; i++) cooled[i] |= hero.layerMaskBlack[i].activeSelf;
+            if (!hero.Boxskill[1 + skill].GetComponent<Collider>().enabled) skill = (skill + 1) % 3;
         }
         return done();
     }
@@ -324,8 +132,6 @@ public class FightTests : GameTest
     public void EnemyHitsKillTheHeroAndTheLoseScreenSavesWithNothingUnlocked()
     {
         Random.InitState(2);
-        Spine.AnimationState.AddKeyframeEvent("attack1", 0.3f, "hit");
-        Spine.AnimationState.AddKeyframeEvent("attack3", 0.3f, "hit");
         StartStage(0, 60, 100f); // stage 0 monsters hit for 20-24
         Assert.True(Engine.RunUntil(() => instance.systemLose.activeSelf, 60f));
         Assert.True(hero.HealthMaxPlayer <= 0);
@@ -364,7 +170,6 @@ public class FightTests : GameTest
     public void ABigBossStageIsNumberedFromStage200AndItsKillPaysTheBossTable()
     {
         Random.InitState(1);
-        Spine.AnimationState.AddKeyframeEvent("attack1", 0.3f, "hit");
         GameManager.lvPlayer = 90; // no more levels, so no refill
         StartStage(200, 500, 20000f);
         Assert.Equal("Boss -1", instance.textMeshStage.text);
@@ -385,13 +190,59 @@ public class FightTests : GameTest
     public void PetsJoinByTheirLevelsAndTheFighterPetKills()
     {
         Random.InitState(4);
-        Spine.AnimationState.AddKeyframeEvent("attack1", 0.3f, "hit");
         GameManager.levelPets[0] = 1;
         GameManager.levelPets[2] = 2;
         StartStage(0, 60);
         Assert.Equal(new[] { true, false, true }, instance.pets.Select(p => p.activeSelf).ToArray());
         Assert.True(Engine.RunUntil(() => GameManager.MaxClip[0] > 0, 30f)); // 1000 + 60 * 25% strikes
         Assert.InRange(instance.pets[0].transform.position.x, -4f, 4f);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    [InlineData(7)]
+    [InlineData(8)]
+    [InlineData(9)]
+    [InlineData(10)]
+    [InlineData(11)]
+    [InlineData(12)]
+    public void EveryWeaponClearsAStageWithItsCombosAndSkills(int weapon)
+    {
+        Random.InitState(weapon);
+        GameManager.idWeapon = weapon;
+        GameManager.colorWeapon = 3; // every skill unlocked
+        StartStage(0, 60, 5000f);
+        Assert.True(Fight(() => instance.systemWin.activeSelf, 120f, true));
+        // Weapon 0 keeps its third skill locked whatever its colour.
+        Assert.Equal(new[] { true, true, weapon != 0 }, cooled.Skip(1).ToArray());
+        Assert.Equal(9, GameManager.MaxClip[0]);
+        Assert.Equal(1, (int)GameManager.key_stage);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Theory]
+    [InlineData(9)]   // chapter 1's boss, 24
+    [InlineData(59)]  // boss 29, the witch
+    [InlineData(69)]  // boss 30
+    [InlineData(99)]  // boss 33, the dragon
+    [InlineData(139)] // boss 37
+    [InlineData(199)] // boss 38, with monsters 19-23
+    [InlineData(209)] // big boss 9: the dragon again
+    [InlineData(214)] // big boss 14: boss 38
+    public void EveryBossStageIsFoughtToTheBossesDeath(int stage)
+    {
+        Random.InitState(stage);
+        GameManager.lvPlayer = 90;
+        StartStage(stage, 100000000, 1e12f);
+        Assert.True(Fight(() => instance.systemWin.activeSelf, 240f));
+        Assert.Equal(1, GameManager.MaxClip[2]);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -9,43 +9,47 @@ public class SoundTests : GameTest
         return System.Array.FindAll(Object.FindObjectsOfType<AudioSource>(), s => s.name.StartsWith("Audio: ")).Length;
     }
 
+    // Back to the fight until the clicks have faded, then the pause button (which clicks) again.
+    static void Repause()
+    {
+        Tap("OnclickContinue");
+        Engine.Run(0.2f);
+        Tap("OnclickPause");
+    }
+
     [Fact]
     public void TheSoundButtonsSwitchKeySoundTheSourcesFollowAndTheSettingIsSaved()
     {
-        AudioController audio = null;
-        tk2dUIItem soundOn = null, soundOff = null;
-        Engine.Scenes["GamePlay"] = () =>
-        {
-            Make<SaveGameController>();
-            audio = Audio();
-            audio.BGmusic.clip = new AudioClip { name = "Theme", length = 90f };
-            audio.buttonAll = new AudioClip { name = "Button", length = 0.5f };
-            PauseGameController pause = Make<PauseGameController>("Pause");
-            pause.SoundOn = (soundOn = Button(new GameObject("SoundOn"), pause.gameObject, "OnclickSoundOn")).gameObject;
-            pause.SoundOff = (soundOff = Button(new GameObject("SoundOff"), pause.gameObject, "OnclickSoundOff")).gameObject;
-        };
-        Engine.LoadScene("GamePlay");
+        GameManager.Tutorial = 10;
+        Launch("GamePlay");
+        InstanceEnemyController game = Object.FindObjectOfType<InstanceEnemyController>();
+        AudioController audio = AudioController.Instance;
+        Tap("OnclickPause");
         Engine.Step(0.02f);
-        Assert.True(soundOn.gameObject.activeSelf && !soundOff.gameObject.activeSelf);
-        Assert.True(audio.BGmusic.isPlaying && !audio.BGmusic.mute);
+        PauseGameController pause = game.systemPause.GetComponent<PauseGameController>();
+        Assert.True(pause.SoundOn.activeSelf && !pause.SoundOff.activeSelf);
+        // The stage plays its own music; the menu's stays silent.
+        Assert.True(game.BGMusic_GamePlay.isPlaying && !game.BGMusic_GamePlay.mute);
+        Assert.True(audio.BGmusic.mute);
 
-        Assert.True(soundOn.SimulateClick());
+        Tap("OnclickSoundOn");
         Engine.Step(0.02f);
         Assert.Equal(0, GameManager.key_sound);
-        Assert.True(!soundOn.gameObject.activeSelf && soundOff.gameObject.activeSelf);
-        Assert.True(audio.BGmusic.mute);
-        audio.SoundbuttonAll();
+        Assert.True(!pause.SoundOn.activeSelf && pause.SoundOff.activeSelf);
+        Assert.True(game.BGMusic_GamePlay.mute);
+        Repause();
         Assert.Equal(0, EffectsPlaying());
         Engine.SendApplicationPause(true);
         Assert.Equal(0, ES2.Load<int>("key_sound"));
 
-        Assert.True(soundOff.SimulateClick());
+        Tap("OnclickSoundOff");
         Engine.Step(0.02f);
         Assert.Equal(1, GameManager.key_sound);
-        Assert.False(audio.BGmusic.mute);
-        audio.SoundbuttonAll();
-        AudioSource effect = System.Array.Find(Object.FindObjectsOfType<AudioSource>(), s => s.name == "Audio: Button");
+        Assert.False(game.BGMusic_GamePlay.mute);
+        Repause();
+        AudioSource effect = System.Array.Find(Object.FindObjectsOfType<AudioSource>(), s => s.name == "Audio: " + audio.buttonAll.name);
         Assert.Same(audio.buttonAll, effect.LastOneShot);
+        Tap("OnclickContinue");
         Engine.Run(0.6f);
         Assert.Equal(0, EffectsPlaying());
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
