@@ -211,7 +211,9 @@ static partial class Scenes
         instance.Notifice = Prefab<NotificeController>();
         instance.btnPause = Button(instance, "OnclickPause");
 
+        // The joystick (hidden through the tutorial's first steps), and the buttons beside it.
         GameObject pad = Blank("Joystick", null);
+        GameObject buttons = Blank("Buttons", null);
         instance.systemJoytick = pad;
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.transform.position = new Vector3(0f, -2.5f, 0f);
@@ -219,7 +221,7 @@ static partial class Scenes
         PlayerController hero = player.AddComponent<PlayerController>();
         hero.systemJoytick = pad;
         hero.btnAtk = Blank("BtnAttack", null);
-        hero.btnAtk.transform.parent = pad.transform;
+        hero.btnAtk.transform.parent = buttons.transform;
         hero.btnAtk.AddComponent<BtnAttackController>().Player = player;
         string[] skills = { "OnclickJump", "OnclickSkill1", "OnclickSkill2", "OnclickSkill3" };
         hero.Boxskill = new GameObject[4];
@@ -229,7 +231,7 @@ static partial class Scenes
         for (int i = 0; i < 4; i++)
         {
             hero.Boxskill[i] = Button(hero, skills[i]);
-            hero.Boxskill[i].transform.parent = pad.transform;
+            hero.Boxskill[i].transform.parent = buttons.transform;
             hero.layerMaskBlack[i] = Blank("Mask", null, false);
             hero.layerMaskBlack[i].transform.parent = hero.Boxskill[i].transform;
             hero.NumberCD[i] = Blank("Countdown", null, false);
