@@ -95,6 +95,12 @@ static partial class Scenes
             Fill(go.AddComponent<JewelDropController>());
         });
         GameObject blood = Engine.NewPrefab("Blood");
+        GameObject[] bullets =
+        {
+            Bullet("BulletWitch", 10, 0.5f), Bullet("UltiWitch", 12, 1.5f), Bullet("UltiTree", 14, 1.5f), Bullet("BulletSatan", 13, 0.5f),
+            Bullet("UltiSatan", 15, 0.8f), Bullet("BulletTroll", 11, 0.5f), Bullet("BulletWitch1", 20, 0.5f), Bullet("SkillWitch", 21, 1f),
+            Bullet("BulletBoss9", 20, 0.6f), Bullet("SkillBoss7", 22, 1.5f), Bullet("SkillBoss72", 23, 1f)
+        };
 
         // Monsters 0-23 (ranged ones keep their distance), bosses 24-38 (33 the dragon, 37 and 38
         // the last ones, with their spell skeleton).
@@ -126,12 +132,12 @@ static partial class Scenes
                     enemy.coin = coin;
                     enemy.ItemDrop = item;
                     enemy.Jewels = jewel;
-                    enemy.bulletOFWitch = Bullet("BulletWitch", 10, 0.5f);
-                    enemy.ultiOFWitch = Bullet("UltiWitch", 12, 1.5f);
-                    enemy.ultiOFTree = Bullet("UltiTree", 14, 1.5f);
-                    enemy.BulletOfSatan1 = Bullet("BulletSatan", 13, 0.5f);
-                    enemy.ultiOfSatan = Bullet("UltiSatan", 15, 0.8f);
-                    enemy.bulletofTroll = Bullet("BulletTroll", 11, 0.5f);
+                    enemy.bulletOFWitch = bullets[0];
+                    enemy.ultiOFWitch = bullets[1];
+                    enemy.ultiOFTree = bullets[2];
+                    enemy.BulletOfSatan1 = bullets[3];
+                    enemy.ultiOfSatan = bullets[4];
+                    enemy.bulletofTroll = bullets[5];
                     Fill(enemy);
                 }
                 else
@@ -146,11 +152,11 @@ static partial class Scenes
                     boss.coin = coin;
                     boss.ItemDrop = item;
                     boss.Jewels = jewel;
-                    boss.bulletWitch1 = Bullet("BulletWitch1", 20, 0.5f);
-                    boss.skillWitch = Bullet("SkillWitch", 21, 1f);
-                    boss.bulletBoss9 = Bullet("BulletBoss9", 20, 0.6f);
-                    boss.skillBoss7 = Bullet("SkillBoss7", 22, 1.5f);
-                    boss.skillBoss72 = Bullet("SkillBoss72", 23, 1f);
+                    boss.bulletWitch1 = bullets[6];
+                    boss.skillWitch = bullets[7];
+                    boss.bulletBoss9 = bullets[8];
+                    boss.skillBoss7 = bullets[9];
+                    boss.skillBoss72 = bullets[10];
                     GameObject spell = Blank("AnimBullet", boss);
                     boss.AnimBullet = spell.AddComponent<SkeletonAnimation>();
                     spell.AddComponent<AnimBulletBoss>();

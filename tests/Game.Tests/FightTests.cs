@@ -22,6 +22,11 @@ public class FightTests : GameTest
         GameManager.DamagePlayer = damage;
         GameManager.HpPlayer = health;
         Launch("GamePlay");
+        Found();
+    }
+
+    void Found()
+    {
         instance = UnityEngine.Object.FindObjectOfType<InstanceEnemyController>();
         hero = UnityEngine.Object.FindObjectOfType<PlayerController>();
     }
@@ -142,6 +147,29 @@ public class FightTests : GameTest
         Assert.Equal(new[] { 0, 0 }, new[] { (int)GameManager.stage, (int)GameManager.key_stage });
         Assert.Equal(-1, ES2.Load<int[]>("idBonusMap")[0]);
         Assert.True(ObscuredPrefs.HasKey("totalCoin"));
+
+        // Replay loads the same stage again, and the fight starts over.
+        Tap("OnclickRePlay");
+        Engine.Run(0.1f);
+        Found();
+        Assert.Equal("Stage 1-1", instance.textMeshStage.text);
+        Assert.False(GameManager.Stop);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void NextAfterAWinPlaysTheStageAfterTheOneWon()
+    {
+        Random.InitState(7);
+        StartStage(12, 1000, 100000f);
+        Assert.True(Fight(() => instance.systemWin.activeSelf, 120f));
+        Assert.Equal(13, (int)GameManager.stage);
+        Engine.Run(1.5f);
+        Tap("OnclickNext");
+        Engine.Run(0.1f);
+        Found();
+        Assert.Equal((13, "Stage 2-4"), ((int)GameManager.stage, instance.textMeshStage.text));
+        Assert.Equal(13, (int)GameManager.key_stage);
         Assert.Empty(Engine.Errors);
     }
 
