@@ -17,6 +17,7 @@ static partial class Scenes
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
         Heroes();
+        ForgeKeys();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
@@ -144,58 +145,7 @@ static partial class Scenes
         Fill(info);
 
         // The forge: upgrade (tab 0), socket jewels (1), fuse jewels (2).
-        SystemUpgradeController forge = Panel<SystemUpgradeController>("SystemUpgrade");
-        forge.tag = "BoxItem";
-        forge.ShopCon = shop.gameObject;
-        forge.Notifice = notice;
-        forge.btnClose = Button(forge, "OnclickClose");
-        forge.ItemUpgrade = Prefab<ItemUpgradeAndCraft>("OnclickItem");
-        forge.ItemNotUpgrade = Prefab<ItemUpgradeAndCraft>();
-        forge.jewel = Prefab<JewelEquiped>();
-        forge.boxJewels = new[] { Socket(forge, 0, null), Socket(forge, 1, null), Socket(forge, 2, null) };
-        forge.BoxItemJoinRight = new[] { Socket(forge, 0, "BoxJoin"), Socket(forge, 1, "BoxJoin") };
-        for (int i = 0; i < 3; i++) Button(forge, "OnclickBigBtn", i);
-        SystemJewel jewels = new GameObject("SystemJewel") { tag = "stjewel" }.AddComponent<SystemJewel>();
-        jewels.transform.parent = forge.transform;
-        jewels.sysUP = forge;
-        GameObject dragged = Prefab<CreateJewels>(null, c => c.jewelEquiped = c.jewelEquipedJoin = forge.jewel);
-        jewels.Jewel = Prefab<JewelController>("OnclickJewel", j => j.gameObject.AddComponent<DragJewels>().Jewel = dragged);
-        jewels.boxJewels = forge.boxJewels;
-        Fill(jewels, 40);
-        forge.systemJewel = jewels.gameObject;
-        forge.systemItemUpgrade = Blank("SystemItemUpgrade", forge);
-        forge.BoxItem = Blank("BoxItem", forge);
-        GameObject hammer = new GameObject("Ren");
-        hammer.AddComponent<SkeletonAnimation>();
-        hammer.transform.parent = forge.systemItemUpgrade.transform;
-        Ren ren = hammer.AddComponent<Ren>();
-        ren.stUpgrade = forge;
-        ren.Boxitem = forge.BoxItem;
-        ren.ShopCon = shop.gameObject;
-        ren.btn = Button(ren, "OnclickBtn");
-        ren.EffRen = Engine.NewPrefab("EffRen");
-        Fill(ren);
-        GameObject joiner = new GameObject("RunJoin");
-        joiner.AddComponent<SkeletonAnimation>();
-        joiner.AddComponent<RunJoin>().systemUp = forge;
-        joiner.transform.parent = forge.transform;
-        forge.Runjoin = joiner;
-        forge._eff = Engine.NewPrefab("EffCraft", go => go.AddComponent<SkeletonAnimation>());
-        Button(forge, "OnclickJoinJewel");
-        Fill(forge);
-        shop.systemUpgrade = forge.gameObject;
-        DialogJewelController jewelInfo = new GameObject("InfoJewel") { tag = "InfoJewel" }.AddComponent<DialogJewelController>();
-        jewelInfo.transform.position = new Vector3(100, 0, 0);
-        jewelInfo.systemjewel = jewels;
-        jewelInfo.systemUP = forge;
-        jewelInfo.btnSell = Button(jewelInfo, "OnclickSell");
-        jewelInfo.Unequip = Button(jewelInfo, "OnclickUnEquip");
-        jewelInfo.UnequipJoin = Button(jewelInfo, "OnclickUnEquipJoin");
-        jewelInfo.noti = Blank("Noti", jewelInfo, false);
-        Button(jewelInfo, "OnclickOK", 0, jewelInfo.noti);
-        Button(jewelInfo, "OnclickNo", 0, jewelInfo.noti);
-        Button(jewelInfo, "OnTap");
-        Fill(jewelInfo);
+        shop.systemUpgrade = Forge(shop, notice);
 
         SystemPet pets = Panel<SystemPet>("SystemPet");
         pets.btnBuy = new GameObject[3];

@@ -1,62 +1,62 @@
+using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Jobs 14-16: socketing, fusing and selling jewels at the forge.</summary>
 public class JewelTests : GameTest
 {
     [Fact]
     public void SocketedJewelIsWrittenIntoTheItemAndAWrongTypeOrFullSocketIsRefused()
     {
-        LoadCatalogues();
-        GameManager.Tutorial = 10;
-        ItemController armor = ForgeScene.WornItem(2, 0, 0, 0); // three health sockets
-        InfoJewel ruby = ForgeScene.BagJewel(0, 2, 9), topaz = ForgeScene.BagJewel(1, 1, 6), ruby2 = ForgeScene.BagJewel(0, 1, 8);
-        ForgeScene scene = ForgeScene.Build();
-        scene.Open(1);
-        ForgeScene.Tap(scene.ItemIcon(0));
-        Assert.Equal("HpBo", scene.Up.boxJewels[1].GetComponent<tk2dSprite>().SpriteName);
+        ItemController armor = Forge.Worn(2, 200, 0, 10, 0); // three health sockets
+        InfoJewel ruby = Forge.Jewel(0, 2, 9), topaz = Forge.Jewel(1, 1, 6), ruby2 = Forge.Jewel(0, 1, 8);
+        SystemUpgradeController forge = Forge.Open(1);
+        Forge.Press(Forge.ItemIcon(forge, 0));
+        Assert.Equal("HpBo", forge.boxJewels[1].GetComponent<tk2dSprite>().SpriteName);
 
-        scene.Drag(ruby, scene.Up.boxJewels[0]);
-        scene.Drag(topaz, scene.Up.boxJewels[1]); // an attack jewel does not fit a health socket
-        Assert.True(scene.GridIcon(topaz) != null);
-        ForgeScene.Tap(scene.Craft);
+        Forge.Drag(ruby, forge.boxJewels[0]);
+        Forge.Drag(topaz, forge.boxJewels[1]); // an attack jewel does not fit a health socket
+        Assert.True(Forge.GridIcon(topaz) != null);
+        Forge.Press("Craft");
         Assert.Equal(ruby.ItemID, armor.Information.jewel1);
         Assert.Equal(9, armor.Information.Increase1);
         Assert.Equal(0, armor.Information.jewel2);
         Assert.Equal(1, ruby.isUse);
         Assert.Equal(2, GameManager.ListJewels.Count);
-        Assert.Equal("ruby2", scene.Up.boxJewels[0].transform.GetChild(0).GetComponent<tk2dSprite>().SpriteName);
+        Assert.Equal("ruby2", forge.boxJewels[0].transform.GetChild(0).GetComponent<tk2dSprite>().SpriteName);
+        GameObject effect = GameObject.Find("EffCraft(Clone)");
+        Assert.NotNull(effect);
 
-        scene.Drag(ruby2, scene.Up.boxJewels[0]); // the socket is full
-        ForgeScene.Tap(scene.Craft);
+        Forge.Drag(ruby2, forge.boxJewels[0]); // the socket is full
+        Forge.Press("Craft");
         Assert.Equal(ruby.ItemID, armor.Information.jewel1);
         Assert.Equal(0, ruby2.isUse);
 
-        ForgeScene.Tap(scene.Up.boxJewels[0].transform.GetChild(0).GetComponent<tk2dUIItem>());
-        ForgeScene.Tap(scene.UnEquip);
+        Forge.Press(forge.boxJewels[0].transform.GetChild(0).gameObject);
+        Forge.Press("OnclickUnEquip");
         Assert.Equal(0, armor.Information.jewel1);
         Assert.Equal(0, armor.Information.Increase1);
         Assert.Equal(0, ruby.isUse);
-        Assert.True(scene.GridIcon(ruby) != null);
+        Assert.True(Forge.GridIcon(ruby) != null);
+        Engine.Run(1f);
+        Assert.True(effect == null); // the craft effect is gone when its animation completes
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void TwoAlikeJewelsFuseIntoOneOfTheNextLevelForItsGemsAndAMismatchIsRefused()
     {
-        LoadCatalogues();
-        GameManager.Tutorial = 10;
         GameManager.totalGem = 120;
-        InfoJewel a = ForgeScene.BagJewel(2, 2, 7), b = ForgeScene.BagJewel(2, 2, 6), topaz = ForgeScene.BagJewel(1, 2, 8);
-        ForgeScene scene = ForgeScene.Build();
-        scene.Open(2);
+        InfoJewel a = Forge.Jewel(2, 2, 7), b = Forge.Jewel(2, 2, 6), topaz = Forge.Jewel(1, 2, 8);
+        SystemUpgradeController forge = Forge.Open(2);
 
-        scene.Drag(a, scene.Up.BoxItemJoinRight[0]);
-        scene.Drag(b, scene.Up.BoxItemJoinRight[1]);
-        Assert.Equal("100", scene.Up.textMeshPriceJoin.text);
-        ForgeScene.Tap(scene.Join);
+        Forge.Drag(a, forge.BoxItemJoinRight[0]);
+        Forge.Drag(b, forge.BoxItemJoinRight[1]);
+        Assert.Equal("100", forge.textMeshPriceJoin.text);
+        Forge.Press("OnclickJoinJewel");
         Assert.Equal(20, (int)GameManager.totalGem);
-        Assert.Equal("socket", scene.Up.Runjoin.GetComponent<SkeletonAnimation>().AnimationName);
+        Assert.Equal("socket", forge.Runjoin.GetComponent<SkeletonAnimation>().AnimationName);
         Engine.Run(1.1f); // FinishJoin when "socket" completes
         Assert.Equal(2, DataController.JewelBags.Count);
         InfoJewel fused = DataController.JewelBags[1];
@@ -67,32 +67,30 @@ public class JewelTests : GameTest
         Assert.Equal(2, GameManager.ListJewels.Count);
         Assert.Equal(1, GameManager.MaxClip[7]);
 
-        scene.Drag(fused, scene.Up.BoxItemJoinRight[0]);
-        scene.Drag(topaz, scene.Up.BoxItemJoinRight[1]);
-        ForgeScene.Tap(scene.Join);
+        Forge.Drag(fused, forge.BoxItemJoinRight[0]);
+        Forge.Drag(topaz, forge.BoxItemJoinRight[1]);
+        Forge.Press("OnclickJoinJewel");
         Engine.Run(1.1f);
         Assert.Equal(20, (int)GameManager.totalGem);
         Assert.Equal(2, DataController.JewelBags.Count);
         Assert.Equal(2, GameManager.ListJewels.Count);
-        Assert.Equal("Please use two of the same type of jewel!", Object.FindObjectOfType<NotificeController>().textmesh.text);
+        Assert.Contains("Please use two of the same type of jewel!", Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text));
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void JewelTakenOutOfAFuseSlotIsNotFused()
     {
-        LoadCatalogues();
         GameManager.totalGem = 100;
-        InfoJewel a = ForgeScene.BagJewel(0, 1, 8), b = ForgeScene.BagJewel(0, 1, 9);
-        ForgeScene scene = ForgeScene.Build();
-        scene.Open(2);
-        scene.Drag(a, scene.Up.BoxItemJoinRight[0]);
-        scene.Drag(b, scene.Up.BoxItemJoinRight[1]);
+        InfoJewel a = Forge.Jewel(0, 1, 8), b = Forge.Jewel(0, 1, 9);
+        SystemUpgradeController forge = Forge.Open(2);
+        Forge.Drag(a, forge.BoxItemJoinRight[0]);
+        Forge.Drag(b, forge.BoxItemJoinRight[1]);
 
-        ForgeScene.Tap(scene.Up.BoxItemJoinRight[1].transform.GetChild(0).GetComponent<tk2dUIItem>());
-        ForgeScene.Tap(scene.UnEquipJoin);
-        Assert.True(scene.GridIcon(b) != null);
-        ForgeScene.Tap(scene.Join);
+        Forge.Press(forge.BoxItemJoinRight[1].transform.GetChild(0).gameObject);
+        Forge.Press("OnclickUnEquipJoin");
+        Assert.True(Forge.GridIcon(b) != null);
+        Forge.Press("OnclickJoinJewel");
         Engine.Run(1.1f);
         Assert.Equal(100, (int)GameManager.totalGem);
         Assert.Equal(new[] { a, b }, DataController.JewelBags.ToArray());
@@ -102,23 +100,20 @@ public class JewelTests : GameTest
     [Fact]
     public void SoldJewelPaysItsPriceAndLeavesTheBagAndTheGrid()
     {
-        LoadCatalogues();
-        GameManager.Tutorial = 10;
-        ForgeScene.WornItem(2, 0, 0, 0);
-        InfoJewel ruby = ForgeScene.BagJewel(0, 3, 13), topaz = ForgeScene.BagJewel(1, 1, 6);
-        ForgeScene scene = ForgeScene.Build();
-        scene.Open(1);
-        ForgeScene.Tap(scene.ItemIcon(0));
+        Forge.Worn(2, 200, 0, 10, 0);
+        InfoJewel ruby = Forge.Jewel(0, 3, 13), topaz = Forge.Jewel(1, 1, 6);
+        SystemUpgradeController forge = Forge.Open(1);
+        Forge.Press(Forge.ItemIcon(forge, 0));
 
-        ForgeScene.Tap(scene.GridIcon(ruby).GetComponent<tk2dUIItem>());
-        Assert.Equal("20", scene.Dialog.TextMeshpriceJewel.text);
-        ForgeScene.Tap(scene.Sell);
-        ForgeScene.Tap(scene.Ok);
+        Forge.Press(Forge.GridIcon(ruby));
+        Assert.Equal("20", Object.FindObjectOfType<DialogJewelController>().TextMeshpriceJewel.text);
+        Forge.Press("OnclickSell");
+        Forge.Press("OnclickOK");
         Assert.Equal(20, (int)GameManager.totalGem);
         Assert.Equal(new[] { topaz }, DataController.JewelBags.ToArray());
         Assert.Single(GameManager.ListJewels);
-        Assert.True(scene.GridIcon(topaz) != null);
-        Assert.Equal(scene.Up.systemJewel.GetComponent<SystemJewel>().BoxRight[0].transform, scene.GridIcon(topaz).transform.parent);
+        Assert.True(Forge.GridIcon(topaz) != null);
+        Assert.Equal(forge.systemJewel.GetComponent<SystemJewel>().BoxRight[0].transform, Forge.GridIcon(topaz).transform.parent);
         Assert.Empty(Engine.Errors);
     }
 }
