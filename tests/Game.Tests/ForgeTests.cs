@@ -141,7 +141,7 @@ public class ForgeTests : GameTest
         Engine.Run(0.85f); // the hammer strikes
         GameObject effect = GameObject.Find("EffRen(Clone)");
         Assert.NotNull(effect);
-        Engine.Run(1f);
+        Engine.Run(Spine.AnimationState.DurationOf("animation"));
         Assert.True(effect == null);
         Assert.Empty(Engine.Errors);
     }

@@ -39,7 +39,7 @@ public class JewelTests : GameTest
         Assert.Equal(0, armor.Information.Increase1);
         Assert.Equal(0, ruby.isUse);
         Assert.True(Forge.GridIcon(ruby) != null);
-        Engine.Run(1f);
+        Engine.Run(Spine.AnimationState.DurationOf("animation"));
         Assert.True(effect == null); // the craft effect is gone when its animation completes
         Assert.Empty(Engine.Errors);
     }
