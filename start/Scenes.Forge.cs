@@ -35,7 +35,7 @@ static partial class Scenes
             forge.boxJewels[i] = Socket(forge.systemLeft[1].transform, i, null);
             forge.boxJewels[i].transform.localPosition = new Vector3(3 * i - 3, -3, 0);
         }
-        Button(forge, "Craft", 0, forge.systemLeft[1]);
+        GameObject craft = Button(forge, "Craft", 0, forge.systemLeft[1]);
         forge.BoxItemJoinRight = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
@@ -76,6 +76,14 @@ static partial class Scenes
         Fill(jewels, 40);
         forge.systemJewel = jewels.gameObject;
         Fill(forge);
+        // Where the tutorial's hand points in the forge.
+        shop.Box1Upgrade = forge.BoxItemRight[0];
+        shop.btnUpgradeIN = ren.btn;
+        shop.btnCraftINON = forge.btnBigOff[1];
+        shop.btnCraftIN = craft;
+        shop.box1Jewel = jewels.BoxRight[0];
+        shop.BoxJewel1 = forge.boxJewels[0];
+        shop.CloseUpgrade = forge.btnClose;
 
         DialogJewelController jewelInfo = new GameObject("InfoJewel") { tag = "InfoJewel" }.AddComponent<DialogJewelController>();
         jewelInfo.transform.position = new Vector3(100, 0, 0);
