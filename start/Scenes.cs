@@ -16,6 +16,7 @@ static partial class Scenes
         Engine.Scenes["Loading"] = () => Loading(0);
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
+        ShopPrefabs();
         Heroes();
     }
 
@@ -62,7 +63,7 @@ static partial class Scenes
     static void Shop()
     {
         ShopController shop = new GameObject("ShopController") { tag = "Shop" }.AddComponent<ShopController>();
-        GameObject notice = Prefab<NotificeController>();
+        GameObject notice = (GameObject)Engine.Resources["UI/Notifice"];
 
         shop.btnBag = Button(shop, "OnClickBag");
         shop.btnUpgrade = Button(shop, "OnclickUpgrade");
@@ -107,11 +108,13 @@ static partial class Scenes
         {
             b.ItemBonus = Prefab<ItemBonus>();
             b.JewelBonus = Prefab<JewelBonus>();
+            b.Btn = Button(b, "OnclickOK");
+            b.Btn.SetActive(false);
         });
-        for (int i = 0; i < 3; i++) { Button(chests, "OnclickOpenOneChest", i); Button(chests, "OnclickOpenTenChest", i); }
+        for (int i = 0; i < 6; i++) { Button(chests, "OnclickOpenOneChest", i); Button(chests, "OnclickOpenTenChest", i); }
         SystemSetController sets = Panel<SystemSetController>("SystemSet", window);
         sets.Notifice = notice;
-        for (int i = 0; i < 5; i++) Button(sets, "OnClickBuy", i);
+        for (int i = 0; i < 10; i++) Button(sets, "OnClickBuy", i);
         SystemVIP vip = Panel<SystemVIP>("SystemVIP", window);
         vip.Notifice = notice;
         vip.btnBuy = Button(vip, "OnclickBuyVIP");
@@ -124,6 +127,7 @@ static partial class Scenes
         SystemBagController bag = Panel<SystemBagController>("SystemBag");
         bag.Item = Prefab<InfoItemController>("OnclickItem");
         bag.ItemUse = Prefab<ItemInUse>("OnclickMyseft");
+        bag.infoPlayer = HeroPreview(bag);
         Fill(bag, 40);
         shop.SystemBag = bag.gameObject;
         DialogInfomationItem info = new GameObject("Info") { tag = "Info" }.AddComponent<DialogInfomationItem>();
@@ -209,8 +213,9 @@ static partial class Scenes
         giftcode._systemPet = pets;
         giftcode.textIP = Fill(Blank("TextInput", giftcode).AddComponent<tk2dUITextInput>());
         giftcode.texhMeshCode = giftcode.textIP.inputLabel;
-        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>();
+        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>("OnclickOK");
         Button(giftcode, "OnclickAccept");
+        Button(giftcode, "Onclickfanpage");
         Button(giftcode, "OnclickClose");
         shop.SystemGiftCode = giftcode.gameObject;
 
@@ -220,14 +225,6 @@ static partial class Scenes
         inapp._systemPet = pets;
         Fill(inapp);
 
-        Engine.Resources["UI/Notifice"] = notice;
-        Engine.Resources["UI/LoadingPVP"] = Engine.NewPrefab("LoadingPVP");
-        Engine.Resources["UI/SystemMission"] = Prefab<SystemMissionController>(null, m =>
-        {
-            m.Notifice = notice;
-            foreach (string tap in new[] { "OnclickMainQuest", "OnclickDailyQuest", "OnclickClose" }) Button(m, tap);
-        });
-        Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>();
         Fill(shop, 3);
         foreach (Component panel in panels) Fill(panel);
         panels.Clear();
