@@ -86,7 +86,13 @@ static partial class Scenes
         shop.manTutorial = Engine.NewPrefab("ManTutorial");
         shop.Tutorial = Engine.NewPrefab("Tutorial");
         shop.HandTutorial = Engine.NewPrefab("HandTutorial");
-        shop.SystemGift = Prefab<SystemGift>(null, g => { foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap); });
+        shop.SystemGift = Prefab<SystemGift>(null, g =>
+        {
+            foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap);
+            g.bonusGem = Blank("BonusGem", g, false);
+            g.bonusCoin = Blank("BonusCoin", g, false);
+            g.bonusJewels = Blank("BonusJewels", g, false);
+        });
 
         // The shop window: tab 0 the refresh shop, 1 gems and coins, 2 chests, 3 sets, 4 VIP.
         SystemShopController window = Panel<SystemShopController>("SystemShop");
@@ -213,7 +219,12 @@ static partial class Scenes
         giftcode._systemPet = pets;
         giftcode.textIP = Fill(Blank("TextInput", giftcode).AddComponent<tk2dUITextInput>());
         giftcode.texhMeshCode = giftcode.textIP.inputLabel;
-        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>("OnclickOK");
+        // The reward popup shows the icon of the code's index.
+        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>("OnclickOK", b =>
+        {
+            b.Bonus = new GameObject[GameManager.codeGame.Length];
+            for (int i = 0; i < b.Bonus.Length; i++) b.Bonus[i] = Blank("Bonus" + i, b, false);
+        });
         Button(giftcode, "OnclickAccept");
         Button(giftcode, "Onclickfanpage");
         Button(giftcode, "OnclickClose");

@@ -21,8 +21,7 @@ public class HubTests : GameTest
     {
         GameManager.lvPlayer = 10;
         GameManager.countSetTime = 1;
-        LoadCatalogues();
-        OpenHub();
+        Launch("Shop");
         // The first visit gave the starter Ruby (+8% health); it goes into a worn level 0 weapon.
         InfoJewel ruby = Assert.Single(DataController.JewelBags);
         ItemController weapon = BagTests.Add(0, 0, 0);
@@ -34,7 +33,8 @@ public class HubTests : GameTest
         GameManager.levelPets[0] = 2;
         GameManager.levelPets[1] = 1;
 
-        OpenHub();
+        Engine.LoadScene("Shop");
+        Engine.Step(1f / 60f);
 
         // Level 10: 6996 health and 120 damage; the weapon adds 40 damage, the Ruby 8% health,
         // the pets 6% health and 5% damage.
@@ -57,10 +57,8 @@ public class HubTests : GameTest
         GameManager._saveDay = today - 1;
         GameManager.MaxClipDaily[0] = 3;
         GameManager.receiveDaily[0] = 1;
-        LoadCatalogues();
-        Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>(count: 28);
 
-        OpenHub();
+        Launch("Shop");
         Until(() => GameManager._saveDay == today);
 
         Assert.Equal(0, GameManager.MaxClipDaily[0]);
@@ -74,7 +72,7 @@ public class HubTests : GameTest
         GameManager.MaxClipDaily[0] = 2;
         GameManager.countSetTime = 0;
         GameManager.CountDailyRewards = 0;
-        OpenHub();
+        Engine.LoadScene("Shop");
         Until(() => GameManager.CountDailyRewards == 1);
         Assert.Equal(2, GameManager.MaxClipDaily[0]);
         Assert.Equal(-1, GameManager.BonusDailyRewards[1]);
@@ -86,26 +84,80 @@ public class HubTests : GameTest
     {
         GameManager.lvPlayer = 15;
         GameManager.countSetTime = 1;
-        LoadCatalogues();
-        Engine.Resources["UI/Notifice"] = Prefab<NotificeController>();
+        // TODO(pvp helper): drop this line once the start registers UI/SelectPVP.
         Engine.Resources["UI/SelectPVP"] = Engine.NewPrefab("SelectPVP", go => go.AddComponent<SystemPVP>().enabled = false);
-        ShopController shop = OpenHub();
+        Launch("Shop");
 
-        Tap(shop, "OnclickPVP");
+        Tap("OnclickPVP");
         Engine.Step(0.02f);
         Assert.Equal("Your character must level 15!", UnityEngine.Object.FindObjectOfType<NotificeController>().textmesh.text);
         Assert.Null(UnityEngine.Object.FindObjectOfType<SystemPVP>());
 
         GameManager.lvPlayer = 16;
-        Tap(shop, "OnclickPVP");
+        Tap("OnclickPVP");
         int power = (int)((int)(GameManager.HpPlayer / 10) + GameManager.DamagePlayer * 3 + GameManager.ArmorPlayer + GameManager.CritPlayer * 100);
         Assert.Equal(power, UnityEngine.Object.FindObjectOfType<SystemPVP>()._power);
 
-        Tap(shop, "OnclickPlay");
+        Tap("OnclickPlay");
         Engine.Run(0.9f);
         Assert.Equal("Shop", SceneManager.GetActiveScene().name);
         Engine.Run(0.2f);
         Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EachTapOfTheHubOpensItsPanelOrScene()
+    {
+        GameManager.lvPlayer = 20;
+        GameManager.countSetTime = 1;
+        // TODO(pvp helper): drop this line once the start registers UI/SelectPVP.
+        Engine.Resources["UI/SelectPVP"] = Engine.NewPrefab("SelectPVP", go => go.AddComponent<SystemPVP>().enabled = false);
+        Launch("Shop");
+        ShopController shop = UnityEngine.Object.FindObjectOfType<ShopController>();
+        GameObject[] tabs = shop.SystemShop.GetComponent<SystemShopController>().systemAllShop;
+
+        Tap("OnclickShop");
+        Assert.True(tabs[0].activeInHierarchy);
+        Tap("OnClickAdd");
+        Assert.True(tabs[1].activeInHierarchy);
+        Assert.False(tabs[0].activeSelf);
+        Tap("OnClickBag");
+        Assert.True(shop.SystemBag.activeSelf);
+        Tap("OnClickAdd");
+        Assert.False(shop.SystemBag.activeSelf);
+        Tap("OnclickUpgrade");
+        Assert.True(shop.systemUpgrade.activeSelf);
+        Assert.Equal(0, (int)GameManager.IdtabUpgrade);
+        Tap("OnclickCraft");
+        Assert.Equal(1, (int)GameManager.IdtabUpgrade);
+        Tap("OnclickPet");
+        Assert.True(shop._systemPet.activeSelf);
+        Tap("OnclickGiftCode");
+        Assert.True(shop.SystemGiftCode.activeSelf);
+        Tap("OnclickMission");
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<SystemMissionController>());
+        Tap("OnclickGift");
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<SystemGift>());
+        Assert.False(shop.btnGift.activeSelf);
+        Tap("OnclickPVP");
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<SystemPVP>());
+
+        // The bottom menu folds in, then out again.
+        Tap("OnclickSettingBottom");
+        Engine.Run(0.6f);
+        Assert.Equal(0f, shop.btnGiftCode.transform.localPosition.x);
+        Tap("OnclickSettingBottom");
+        Engine.Run(0.6f);
+        Assert.Equal(6.1f, shop.btnGiftCode.transform.localPosition.x, 3);
+
+        Tap("OpenRate");
+        Assert.Equal(1, GameManager.rate);
+        Tap("ShowRank");
+        Tap("Restore");
+        Assert.Contains(Engine.Logs, l => l.StartsWith("RestorePurchases FAIL"));
+        Tap("OnclickPlay");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 2f));
         Assert.Empty(Engine.Errors);
     }
 }

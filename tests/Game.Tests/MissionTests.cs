@@ -1,78 +1,40 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Job 17: the missions popup the hub opens, with the start's main and daily entries.</summary>
 public class MissionTests : GameTest
 {
-    // The "UI/SystemMission" prefab: the level mission (tiers as in the game's tables) on the main
-    // tab; "win stages" and "complete daily missions" on the daily tab.
-    static void AddMissionPrefab()
+    static SystemMissionController OpenMissions()
     {
-        Engine.Resources["UI/SystemMission"] = Engine.NewPrefab("SystemMission", root =>
-        {
-            SystemMissionController panel = root.AddComponent<SystemMissionController>();
-            foreach (string part in new[] { "Board", "DailyOn", "DailyOff", "MainOff", "MainOn", "Red", "Red1" }) Child(root, part);
-            panel.Board = root.transform.Find("Board").gameObject;
-            panel.btnDailyOn = root.transform.Find("DailyOn").gameObject;
-            panel.btnDailyOFF = root.transform.Find("DailyOff").gameObject;
-            panel.btnMainOFF = root.transform.Find("MainOff").gameObject;
-            panel.btnMainOn = root.transform.Find("MainOn").gameObject;
-            panel.pointRed = root.transform.Find("Red").gameObject;
-            panel.pointRed1 = root.transform.Find("Red1").gameObject;
-            Button(panel.btnDailyOFF, "Tap", root, "OnclickDailyQuest");
-            panel.SystemMainQuest = Child(root, "Main");
-            panel.systemDailyQUest = Child(root, "Daily");
-            panel.SystemMainQuest.SetActive(false);
-            panel.systemDailyQUest.SetActive(false);
+        Launch("Shop");
+        Engine.Step(1f / 60f);
+        Tap("OnclickMission");
+        Engine.Step(1f / 60f);
+        return Object.FindObjectOfType<SystemMissionController>();
+    }
 
-            BonusMisson level = Child(panel.SystemMainQuest, "Level").AddComponent<BonusMisson>();
-            level.typeOfMission = 1;
-            level.maxClip = new[] { 5, 10, 15, 25, 35 };
-            level.CoinReceive = new[] { 1000, 2000, 5000, 10000, 50 };
-            level.clip = Child(level.gameObject, "Clip").AddComponent<tk2dClippedSprite>();
-            level.texhMeshMission1 = Child(level.gameObject, "Value").AddComponent<tk2dTextMesh>();
-            level.texhMeshMax = Child(level.gameObject, "Max").AddComponent<tk2dTextMesh>();
-            level.texhMeshCoin = Child(level.gameObject, "Reward").AddComponent<tk2dTextMesh>();
-            level.texhMeshnameMission = Child(level.gameObject, "Name").AddComponent<tk2dTextMesh>();
-            level.SpriteGemAndCoin = Child(level.gameObject, "Icon").AddComponent<tk2dSprite>();
-            level.buttonReceive = Button(level.gameObject, "Claim", level.gameObject, "OnclickReceive").gameObject;
-            level.buttonReceive.AddComponent<tk2dSprite>();
-
-            foreach (int type in new[] { 1, 7 })
-            {
-                BonusMissionDaily daily = Child(panel.systemDailyQUest, "Daily" + type).AddComponent<BonusMissionDaily>();
-                daily.typeOfMission = type;
-                daily.maxClip = type == 1 ? 5 : 7;
-                daily.clip = Child(daily.gameObject, "Clip").AddComponent<tk2dClippedSprite>();
-                daily.texhMeshMission1 = Child(daily.gameObject, "Value").AddComponent<tk2dTextMesh>();
-                daily.nameMission = Child(daily.gameObject, "Name").AddComponent<tk2dTextMesh>();
-                daily.buttonReceive = Button(daily.gameObject, "Claim", daily.gameObject, type == 1 ? "OnclickReceive" : "OnclickreceiAll").gameObject;
-                daily.buttonReceive.AddComponent<tk2dSprite>();
-            }
-        });
+    static tk2dUIItem Claim(Component entry)
+    {
+        return entry.GetComponentsInChildren<tk2dUIItem>(true).Single();
     }
 
     [Fact]
     public void MissionTiersAndDailyTasksPayOnceWhenReached()
     {
-        AddMissionPrefab();
         GameManager.lvPlayer = 12;
         GameManager.countSetTime = 1;
         GameManager._hasNetwork = true;
         int[] dailyGoals = { 3, 5, 10, 2, 200, 5, 5 };
         dailyGoals.CopyTo(GameManager.MaxClipDaily, 0);
-        ShopController shop = OpenHub();
-        tk2dUIItem missions = Button(shop.gameObject, "Missions", shop.gameObject, "OnclickMission");
-        Engine.Step(1f / 60f);
+        SystemMissionController panel = OpenMissions();
         Assert.Equal(12, GameManager.MaxClip[1]);
-        Assert.True(shop.pointRed.activeSelf);
-
-        Assert.True(missions.SimulateClick());
-        Engine.Step(1f / 60f);
-        SystemMissionController panel = Object.FindObjectOfType<SystemMissionController>();
-        BonusMisson level = panel.GetComponentInChildren<BonusMisson>();
+        Assert.True(Object.FindObjectOfType<ShopController>().pointRed.activeSelf);
+        Assert.Equal(Enumerable.Range(0, 10), panel.GetComponentsInChildren<BonusMisson>().Select(m => m.typeOfMission));
+        BonusMisson level = panel.GetComponentsInChildren<BonusMisson>().Single(m => m.typeOfMission == 1);
         Assert.Equal("/5", level.texhMeshMax.text);
         Assert.Equal("claim 2", level.buttonReceive.GetComponent<tk2dSprite>().SpriteName);
-        tk2dUIItem claim = level.buttonReceive.GetComponent<tk2dUIItem>();
+        tk2dUIItem claim = Claim(level);
         Assert.True(claim.SimulateClick());
         Assert.True(claim.SimulateClick());
         Assert.False(claim.SimulateClick());
@@ -84,14 +46,44 @@ public class MissionTests : GameTest
 
         Tap("OnclickDailyQuest");
         Assert.Equal(7, GameManager.MaxClipDaily[7]);
-        foreach (BonusMissionDaily daily in panel.GetComponentsInChildren<BonusMissionDaily>())
+        BonusMissionDaily[] dailies = panel.GetComponentsInChildren<BonusMissionDaily>();
+        Assert.Equal(Enumerable.Range(0, 8), dailies.Select(d => d.typeOfMission));
+        foreach (BonusMissionDaily daily in dailies.Where(d => d.typeOfMission == 1 || d.typeOfMission == 7))
         {
-            tk2dUIItem take = daily.buttonReceive.GetComponent<tk2dUIItem>();
+            tk2dUIItem take = Claim(daily);
             Assert.True(take.SimulateClick());
             Assert.False(take.SimulateClick());
             Assert.Equal(1, GameManager.receiveDaily[daily.typeOfMission]);
         }
         Assert.Equal(55, (int)GameManager.totalGem);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheBestRankMissionIsReachedByFallingBelowItsGoalsAndTheLastTierPaysGems()
+    {
+        GameManager.countSetTime = 1;
+        GameManager.MaxClip[9] = 150;
+        GameManager.receive[9] = 0;
+        BonusMisson rank = OpenMissions().GetComponentsInChildren<BonusMisson>().Single(m => m.typeOfMission == 9);
+        Assert.True(Claim(rank).SimulateClick());
+        Assert.True(Claim(rank).SimulateClick());
+        Assert.False(Claim(rank).SimulateClick());
+        Assert.Equal(3000, (int)GameManager.totalCoin);
+        Assert.Equal("Climb the PvP ranking III", rank.texhMeshnameMission.text);
+
+        // Rank 10 reaches the rest: two more coin tiers, then the last tier in gems, then no button.
+        GameManager.MaxClip[9] = 10;
+        ShopScene.Tap(rank.GetComponentInParent<SystemMissionController>(), "OnclickClose");
+        Engine.Step(1f / 60f);
+        Tap("OnclickMission");
+        Engine.Step(1f / 60f);
+        rank = Object.FindObjectOfType<SystemMissionController>().GetComponentsInChildren<BonusMisson>().Single(m => m.typeOfMission == 9);
+        for (int tier = 2; tier < 5; tier++) Assert.True(Claim(rank).SimulateClick());
+        Assert.Equal(3000 + 5000 + 10000, (int)GameManager.totalCoin);
+        Assert.Equal(50, (int)GameManager.totalGem);
+        Assert.False(rank.buttonReceive.activeSelf);
+        Assert.Equal(5, GameManager.receive[9]);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -1,56 +1,97 @@
+using System;
+using System.IO;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public class RewardTests : GameTest
 {
+    Server.GameServer server;
+
+    public override void Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        if (server != null) server.Dispose();
+        base.Dispose();
+    }
+
     static string[] NoticeTexts()
     {
         return Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text).ToArray();
     }
 
+    /// <summary>The hub's first visit of the launch past the tutorial: the server's day is asked, and the daily rewards open.</summary>
+    DailyRewards OpenDailyRewards()
+    {
+        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
+        server.Clock = () => new DateTime(2024, 3, 2, 9, 0, 0);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        GameManager.Tutorial = 10;
+        Launch("Shop");
+        Until(() => Object.FindObjectOfType<DailyRewards>() != null);
+        Engine.Step(1f / 60f);
+        return Object.FindObjectOfType<DailyRewards>();
+    }
+
+    const int Today = 19784;
+
     [Fact]
     public void TheUnlockedDailyRewardPaysOnceAndTheNextStaysLocked()
     {
-        LoadCatalogues();
+        // Days 0, 5 and 6 were unlocked on earlier days; today is the saved day, so none is added.
+        GameManager._saveDay = Today;
         foreach (int day in new[] { 0, 5, 6 }) GameManager.BonusDailyRewards[day] = 0;
         for (int i = 0; i < 39; i++) DataController.ItemBags.Add(new ItemController());
-        DailyRewards daily = null;
-        Engine.Build(() =>
-        {
-            Audio();
-            daily = Make<DailyRewards>();
-            daily.Board = Child(daily.gameObject, "Board");
-            daily.Notifice = Prefab<NotificeController>();
-            daily.btnGet = new GameObject[28];
-            daily.received = new GameObject[28];
-            for (int i = 0; i < 28; i++)
-            {
-                daily.btnGet[i] = Button(daily.Board, "Get" + i, daily.gameObject, "GetBonus").gameObject;
-                daily.btnGet[i].AddComponent<IndexController>().index = i;
-                daily.received[i] = Child(daily.Board, "Received" + i);
-            }
-        });
-        Engine.Step(1f / 60f);
+        DailyRewards daily = OpenDailyRewards();
+        Assert.Equal(Today, daily._time);
 
-        tk2dUIItem day0 = daily.btnGet[0].GetComponent<tk2dUIItem>();
-        Assert.True(day0.SimulateClick());
-        Assert.False(day0.SimulateClick());
-        Assert.False(daily.btnGet[1].GetComponent<tk2dUIItem>().SimulateClick());
+        Assert.True(ShopScene.Tap(daily, "GetBonus", 0));
+        Assert.False(ShopScene.Tap(daily, "GetBonus", 0));
+        Assert.False(ShopScene.Tap(daily, "GetBonus", 1));
         Assert.Equal(10000, (int)GameManager.totalCoin);
         Assert.True(daily.received[0].activeSelf);
         Assert.Equal(new[] { 1, -1 }, GameManager.BonusDailyRewards.Take(2));
 
         // Days 5 and 6 each give an item while the bag has fewer than 40: the second is refused
         // and stays claimable.
-        Assert.True(daily.btnGet[5].GetComponent<tk2dUIItem>().SimulateClick());
-        Assert.True(daily.btnGet[6].GetComponent<tk2dUIItem>().SimulateClick());
+        Assert.True(ShopScene.Tap(daily, "GetBonus", 5));
+        Assert.True(ShopScene.Tap(daily, "GetBonus", 6));
         Engine.Step(1f / 60f);
         ItemController item = DataController.ItemBags.Last();
         Assert.Equal(new[] { 0, 5, 4 }, new[] { item.typeOfItem, item.levelID, item.Information.color });
         Assert.Equal(40, DataController.ItemBags.Count);
         Assert.Equal(new[] { 1, 0 }, GameManager.BonusDailyRewards.Skip(5).Take(2));
+        Assert.Equal(new[] { "Bag is Full" }, NoticeTexts());
+        Assert.True(daily.btnGet[6].activeSelf);
+
+        ShopScene.Tap(daily, "OnclickClose");
+        Engine.Step(1f / 60f);
+        Assert.Null(Object.FindObjectOfType<DailyRewards>());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ANewDayUnlocksTheNextRewardAndFourJewelsNeedRoomForThem()
+    {
+        // Days 0-3 taken; the jewel bag holds 26 unused jewels (and the worn one does not count).
+        GameManager._saveDay = Today - 1;
+        GameManager.JewelStart = 1;
+        for (int day = 0; day < 4; day++) GameManager.BonusDailyRewards[day] = 1;
+        for (int i = 0; i < 27; i++) DataController.JewelBags.Add(new InfoJewel { isUse = i == 0 ? 1 : 0 });
+        DailyRewards daily = OpenDailyRewards();
+        Assert.Equal(Today, GameManager._saveDay);
+        Assert.Equal(new[] { 1, 0, -1 }, GameManager.BonusDailyRewards.Skip(3).Take(3));
+        Assert.False(daily.btnGet[3].activeSelf);
+        Assert.True(daily.received[3].activeSelf);
+
+        Assert.True(ShopScene.Tap(daily, "GetBonus", 4));
+        Engine.Step(1f / 60f);
+        Assert.Equal(27, DataController.JewelBags.Count);
+        Assert.Equal(0, GameManager.BonusDailyRewards[4]);
         Assert.Equal(new[] { "Bag is Full" }, NoticeTexts());
         Assert.Empty(Engine.Errors);
     }
@@ -58,26 +99,11 @@ public class RewardTests : GameTest
     [Fact]
     public void AGiftCodePaysOnceAndUsedUnknownAndEmptyCodesAreRefused()
     {
-        Giftcode panel = null;
-        tk2dUITextInput input = null;
-        Engine.Build(() =>
-        {
-            Audio();
-            panel = Make<Giftcode>();
-            panel.Board = Child(panel.gameObject, "Board");
-            panel.Notifice = Prefab<NotificeController>();
-            panel.systemBonusGiftCode = Engine.NewPrefab("BonusGiftCode", go =>
-            {
-                BonusGiftCode bonus = go.AddComponent<BonusGiftCode>();
-                bonus.textmEsh = Child(go, "Text").AddComponent<tk2dTextMesh>();
-                bonus.Bonus = new[] { Child(go, "Coin") };
-                bonus.Bonus[0].SetActive(false);
-            });
-            input = Child(panel.Board, "Input").AddComponent<tk2dUITextInput>();
-            input.inputLabel = panel.texhMeshCode = Child(panel.Board, "Code").AddComponent<tk2dTextMesh>();
-            panel.textIP = input;
-            Button(panel.Board, "Accept", panel.gameObject, "OnclickAccept");
-        });
+        GameManager.countSetTime = 1;
+        Launch("Shop");
+        Tap("OnclickGiftCode");
+        Giftcode panel = Object.FindObjectOfType<Giftcode>();
+        tk2dUITextInput input = panel.textIP;
         tk2dUIItem accept = tk2dUIItem.FindWiredTo("OnclickAccept");
 
         input.Text = "COIN50K";
@@ -107,30 +133,18 @@ public class RewardTests : GameTest
     [Fact]
     public void AFinishedVideoPaysTheRolledShopGift()
     {
-        LoadCatalogues();
+        GameManager.countSetTime = 1;
+        Launch("Shop");
+        int jewels = DataController.JewelBags.Count;
         Random.InitState(SeedRollingAJewel);
-        SystemGift gift = null;
-        Engine.Build(() =>
-        {
-            Audio();
-            Make<AdsVideoController>();
-            gift = Make<SystemGift>();
-            gift.Board = Child(gift.gameObject, "Board");
-            foreach (string part in new[] { "Gem", "Coin", "Jewels" }) Child(gift.Board, part).SetActive(false);
-            gift.bonusGem = gift.Board.transform.Find("Gem").gameObject;
-            gift.bonusCoin = gift.Board.transform.Find("Coin").gameObject;
-            gift.bonusJewels = gift.Board.transform.Find("Jewels").gameObject;
-            gift.spriteBonusJewels = Child(gift.bonusJewels, "Icon").AddComponent<tk2dSprite>();
-            gift.texhMeshQuestion = Child(gift.Board, "Question").AddComponent<tk2dTextMesh>();
-            Button(gift.Board, "OK", gift.gameObject, "OnclickOK");
-        });
-        Engine.Step(1f / 60f);
+        Tap("OnclickGift");
+        SystemGift gift = Object.FindObjectOfType<SystemGift>();
         int roll = GameManager.BonusGift;
         Assert.InRange(roll, 0, 3);
         Assert.True(gift.bonusJewels.activeSelf);
-        int jewels = DataController.JewelBags.Count;
+        Assert.False(gift.bonusGem.activeSelf);
 
-        tk2dUIItem.FindWiredTo("OnclickOK").SimulateClick();
+        ShopScene.Tap(gift, "OnclickOK");
         Engine.Step(1f / 60f);
         Assert.True(gift == null);
         InfoJewel won = DataController.JewelBags.Last();
