@@ -131,7 +131,7 @@ static partial class Scenes
 
         // The bag and the item dialog (kept open off-screen; icons find it by its tag).
         SystemBagController bag = Panel<SystemBagController>("SystemBag");
-        bag.Item = Prefab<InfoItemController>("OnclickItem");
+        bag.Item = Prefab<InfoItemController>("OnclickItem", i => i.tag = "ItemNotUse");
         bag.ItemUse = Prefab<ItemInUse>("OnclickMyseft");
         bag.infoPlayer = HeroPreview(bag);
         Fill(bag, 40);

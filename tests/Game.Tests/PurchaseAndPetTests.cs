@@ -12,42 +12,32 @@ public class PurchaseAndPetTests : GameTest
     SystemVIP vip;
     SystemPet pets;
 
-    /// <summary>The menu scene's store panels, and InappController wired to them and started.</summary>
+    /// <summary>The start's hub with the pets panel open; the shop window opens at each store tab as it is used.</summary>
     void Scene()
     {
-        LoadCatalogues();
         menu = ShopScene.Menu();
-        gems = ShopScene.GemShop(menu);
-        Engine.Build(() =>
-        {
-            sets = Wire(new GameObject("SystemSet").AddComponent<SystemSetController>());
-            for (int i = 0; i < 10; i++) ShopScene.Button(sets, "OnClickBuy", i);
-            vip = new GameObject("SystemVIP").AddComponent<SystemVIP>();
-            vip.btnBuy = ShopScene.Button(vip, "OnclickBuyVIP");
-            Wire(vip);
-            pets = new GameObject("SystemPet").AddComponent<SystemPet>();
-            pets.btnBuy = new GameObject[3];
-            pets.btnUpgrade = new GameObject[3];
-            for (int i = 0; i < 3; i++)
-            {
-                pets.btnBuy[i] = ShopScene.Button(pets, "OnclickBuy", i);
-                pets.btnUpgrade[i] = ShopScene.Button(pets, "OnclickUprade", i);
-            }
-            Wire(pets, 3);
-            InappController store = new GameObject("Inapp").AddComponent<InappController>();
-            store._systemSetController = sets;
-            store._systemVip = vip;
-            store._systemPet = pets;
-        });
+        GameObject[] tabs = menu.SystemShop.GetComponent<SystemShopController>().systemAllShop;
+        gems = tabs[1].GetComponent<SystemGemCoin>();
+        sets = tabs[3].GetComponent<SystemSetController>();
+        vip = tabs[4].GetComponent<SystemVIP>();
+        pets = menu._systemPet.GetComponent<SystemPet>();
+        Tap("OnclickPet");
         Engine.Step(0.02f);
+    }
+
+    /// <summary>Opens the shop window at the panel's tab (unless it is the pets panel), then taps its button.</summary>
+    bool Buy(Component panel, string method, int index = 0)
+    {
+        if (panel != pets) ShopScene.OpenTab<Component>(menu, System.Array.IndexOf(menu.SystemShop.GetComponent<SystemShopController>().systemAllShop, panel.gameObject));
+        return ShopScene.Tap(panel, method, index);
     }
 
     void BuyAll()
     {
-        ShopScene.Tap(gems, "OnclickBuyGem", 1);
-        ShopScene.Tap(sets, "OnClickBuy", 0);
-        ShopScene.Tap(vip, "OnclickBuyVIP");
-        ShopScene.Tap(pets, "OnclickBuy", 2);
+        Buy(gems, "OnclickBuyGem", 1);
+        Buy(sets, "OnClickBuy", 0);
+        Buy(vip, "OnclickBuyVIP");
+        Buy(pets, "OnclickBuy", 2);
     }
 
     [Fact]
@@ -56,9 +46,9 @@ public class PurchaseAndPetTests : GameTest
         Scene();
         BuyAll();
         Assert.Equal(4, Engine.Logs.Count(l => l.StartsWith("OnPurchaseFailed")));
-        menu.Restore();
+        Tap("Restore");
         Application.PlatformSetting = RuntimePlatform.IPhonePlayer;
-        menu.Restore();
+        Tap("Restore");
         Assert.Equal("Successful", Assert.Single(MNPopup.Shown).Title);
         Assert.Equal(0, (int)GameManager.totalGem);
         Assert.Equal(0, (int)GameManager.totalCoin);
@@ -75,14 +65,14 @@ public class PurchaseAndPetTests : GameTest
         Scene();
         StoreStandIn.PayNext = true;
         StoreStandIn.NextPaidReceipt = StoreStandIn.IssueReceipt(InappController._400gem, "com.other.app");
-        ShopScene.Tap(gems, "OnclickBuyGem", 1);
+        Buy(gems, "OnclickBuyGem", 1);
         Assert.Equal("Payment failed!", Assert.Single(MNPopup.Shown).Message);
         Assert.Equal(0, (int)GameManager.totalGem);
 
-        StoreStandIn.PayNext = true; ShopScene.Tap(gems, "OnclickBuyGem", 1);
-        StoreStandIn.PayNext = true; ShopScene.Tap(sets, "OnClickBuy", 0);
-        StoreStandIn.PayNext = true; ShopScene.Tap(vip, "OnclickBuyVIP");
-        StoreStandIn.PayNext = true; ShopScene.Tap(pets, "OnclickBuy", 2);
+        StoreStandIn.PayNext = true; Buy(gems, "OnclickBuyGem", 1);
+        StoreStandIn.PayNext = true; Buy(sets, "OnClickBuy", 0);
+        StoreStandIn.PayNext = true; Buy(vip, "OnclickBuyVIP");
+        StoreStandIn.PayNext = true; Buy(pets, "OnclickBuy", 2);
         BuyAll();
         Assert.Equal(5, StoreStandIn.Processed.Count);
         Assert.Equal(500, (int)GameManager.totalGem);
@@ -104,18 +94,18 @@ public class PurchaseAndPetTests : GameTest
     {
         Scene();
         GameManager.totalGem = 4000;
-        ShopScene.Tap(pets, "OnclickBuy", 0);
-        ShopScene.Tap(pets, "OnclickBuy", 1);
+        Buy(pets, "OnclickBuy", 0);
+        Buy(pets, "OnclickBuy", 1);
         Assert.Equal(0, (int)GameManager.totalGem);
         Assert.Equal(new[] { 1, 1, 0 }, GameManager.levelPets);
         Assert.Equal("Level 1", pets.textmeshLevel[0].text);
         Assert.Equal("Increase 1000 + 5% Player's damage", pets.textmeshIncrease[1].text);
         Assert.Equal(new[] { "10000", "Coin" }, new[] { pets.textMeshPrice[0].text, pets.SpritegemandCoin[0].SpriteName });
-        Assert.False(ShopScene.Tap(pets, "OnclickBuy", 0));
+        Assert.False(Buy(pets, "OnclickBuy", 0));
 
         GameManager.totalCoin = 19999;
-        ShopScene.Tap(pets, "OnclickUprade", 0);
-        ShopScene.Tap(pets, "OnclickUprade", 1);
+        Buy(pets, "OnclickUprade", 0);
+        Buy(pets, "OnclickUprade", 1);
         Assert.Equal(new[] { 2, 1, 0 }, GameManager.levelPets);
         Assert.Equal(9999, (int)GameManager.totalCoin);
         Assert.Equal("Increase 6% Player's health", pets.textmeshIncrease[0].text);
@@ -123,18 +113,18 @@ public class PurchaseAndPetTests : GameTest
         // From level 15 upgrades cost gems; level 20 is the last.
         GameManager.levelPets[0] = 19;
         GameManager.levelPets[1] = 15;
-        pets.gameObject.SetActive(false);
-        pets.gameObject.SetActive(true);
+        Buy(pets, "OnclickClose");
+        Tap("OnclickPet");
         Assert.Equal(new[] { "1000", "gem2" }, new[] { pets.textMeshPrice[0].text, pets.SpritegemandCoin[0].SpriteName });
         GameManager.totalGem = 1250;
-        ShopScene.Tap(pets, "OnclickUprade", 0);
-        ShopScene.Tap(pets, "OnclickUprade", 1);
+        Buy(pets, "OnclickUprade", 0);
+        Buy(pets, "OnclickUprade", 1);
         Assert.Equal(new[] { 20, 16, 0 }, GameManager.levelPets);
         Assert.Equal(9999, (int)GameManager.totalCoin);
         Assert.Equal(0, (int)GameManager.totalGem);
         Assert.True(pets.btnMax[0].activeSelf);
         Assert.Equal("Increase 30% Player's health", pets.textmeshIncrease[0].text);
-        Assert.False(ShopScene.Tap(pets, "OnclickUprade", 0));
+        Assert.False(Buy(pets, "OnclickUprade", 0));
         Assert.Empty(Engine.Errors);
     }
 }

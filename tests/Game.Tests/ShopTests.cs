@@ -2,19 +2,10 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu scene's shop panels, built the way the scene wires them.</summary>
+/// <summary>The start's Shop scene and its shop window, opened by the hub's taps.</summary>
 static class ShopScene
 {
     public static readonly Color Red = new Color(1f, 0f, 0f, 1f);
-
-    /// <summary>A tk2d button wired to target.method, with its index, as the scene's buttons are.</summary>
-    public static GameObject Button(Component target, string method, int index = 0)
-    {
-        GameObject go = GameTest.Button(target.gameObject, method + index, target.gameObject, method).gameObject;
-        go.AddComponent<tk2dSprite>();
-        go.AddComponent<IndexController>().index = index;
-        return go;
-    }
 
     /// <summary>Taps the button under panel wired to method with that index; false if it can't be tapped.</summary>
     public static bool Tap(Component panel, string method, int index = 0)
@@ -34,88 +25,32 @@ static class ShopScene
         GameManager.Tutorial = 10;
         GameManager.countSetTime = 1;
         GameManager.JewelStart = 1;
-        return GameTest.OpenHub();
+        GameTest.Launch("Shop");
+        return UnityEngine.Object.FindObjectOfType<ShopController>();
     }
 
-    /// <summary>The gems panel (SystemGemCoin): five gem packs and five exchanges.</summary>
-    public static SystemGemCoin GemShop(ShopController menu)
+    /// <summary>The hub's Shop button, then the window's tab (0 refresh shop, 1 gems, 2 chests, 3 sets, 4 VIP).</summary>
+    public static T OpenTab<T>(ShopController menu, int tab) where T : Component
     {
-        SystemGemCoin panel = null;
-        Engine.Build(() =>
-        {
-            panel = new GameObject("SystemGemCoin").AddComponent<SystemGemCoin>();
-            panel.ShopCon = menu;
-            for (int i = 0; i < 5; i++)
-            {
-                Button(panel, "OnclickBuyGem", i);
-                Button(panel, "OnclickExchangeCoin", i);
-            }
-        });
-        return panel;
+        GameTest.Tap("OnclickShop");
+        SystemShopController window = menu.SystemShop.GetComponent<SystemShopController>();
+        Tap(window, "OnclickBtnAllShop", tab);
+        Engine.Step(0.02f);
+        return window.systemAllShop[tab].GetComponent<T>();
     }
 }
 
 public class ShopTests : GameTest
 {
-    /// <summary>The refresh shop (SystemItemController): five slots, the refresh button, the item dialog.</summary>
-    static SystemItemController RefreshShop(ShopController menu)
-    {
-        GameObject card = Prefab<ItemRefresh>(c => ShopScene.Button(c, "OnclickMySeft"));
-        SystemItemController panel = null;
-        Engine.Build(() =>
-        {
-            Wire(new GameObject("Info").AddComponent<DialogInfomationItem>()).gameObject.tag = "Info";
-            panel = new GameObject("SystemItem").AddComponent<SystemItemController>();
-            panel.ShopCon = menu;
-            panel.ItemRf = card;
-            panel.btnBuy = new GameObject[5];
-            for (int i = 0; i < 5; i++) panel.btnBuy[i] = ShopScene.Button(panel, "OnclickBuyItem", i);
-            ShopScene.Button(panel, "Onclickrefresh");
-            Wire(panel, 5);
-        });
-        Engine.Step(0.02f);
-        return panel;
-    }
-
-    /// <summary>The chest panel (SystemChestController, tagged "Chest"): one and ten of each of six chests.</summary>
-    static SystemChestController ChestShop(ShopController menu)
-    {
-        GameObject item = Prefab<ItemBonus>();
-        GameObject jewel = Prefab<JewelBonus>();
-        GameObject bonus = Prefab<BonusChest>(b =>
-        {
-            b.ItemBonus = item;
-            b.JewelBonus = jewel;
-            b.Btn = ShopScene.Button(b, "OnclickOK");
-            b.Btn.SetActive(false);
-        });
-        SystemChestController panel = null;
-        Engine.Build(() =>
-        {
-            panel = new GameObject("SystemChest").AddComponent<SystemChestController>();
-            panel.gameObject.tag = "Chest";
-            panel.ShopCon = menu;
-            panel.Bonus = bonus;
-            for (int i = 0; i < 6; i++)
-            {
-                ShopScene.Button(panel, "OnclickOpenOneChest", i);
-                ShopScene.Button(panel, "OnclickOpenTenChest", i);
-            }
-            Wire(panel);
-        });
-        return panel;
-    }
-
     [Fact]
     public void RefreshShopSellsEachSlotOnceForCoinsOrGemsWhileTheBagHasRoom()
     {
-        LoadCatalogues();
         // The list rolled on an earlier visit: purple armour (gems), green shoes (coins), ...
         GameManager.checkItemRefresh = 1;
+        ShopController menu = ShopScene.Menu();
         foreach (int[] e in new[] { new[] { 2, 1, 4 }, new[] { 4, 1, 1 }, new[] { 1, 1, 1 }, new[] { 3, 1, 2 }, new[] { 0, 0, 1 } })
             DataController.ItemRefresh.Add(DataController.GetInfoItemBytype(e[0], e[1], e[2]));
-        ShopController menu = ShopScene.Menu();
-        SystemItemController shop = RefreshShop(menu);
+        SystemItemController shop = ShopScene.OpenTab<SystemItemController>(menu, 0);
         Assert.Equal(new[] { "40", "gem2" }, new[] { shop.TexhmeshPirce[0].text, shop.Imageresource[0].SpriteName });
         Assert.Equal(new[] { "1200", "Coin" }, new[] { shop.TexhmeshPirce[1].text, shop.Imageresource[1].SpriteName });
 
@@ -152,11 +87,10 @@ public class ShopTests : GameTest
     [Fact]
     public void RefreshIsFreeFourHoursAfterTheLastFreeOneElseItCostsTwentyGems()
     {
-        LoadCatalogues();
         GameManager.DayRefreshItem = DateTime.Now.DayOfYear;
         GameManager.TimeRefreshItem = (int)DateTime.Now.TimeOfDay.TotalSeconds - 4 * 3600 + 10;
         GameManager.totalGem = 25;
-        SystemItemController shop = RefreshShop(ShopScene.Menu());
+        SystemItemController shop = ShopScene.OpenTab<SystemItemController>(ShopScene.Menu(), 0);
         Engine.Run(1f);
         Assert.StartsWith("Free Refresh in 0:0:", shop._textNotiTime.text);
         Action rolledFive = () =>
@@ -193,9 +127,8 @@ public class ShopTests : GameTest
     [Fact]
     public void ChestsTakeTheirGemsAndPutOneOrTenRewardsInTheBag()
     {
-        LoadCatalogues();
         ShopController menu = ShopScene.Menu();
-        SystemChestController chests = ChestShop(menu);
+        SystemChestController chests = ShopScene.OpenTab<SystemChestController>(menu, 2);
         Func<int> rewards = () => DataController.ItemBags.Count + DataController.JewelBags.Count;
         GameManager.totalGem = 320;
         ShopScene.Tap(chests, "OnclickOpenOneChest", 0);
@@ -234,7 +167,8 @@ public class ShopTests : GameTest
     public void GemsExchangeForCoinsAtTheFiveRates()
     {
         ShopController menu = ShopScene.Menu();
-        SystemGemCoin shop = ShopScene.GemShop(menu);
+        Tap("OnClickAdd");
+        SystemGemCoin shop = menu.SystemShop.GetComponentInChildren<SystemGemCoin>();
         int[] gems = { 100, 250, 500, 1000, 2000 };
         int[] coins = { 75000, 200000, 450000, 1000000, 2500000 };
         for (int i = 0; i < 5; i++)
