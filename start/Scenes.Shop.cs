@@ -9,7 +9,7 @@ static partial class Scenes
     {
         GameObject notice = Prefab<NotificeController>();
         Engine.Resources["UI/Notifice"] = notice;
-        Engine.Resources["UI/LoadingPVP"] = Engine.NewPrefab("LoadingPVP");
+        Engine.Resources["UI/LoadingPVP"] = Engine.NewPrefab("LoadingPVP", go => go.AddComponent<DestroyLoading>());
 
         // A day's reward per box, claimed by its button (index = day).
         Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>(null, d =>

@@ -79,7 +79,7 @@ static partial class Scenes
 
         PlayerMenu hero = new GameObject("Player").AddComponent<PlayerMenu>();
         hero.BGChe = Blank("BGChe", hero, false);
-        new GameObject("Skeleton").AddComponent<SkeletonAnimation>().transform.parent = hero.transform;
+        hero.gameObject.AddComponent<PickPlayer>();
         shop.Player = hero.gameObject;
         shop._pets = new[] { Blank("Pet0", shop), Blank("Pet1", shop), Blank("Pet2", shop) };
         shop._pets[2].AddComponent<SkeletonAnimation>();

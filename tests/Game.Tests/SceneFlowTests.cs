@@ -2,52 +2,43 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
+/// <summary>Job 1: the loading screens, the hub's hero and the loading veil.</summary>
 public class SceneFlowTests : GameTest
 {
     [Fact]
-    public void DestroyLoadingRemovesItsObjectAfterFortySeconds()
+    public void TheLoadingVeilGoesByItselfAfterFortySeconds()
     {
-        DestroyLoading loading = null;
-        Engine.Build(() => loading = Make<DestroyLoading>());
+        // The veil a script puts up while it waits for the server (UI/LoadingPVP).
+        GameManager.countSetTime = 1;
+        Launch("Shop");
+        Object veil = Object.Instantiate(Resources.Load("UI/LoadingPVP"));
         Engine.Run(39.5f);
-        Assert.True(loading != null);
+        Assert.True(veil != null);
         Engine.Run(1f);
-        Assert.True(loading == null);
+        Assert.True(veil == null);
     }
 
     [Fact]
-    public void PickPlayerShowsTheModelOfTheWornWeapon()
+    public void TheHubShowsTheHeroOfTheWornWeapon()
     {
         GameManager.idWeapon = 3;
-        Engine.Resources["Player/3"] = Engine.NewPrefab("Hero3");
-        PickPlayer pick = null;
-        Engine.Build(() => pick = Make<PickPlayer>());
+        GameManager.countSetTime = 1;
+        Launch("Shop");
         Engine.Step(1f / 60f);
-        Assert.Equal(1, pick.transform.childCount);
-        Assert.StartsWith("Hero3", pick.transform.GetChild(0).name);
-    }
-
-    // A loading scene as the build holds it: the bar, the background and the controller.
-    static void AddLoadingScene(string scene, int typeOfLoading)
-    {
-        Engine.Scenes[scene] = () =>
-        {
-            LoadingController loading = Make<LoadingController>();
-            loading.clipBar = Make<tk2dClippedSprite>("Bar");
-            loading._bgLoading = Make<tk2dSprite>("Background");
-            loading.typeOfLoading = typeOfLoading;
-        };
+        PickPlayer pick = Object.FindObjectOfType<PickPlayer>();
+        Assert.StartsWith("Hero3", Assert.Single(pick.GetComponentsInChildren<SkeletonAnimation>()).name);
     }
 
     [Theory]
-    [InlineData("Loading", 0, "SelectMap")]
-    [InlineData("LoadingGamePlay", 1, "GamePlay")]
-    [InlineData("LoadingShop", 2, "Shop")]
-    public void LoadingFillsItsBarThenOpensTheNextScene(string scene, int typeOfLoading, string next)
+    [InlineData("Loading", "SelectMap")]
+    [InlineData("LoadingGamePlay", "GamePlay")]
+    [InlineData("LoadingShop", "Shop")]
+    public void LoadingFillsItsBarThenOpensTheNextScene(string scene, string next)
     {
-        AddLoadingScene(scene, typeOfLoading);
-        Engine.LoadScene(scene);
+        GameManager.countSetTime = 1;
+        Launch(scene);
         tk2dClippedSprite bar = Object.FindObjectOfType<LoadingController>().clipBar;
         Assert.Contains(Object.FindObjectOfType<LoadingController>()._bgLoading.SpriteName, new[] { "1", "2", "3", "4" });
         Engine.Run(1f);
@@ -60,26 +51,20 @@ public class SceneFlowTests : GameTest
     }
 
     [Fact]
-    public void PlayerRunRunsTheHeroThenLoadsTheLoadingScene()
+    public void PlayRunsTheHeroThenLoadsTheLoadingScene()
     {
-        AddLoadingScene("Loading", 0);
-        PlayerMenu hero = null;
-        GameObject car = null;
-        Engine.Build(() =>
-        {
-            hero = Make<PlayerMenu>("Player");
-            new GameObject("Skeleton").AddComponent<SkeletonAnimation>().transform.SetParent(hero.transform);
-            car = new GameObject("BGChe");
-            car.SetActive(false);
-            hero.BGChe = car;
-        });
-        Engine.Step(1f / 60f);
-        hero.PlayerRun();
+        GameManager.countSetTime = 1;
+        GameManager.Tutorial = 10;
+        Launch("Shop");
+        PlayerMenu hero = Object.FindObjectOfType<PlayerMenu>();
+        GameObject car = hero.BGChe;
+        Assert.False(car.activeSelf);
+        Tap("OnclickPlay");
         Assert.Equal("run", hero.GetComponentInChildren<SkeletonAnimation>().state.GetCurrent(0).ToString());
         Assert.True(car.activeSelf);
         Engine.Run(0.5f);
         Assert.InRange(hero.transform.position.x, 3.5f, 5f);
-        Assert.Equal("", SceneManager.GetActiveScene().name);
+        Assert.Equal("Shop", SceneManager.GetActiveScene().name);
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 0.6f));
         Assert.True(hero == null);
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "SelectMap", 3f));
