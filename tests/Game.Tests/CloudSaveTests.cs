@@ -6,6 +6,7 @@ using Server;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>Jobs 4 and 5: sign-in and cloud restore at the menu; the cloud backup and level/power upload.</summary>
 public class CloudSaveTests : GameTest
@@ -38,31 +39,11 @@ public class CloudSaveTests : GameTest
 
     static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-    // The menu scene: MenuController with its login dialog, DemonSave with its buttons.
-    static MenuController BuildMenu()
+    // The first scene: the login menu.
+    static MenuController OpenMenu()
     {
-        MenuController menu = null;
-        Engine.Build(() =>
-        {
-            menu = Make<MenuController>();
-            menu._dialogLogin = new GameObject("DialogLogin");
-            DemonSave save = Make<DemonSave>();
-            save._btnUser = new GameObject("BtnUser");
-            save._loadingLogin = new GameObject("LoadingLogin");
-            save._loadingLogin.SetActive(false);
-            menu._saveServerController = save;
-        });
-        Engine.Step(1f / 60f);
-        return menu;
-    }
-
-    // The kept SaveServerManager, then the Shop scene loads.
-    static void EnterShop()
-    {
-        Engine.Build(() => Make<SaveServerManager>());
-        Engine.Step(1f / 60f);
-        SceneManager.LoadScene("Shop");
-        Engine.Step(1f / 60f);
+        Launch("Menu");
+        return Object.FindObjectOfType<MenuController>();
     }
 
     string CloudFile { get { return Path.Combine(server.DataFolder, "ES2_Fix", Id + ".json"); } }
@@ -81,16 +62,18 @@ public class CloudSaveTests : GameTest
         GameManager.DayRefreshItem = 3;
         GameManager.indexItem = new[] { 0, -1, -1, -1, -1, -1 };
         GameManager.levelPets = new[] { 2, 0, 1 };
-        DataController.ItemBags.Add(new ItemController { ItemID = 7, levelID = 3, isUse = 1, Information = new Info { name = "Axe", attack = 12 } });
+        GameManager.JewelStart = 1;
+        DataController.ItemBags.Add(new ItemController { ItemID = 0, levelID = 3, isUse = 1, Information = new Info { name = "Axe", attack = 12 } });
         DataController.JewelBags.Add(new InfoJewel { ItemID = 4, leveJewel = 2, nameJewel = "Ruby" });
-        EnterShop();
+        Launch("Shop");
         Assert.True(Wait(() => Engine.Logs.Contains("upload thanh cong")));
 
         var launch = new NewLaunch();
         try
         {
             Environment.SetEnvironmentVariable("FB_USER_ID", Id);
-            BuildMenu().LoginWithFB();
+            OpenMenu();
+            Tap("LoginWithFB");
             Assert.True(Wait(() => Scene == "LoadingShop"));
             Assert.Equal(Id, GameManager.userID);
             Assert.Equal(0, GameManager._typeLogin);
@@ -117,7 +100,8 @@ public class CloudSaveTests : GameTest
         GameManager.lvPlayer = 5;
         GameManager.totalCoin = 10;
         Environment.SetEnvironmentVariable("GPG_USER_ID", Id);
-        BuildMenu().LoginWithGG();
+        OpenMenu();
+        Tap("LoginWithGG");
         Assert.True(Wait(() => Scene == "LoadingShop"));
         Assert.Equal(Id, GameManager.userID);
         Assert.Equal(1, GameManager._typeLogin);
@@ -128,9 +112,9 @@ public class CloudSaveTests : GameTest
     [Fact]
     public void FailedFacebookLoginShowsItsPopupAndStaysOnTheMenu()
     {
-        MenuController menu = BuildMenu();
+        MenuController menu = OpenMenu();
         Assert.True(menu._dialogLogin.activeSelf);
-        menu.LoginWithFB();
+        Tap("LoginWithFB");
         Engine.Run(0.5f);
         Assert.Equal("Login Fail", MNPopup.Shown.Single().Title);
         Assert.Equal(0, GameManager.isLogin);
@@ -145,12 +129,13 @@ public class CloudSaveTests : GameTest
         GameManager.userID = Id;
         GameManager.lvPlayer = 5;
         DataController.ItemBags.Add(new ItemController { ItemID = 1 });
-        BuildMenu().LoginWithGuest();
+        OpenMenu();
+        Tap("LoginWithGuest");
         Engine.Step(1f / 60f);
         Assert.Equal("LoadingShop", Scene);
         Assert.Equal(1, GameManager.isLogin);
         Assert.Equal(2, GameManager._typeLogin);
-        EnterShop();
+        Assert.True(Wait(() => Scene == "Shop"));
         Wait(() => false, 60);
         Assert.Contains("Load level", Engine.Logs);
         Assert.False(Directory.Exists(Path.GetDirectoryName(CloudFile)));
@@ -162,10 +147,11 @@ public class CloudSaveTests : GameTest
         server.SavePlayers(new[] { new PvpUser { userID = Id, userName = "Hero", rank = 1, level = 1 } });
         GameManager.userID = Id;
         GameManager.lvPlayer = 8;
-        SaveServerManager manager = null;
-        Engine.Build(() => manager = Make<SaveServerManager>());
-        manager.UploadPowerAndLevelPlayer(4321);
-        Assert.True(Wait(() => server.Players()[0].power == 4321));
+        GameManager.countSetTime = 1;
+        // The hub computes the power from the hero's stats and uploads it with the level.
+        Launch("Shop");
+        int power = (int)((int)(GameManager.HpPlayer / 10) + GameManager.DamagePlayer * 3 + GameManager.ArmorPlayer + GameManager.CritPlayer * 100);
+        Assert.True(Wait(() => server.Players()[0].power == power));
         Assert.Equal(8, server.Players()[0].level);
     }
 }

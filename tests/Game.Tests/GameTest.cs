@@ -67,7 +67,8 @@ public abstract class GameTest : IDisposable
     internal static void Launch(string scene)
     {
         Scenes.Register();
-        Engine.Build(Scenes.Persistent);
+        // The first scene (Menu) makes the kept objects itself.
+        if (scene != "Menu") Engine.Build(Scenes.Persistent);
         Engine.Step(1f / 60f);
         Engine.LoadScene(scene);
         Engine.Step(1f / 60f);
