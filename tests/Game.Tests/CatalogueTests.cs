@@ -1,13 +1,28 @@
-using System.Reflection;
+using System;
+using System.IO;
 using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
+/// <summary>Job 3: the catalogues the first scene loads, and every roll and reward that reads them.</summary>
 public class CatalogueTests : GameTest
 {
+    Server.GameServer server;
+
+    public override void Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        if (server != null) server.Dispose();
+        base.Dispose();
+    }
+
     [Fact]
     public void TheCataloguesHoldAnEntryPerItemTypeLevelAndColourAndPerJewelType()
     {
-        LoadCatalogues();
+        Launch("Menu");
         // Weapons run to level 11 (the heroes 1-12), the other items to level 16 (17 sets).
         Assert.Equal((12 + 5 * 17) * 5, DataController.Items.Count);
         ItemController wings = DataController.GetInfoItemBytype(5, 16, 4);
@@ -19,9 +34,9 @@ public class CatalogueTests : GameTest
     [Fact]
     public void EveryDropChestAndShopRollFindsItsCatalogueEntry()
     {
-        LoadCatalogues();
+        Launch("Shop");
         Random.InitState(9);
-        // Drops of each item type at every stage.
+        // Drops of each item type at every stage (the fight's drop, until the start's fight has it).
         for (int stage = 0; stage < 215; stage++)
         {
             GameManager.stage = stage;
@@ -36,39 +51,31 @@ public class CatalogueTests : GameTest
             foreach (ItemDropController drop in drops) Object.Destroy(drop.gameObject);
         }
         // Ten-reward chests of every tier.
-        GameObject itemBonus = Prefab<ItemBonus>(), jewelBonus = Prefab<JewelBonus>();
+        ShopController menu = Object.FindObjectOfType<ShopController>();
+        SystemChestController chests = ShopScene.OpenTab<SystemChestController>(menu, 2);
         for (int tier = 0; tier < 6; tier++)
         {
             DataController.ItemBags.Clear();
             DataController.JewelBags.Clear();
-            BonusChest chest = null;
-            Engine.Build(() =>
-            {
-                chest = Wire(Make<BonusChest>());
-                chest.idChest = tier;
-                chest.ItemBonus = itemBonus;
-                chest.JewelBonus = jewelBonus;
-                chest.Btn.SetActive(false);
-            });
+            GameManager.totalGem = 2000;
+            Assert.True(ShopScene.Tap(chests, "OnclickOpenTenChest", tier));
+            BonusChest chest = Object.FindObjectOfType<BonusChest>();
             Assert.True(Engine.RunUntil(() => chest.Btn.activeSelf, 3f));
             Engine.Step(0.02f);
             Assert.Equal(10, DataController.ItemBags.Count + DataController.JewelBags.Count);
+            ShopScene.Tap(chest, "OnclickOK");
+            Engine.Step(0.02f);
         }
         // The refresh shop's five items at every player level.
-        GameObject itemRefresh = Prefab<ItemRefresh>();
+        SystemItemController shop = ShopScene.OpenTab<SystemItemController>(menu, 0);
         for (int level = 1; level <= 90; level++)
         {
             GameManager.lvPlayer = level;
-            GameManager.checkItemRefresh = 0;
-            SystemItemController shop = null;
-            Engine.Build(() =>
-            {
-                shop = Wire(Make<SystemItemController>(), 5);
-                shop.ItemRf = itemRefresh;
-            });
+            GameManager.totalGem = 20;
+            DataController.ItemRefresh.Clear();
+            ShopScene.Tap(shop, "Onclickrefresh");
             Engine.Step(0.02f);
             Assert.Equal(5, DataController.ItemRefresh.Count);
-            Object.Destroy(shop.gameObject);
         }
         Assert.Empty(Engine.Errors);
     }
@@ -76,51 +83,56 @@ public class CatalogueTests : GameTest
     [Fact]
     public void EverySetVipDailyRewardAndGiftCodeItemFindsItsCatalogueEntry()
     {
-        LoadCatalogues();
+        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        GameManager.Tutorial = 10;
         GameManager.levelPets[2] = 1;
-        InappController store = null;
-        DailyRewards daily = null;
-        Giftcode gift = null;
-        Engine.Build(() =>
-        {
-            Audio();
-            store = Make<InappController>();
-            store._systemSetController = Wire(Make<SystemSetController>());
-            store._systemVip = Wire(Make<SystemVIP>());
-            daily = Wire(Make<DailyRewards>(), 28);
-            gift = Wire(Make<Giftcode>());
-            gift.systemBonusGiftCode = Prefab<BonusGiftCode>(count: GameManager.codeGame.Length);
-        });
+        for (int day = 0; day < 28; day++) GameManager.BonusDailyRewards[day] = 0;
+        Launch("Shop");
+        ShopController menu = Object.FindObjectOfType<ShopController>();
+        Until(() => Object.FindObjectOfType<DailyRewards>() != null);
         Engine.Step(0.02f);
         int items = 0;
-        // Each gift code, the store's products (sets, VIP) and each day's reward.
-        foreach (string code in GameManager.codeGame)
-        {
-            DataController.ItemBags.Clear();
-            gift.gameObject.SetActive(false);
-            gift.gameObject.SetActive(true);
-            gift.texhMeshCode.text = code;
-            gift.gameObject.SendMessage("OnclickAccept");
-            items += DataController.ItemBags.Count;
-        }
-        foreach (FieldInfo product in typeof(InappController).GetFields(BindingFlags.Public | BindingFlags.Static))
-        {
-            // Gems and the pet grant no item.
-            if (product.FieldType != typeof(string) || !product.Name.StartsWith("_set") && product.Name != "_vip") continue;
-            DataController.ItemBags.Clear();
-            store.gameObject.SendMessage("BuySuccess", product.GetValue(null));
-            items += DataController.ItemBags.Count;
-        }
+        // Each day's reward.
+        DailyRewards daily = Object.FindObjectOfType<DailyRewards>();
         for (int day = 0; day < 28; day++)
         {
+            int before = DataController.ItemBags.Count;
+            Assert.True(ShopScene.Tap(daily, "GetBonus", day));
+            items += DataController.ItemBags.Count - before;
+        }
+        // The store's sets and VIP, paid (gems and the pet grant no item).
+        SystemSetController sets = ShopScene.OpenTab<SystemSetController>(menu, 3);
+        for (int set = 0; set < 10; set++)
+        {
             DataController.ItemBags.Clear();
-            GameObject button = new GameObject("Day" + day);
-            button.AddComponent<IndexController>().index = day;
-            daily.gameObject.SendMessage("GetBonus", button.AddComponent<tk2dUIItem>());
+            StoreStandIn.PayNext = true;
+            ShopScene.Tap(sets, "OnClickBuy", set);
             items += DataController.ItemBags.Count;
+        }
+        DataController.ItemBags.Clear();
+        DataController.JewelBags.Clear();
+        SystemVIP vip = ShopScene.OpenTab<SystemVIP>(menu, 4);
+        StoreStandIn.PayNext = true;
+        ShopScene.Tap(vip, "OnclickBuyVIP");
+        items += DataController.ItemBags.Count;
+        // Each gift code, on a bag emptied before the panel opens (a code that raises the level
+        // reloads the hub; the VIP bundle's code, with VIP bought, gives nothing).
+        foreach (string code in GameManager.codeGame)
+        {
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Shop", 5f));
+            DataController.ItemBags.Clear();
+            Tap("OnclickGiftCode");
+            Giftcode gift = Object.FindObjectOfType<Giftcode>();
+            gift.textIP.Text = code;
+            ShopScene.Tap(gift, "OnclickAccept");
+            ShopScene.Tap(gift, "OnclickClose");
+            items += DataController.ItemBags.Count;
+            Engine.Step(0.02f);
         }
         Engine.Step(0.02f);
         Assert.Empty(Engine.Errors);
-        Assert.Equal(10 * 6 + 1 + 11 + 51, items);
+        Assert.Equal(10 * 6 + 1 + 11 + 50, items);
     }
 }
