@@ -145,12 +145,6 @@ public abstract class GameTest : IDisposable
         Assert.True(button.SimulateClick());
     }
 
-    /// <summary>A tap on a tk2d button wired to the method of the target.</summary>
-    internal static void Tap(Component target, string method)
-    {
-        Assert.True(Button(new GameObject(method), target.gameObject, method).SimulateClick());
-    }
-
     /// <summary>Frames with short sleeps while the requests finish in the background.</summary>
     internal static void Until(Func<bool> done, float seconds = 10f)
     {
