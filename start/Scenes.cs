@@ -16,6 +16,7 @@ static partial class Scenes
         Engine.Scenes["Loading"] = () => Loading(0);
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
+        ShopPrefabs();
         Heroes();
         Fight();
         ForgeKeys();
@@ -64,7 +65,7 @@ static partial class Scenes
     static void Shop()
     {
         ShopController shop = new GameObject("ShopController") { tag = "Shop" }.AddComponent<ShopController>();
-        GameObject notice = Prefab<NotificeController>();
+        GameObject notice = (GameObject)Engine.Resources["UI/Notifice"];
 
         shop.btnBag = Button(shop, "OnClickBag");
         shop.btnUpgrade = Button(shop, "OnclickUpgrade");
@@ -80,14 +81,20 @@ static partial class Scenes
 
         PlayerMenu hero = new GameObject("Player").AddComponent<PlayerMenu>();
         hero.BGChe = Blank("BGChe", hero, false);
-        new GameObject("Skeleton").AddComponent<SkeletonAnimation>().transform.parent = hero.transform;
+        hero.gameObject.AddComponent<PickPlayer>();
         shop.Player = hero.gameObject;
         shop._pets = new[] { Blank("Pet0", shop), Blank("Pet1", shop), Blank("Pet2", shop) };
         shop._pets[2].AddComponent<SkeletonAnimation>();
         shop.manTutorial = Engine.NewPrefab("ManTutorial");
         shop.Tutorial = Engine.NewPrefab("Tutorial");
         shop.HandTutorial = Engine.NewPrefab("HandTutorial");
-        shop.SystemGift = Prefab<SystemGift>(null, g => { foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap); });
+        shop.SystemGift = Prefab<SystemGift>(null, g =>
+        {
+            foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap);
+            g.bonusGem = Blank("BonusGem", g, false);
+            g.bonusCoin = Blank("BonusCoin", g, false);
+            g.bonusJewels = Blank("BonusJewels", g, false);
+        });
 
         // The shop window: tab 0 the refresh shop, 1 gems and coins, 2 chests, 3 sets, 4 VIP.
         SystemShopController window = Panel<SystemShopController>("SystemShop");
@@ -109,11 +116,13 @@ static partial class Scenes
         {
             b.ItemBonus = Prefab<ItemBonus>();
             b.JewelBonus = Prefab<JewelBonus>();
+            b.Btn = Button(b, "OnclickOK");
+            b.Btn.SetActive(false);
         });
-        for (int i = 0; i < 3; i++) { Button(chests, "OnclickOpenOneChest", i); Button(chests, "OnclickOpenTenChest", i); }
+        for (int i = 0; i < 6; i++) { Button(chests, "OnclickOpenOneChest", i); Button(chests, "OnclickOpenTenChest", i); }
         SystemSetController sets = Panel<SystemSetController>("SystemSet", window);
         sets.Notifice = notice;
-        for (int i = 0; i < 5; i++) Button(sets, "OnClickBuy", i);
+        for (int i = 0; i < 10; i++) Button(sets, "OnClickBuy", i);
         SystemVIP vip = Panel<SystemVIP>("SystemVIP", window);
         vip.Notifice = notice;
         vip.btnBuy = Button(vip, "OnclickBuyVIP");
@@ -124,8 +133,9 @@ static partial class Scenes
 
         // The bag and the item dialog (kept open off-screen; icons find it by its tag).
         SystemBagController bag = Panel<SystemBagController>("SystemBag");
-        bag.Item = Prefab<InfoItemController>("OnclickItem");
+        bag.Item = Prefab<InfoItemController>("OnclickItem", i => i.tag = "ItemNotUse");
         bag.ItemUse = Prefab<ItemInUse>("OnclickMyseft");
+        bag.infoPlayer = HeroPreview(bag);
         Fill(bag, 40);
         shop.SystemBag = bag.gameObject;
         DialogInfomationItem info = new GameObject("Info") { tag = "Info" }.AddComponent<DialogInfomationItem>();
@@ -160,8 +170,14 @@ static partial class Scenes
         giftcode._systemPet = pets;
         giftcode.textIP = Fill(Blank("TextInput", giftcode).AddComponent<tk2dUITextInput>());
         giftcode.texhMeshCode = giftcode.textIP.inputLabel;
-        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>();
+        // The reward popup shows the icon of the code's index.
+        giftcode.systemBonusGiftCode = Prefab<BonusGiftCode>("OnclickOK", b =>
+        {
+            b.Bonus = new GameObject[GameManager.codeGame.Length];
+            for (int i = 0; i < b.Bonus.Length; i++) b.Bonus[i] = Blank("Bonus" + i, b, false);
+        });
         Button(giftcode, "OnclickAccept");
+        Button(giftcode, "Onclickfanpage");
         Button(giftcode, "OnclickClose");
         shop.SystemGiftCode = giftcode.gameObject;
 
@@ -171,14 +187,6 @@ static partial class Scenes
         inapp._systemPet = pets;
         Fill(inapp);
 
-        Engine.Resources["UI/Notifice"] = notice;
-        Engine.Resources["UI/LoadingPVP"] = Engine.NewPrefab("LoadingPVP");
-        Engine.Resources["UI/SystemMission"] = Prefab<SystemMissionController>(null, m =>
-        {
-            m.Notifice = notice;
-            foreach (string tap in new[] { "OnclickMainQuest", "OnclickDailyQuest", "OnclickClose" }) Button(m, tap);
-        });
-        Engine.Resources["UI/DailyRewards"] = Prefab<DailyRewards>();
         Fill(shop, 3);
         foreach (Component panel in panels) Fill(panel);
         panels.Clear();

@@ -67,7 +67,8 @@ public abstract class GameTest : IDisposable
     internal static void Launch(string scene)
     {
         Scenes.Register();
-        Engine.Build(Scenes.Persistent);
+        // The first scene (Menu) makes the kept objects itself.
+        if (scene != "Menu") Engine.Build(Scenes.Persistent);
         Engine.Step(1f / 60f);
         Engine.LoadScene(scene);
         Engine.Step(1f / 60f);
@@ -142,12 +143,6 @@ public abstract class GameTest : IDisposable
         tk2dUIItem button = tk2dUIItem.FindWiredTo(method);
         Assert.NotNull(button);
         Assert.True(button.SimulateClick());
-    }
-
-    /// <summary>A tap on a tk2d button wired to the method of the target.</summary>
-    internal static void Tap(Component target, string method)
-    {
-        Assert.True(Button(new GameObject(method), target.gameObject, method).SimulateClick());
     }
 
     /// <summary>Frames with short sleeps while the requests finish in the background.</summary>
