@@ -17,6 +17,7 @@ static partial class Scenes
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
         Heroes();
+        Pvp();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>

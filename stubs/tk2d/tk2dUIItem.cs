@@ -49,20 +49,26 @@ public class tk2dUITextInput : MonoBehaviour
 {
     /// <summary>The text mesh that shows what was typed (scene wiring).</summary>
     public tk2dTextMesh inputLabel;
+    /// <summary>Receives SendMessageOnTextChangeMethodName when the text changes (scene wiring).</summary>
+    public GameObject SendMessageTarget;
+    public string SendMessageOnTextChangeMethodName = "";
     private string text = "";
 
-    /// <summary>The typed text; setting it (a test typing, or a script clearing it) also updates inputLabel.</summary>
+    /// <summary>The typed text; setting it (a test typing, or a script clearing it) also updates inputLabel and reports a change.</summary>
     public string Text
     {
         get { return text; }
         set
         {
+            bool changed = text != (value ?? "");
             text = value ?? "";
             if (inputLabel != null)
             {
                 inputLabel.text = text;
                 inputLabel.Commit();
             }
+            if (changed && SendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnTextChangeMethodName))
+                SendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName, this, SendMessageOptions.RequireReceiver);
         }
     }
 }
