@@ -116,7 +116,9 @@ static partial class Scenes
         ground.transform.position = new Vector3(0f, -1f, 0f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
 
-        PlayerPVPOffline hero = PvpBody("Player", "Player", 0f).AddComponent<PlayerPVPOffline>();
+        GameObject player = new GameObject("Player") { tag = "Player" };
+        Body(player, 1f, 2f, false);
+        PlayerPVPOffline hero = player.AddComponent<PlayerPVPOffline>();
         hero.Boxskill = new GameObject[4];
         hero.NumberCD = new GameObject[4];
         hero.layerMaskBlack = new GameObject[4];
@@ -133,6 +135,9 @@ static partial class Scenes
         attack.AddComponent<BtnAttack>().Player = hero.gameObject;
         hero.btnAtk = attack;
         hero.systemJoytick = ui.systemJoytick;
+        hero.lightright = Blank("LightRight", ui.systemJoytick.transform, false);
+        hero.lightleft = Blank("LightLeft", ui.systemJoytick.transform, false);
+        hero.lightThumb = Blank("LightThumb", ui.systemJoytick.transform, false);
         hero._UIPVP = ui.gameObject;
         hero.HealthClipPlayer = Blank("HeroHP", ui).AddComponent<tk2dClippedSprite>();
         hero.HPBAR = hero.HealthClipPlayer.gameObject;
@@ -144,42 +149,37 @@ static partial class Scenes
         view.Player = hero.gameObject;
         hero.CMR = view.gameObject;
 
-        EnemyPVP rival = PvpBody("Enemy", "PlayerEnemyPVP", 2.5f).AddComponent<EnemyPVP>();
+        GameObject enemy = new GameObject("Enemy") { tag = "PlayerEnemyPVP" };
+        enemy.transform.position = new Vector3(2.5f, 0f, 0f);
+        Body(enemy, 1f, 2f, false);
+        EnemyPVP rival = enemy.AddComponent<EnemyPVP>();
         rival.speed = 2f;
         rival.player = hero.gameObject;
         rival.barHealth = Blank("Bar", rival);
         rival.clipHealthBar = rival.barHealth.AddComponent<tk2dClippedSprite>();
         rival._UIPVP = ui.gameObject;
+        // The shots of the skills, as the GamePlay hero's: the player's hit the opponent, the opponent's (30 up) hit the player.
         foreach (Component fighter in new Component[] { hero, rival })
         {
-            // The shots of the skills: the player's hit the opponent (types below 10), the opponent's hit the player (30 and up).
             int side = fighter == hero ? 0 : 30;
-            string[] shots = { "Bow", "BowSpecial", "S1Bow", "S2Bow", "S3Bow", "skillSword", "EffBlade", "skill1Mage", "skill2Mage", "skillHammer", "Tornado" };
-            for (int i = 0; i < shots.Length; i++)
-            {
-                int type = side + (i < 2 ? i * 4 : 1 + i % 3);
-                fighter.GetType().GetField(shots[i]).SetValue(fighter, Prefab<ProjectileController>(null, p =>
-                {
-                    p.typeOFBullet = type;
-                    p.gameObject.AddComponent<SkeletonAnimation>();
-                    p.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0f;
-                    p.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-                }));
-            }
-            fighter.GetType().GetField("systemBlood").SetValue(fighter, Prefab<TextmeshBlood>());
+            Action<string, GameObject> set = (field, value) => fighter.GetType().GetField(field).SetValue(fighter, value);
+            set("Bow", Bullet("Arrow", side, 0.5f));
+            set("BowSpecial", Bullet("ArrowSpecial", side + 4, 0.6f));
+            set("S1Bow", Bullet("ArrowRain", side + 1, 0.6f, true));
+            set("S2Bow", Bullet("ArrowStorm", side + 3, 3f));
+            set("S3Bow", Bullet("ArrowWind", side + 2, 1f));
+            set("skill1Mage", Bullet("MageBolt", side + 4, 0.6f, true));
+            set("skill2Mage", Bullet("Phoenix", side + 5, 1f, true));
+            set("skillSword", Bullet("SwordWave", side + 6, 1f, true));
+            set("EffBlade", Bullet("Blade", side + 7, 1f));
+            set("skillHammer", Bullet("HammerQuake", side + 8, 1.5f));
+            set("Tornado", Bullet("Tornado", side + 9, 1f));
+            set("systemBlood", Number(0));
+            // The ground's friction ends a lunge.
+            fighter.GetComponent<Rigidbody2D>().drag = 5f;
+            set("Shield", Blank("Shield", fighter, false));
+            set("EffDualBlade", Blank("EffDualBlade", fighter, false));
             Fill(fighter);
         }
-    }
-
-    /// <summary>A fighter's body standing on the ground at x: a rigidbody and a 1 x 2 box with its feet at the transform.</summary>
-    static GameObject PvpBody(string name, string tag, float x)
-    {
-        GameObject go = new GameObject(name) { tag = tag };
-        go.transform.position = new Vector3(x, 0f, 0f);
-        go.AddComponent<Rigidbody2D>();
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1f, 2f);
-        box.offset = new Vector2(0f, 1f);
-        return go;
     }
 }

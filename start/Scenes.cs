@@ -17,6 +17,7 @@ static partial class Scenes
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
         Heroes();
+        Fight();
         Pvp();
     }
 
