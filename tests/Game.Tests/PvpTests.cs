@@ -138,6 +138,20 @@ public class PvpTests : GameTest
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void WithTheServerOutOfReachTheHubSaysSoAndCloses()
+    {
+        GameManager.userID = "777";
+        GameManager.lvPlayer = 20;
+        Launch("Shop");
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        OpenPvpHub();
+        Until(() => UnityEngine.Object.FindObjectOfType<SystemPVP>() == null);
+        Assert.Equal("No internet access!", Notice());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<EnterNamePVP>());
+        Assert.Empty(Engine.Errors);
+    }
+
     // ---- job 25: the ladder fight ----
 
     void WriteGear(string userId, List<ItemController> items)
@@ -249,6 +263,50 @@ public class PvpTests : GameTest
         Assert.Equal("5", win.GetComponent<WinPVP>().textMeshRankPlayer.text);
         Assert.Equal("777", server.Players()[4].userID);
         Assert.Equal("u5", server.Players()[5].userID);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ALostFightKeepsTheRanksAndTheMenuButtonReopensTheHub()
+    {
+        SeedLadder(7, 6);
+        List<PvpUser> players = server.Players();
+        players[5].turnsDay = 0;
+        server.SavePlayers(players);
+        WriteGear("u5", new List<ItemController> { Gear(0, 8, new Info { attack = 3000, levelUpgrade = 12 }) });
+        GameManager.lvPlayer = 16;
+        PVPShopController ladder = OpenLadder();
+        Until(() => ladder.textMeshRankUse[4].text == "5");
+        Press(ladder, "OnclickGame", 4);
+        Until(() => SceneManager.GetActiveScene().name == "GamePVP");
+        Assert.Equal(9, GameManager.wearEnemyPVP[0]);
+
+        // The player stands still; the rival's blows end the fight and the lose panel offers the menu.
+        UIPVP ui = UnityEngine.Object.FindObjectOfType<UIPVP>();
+        WinPVP lose = ui.systemLose.GetComponent<WinPVP>();
+        Until(() => lose.systemButton.activeInHierarchy, 20f);
+        Assert.False(ui.systemWin.activeSelf);
+        Assert.True(GameManager.Stop);
+        Assert.Equal(6, GameManager.MyRanking);
+        Assert.Equal("777", server.Players()[5].userID);
+        Assert.Equal(4, server.Players()[5].turns);
+
+        Press(lose, "OnclickMenu");
+        Until(() => SceneManager.GetActiveScene().name == "Shop" && UnityEngine.Object.FindObjectOfType<SystemPVP>() != null);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AtRankOneTheLadderAsksForNoOpponents()
+    {
+        SeedLadder(3, 1);
+        GameManager.lvPlayer = 16;
+        PVPShopController ladder = OpenLadder();
+        Engine.Run(0.5f);
+        Assert.Equal("1", ladder.textMeshrankPlayer.text);
+        Assert.All(ladder.BoardCharacter, board => Assert.False(board.GetComponent<tk2dUIItem>().SimulateClick()));
+        Assert.All(ladder.pointInstance, point => Assert.Equal(0, point.childCount));
+        Assert.Null(GameObject.Find("LoadingPVP(Clone)"));
         Assert.Empty(Engine.Errors);
     }
 
