@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using ES2Types;
 using HedgehogTeam.EasyTouch;
 using Server;
 using Spine.Unity;
-using Spine.Unity.Modules;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -61,7 +59,7 @@ public class PvpTests : GameTest
 
     // ---- job 24: the PvP hub ----
 
-    // The hub's PvP button (the player is past level 15): the PvP window, once the server gave the rank.
+    // The Shop's PvP button (open past level 15): the PvP window, or null.
     static SystemPVP OpenPvpHub()
     {
         Press(UnityEngine.Object.FindObjectOfType<ShopController>(), "OnclickPVP");
@@ -273,17 +271,25 @@ public class PvpTests : GameTest
         List<PvpUser> players = server.Players();
         players[5].turnsDay = 0;
         server.SavePlayers(players);
-        WriteGear("u5", new List<ItemController> { Gear(0, 8, new Info { attack = 3000, levelUpgrade = 12 }) });
+        // u5 wears a strong weapon and the four pieces of set 2 (the set's full bonus: +100 damage).
+        List<ItemController> gear = new List<ItemController> { Gear(0, 8, new Info { attack = 3000, levelUpgrade = 12 }) };
+        for (int type = 1; type <= 4; type++) gear.Add(Gear(type, 2, new Info()));
+        WriteGear("u5", gear);
         GameManager.lvPlayer = 16;
         PVPShopController ladder = OpenLadder();
         Until(() => ladder.textMeshRankUse[4].text == "5");
+        Assert.NotNull(ladder.pointInstance[4].GetChild(0).Find("Spr1(Clone)"));
         Press(ladder, "OnclickGame", 4);
         Until(() => SceneManager.GetActiveScene().name == "GamePVP");
-        Assert.Equal(9, GameManager.wearEnemyPVP[0]);
+        Assert.Equal(new[] { 9, 2, 2, 2, 2, -1, 2 }, GameManager.wearEnemyPVP);
+        Assert.Equal(3000 + 220 + 100, (int)GameManager.DamagePlayerEnemyPVP);
+        Assert.True(GameManager.isFull);
 
         // The player stands still; the rival's blows end the fight and the lose panel offers the menu.
         UIPVP ui = UnityEngine.Object.FindObjectOfType<UIPVP>();
         WinPVP lose = ui.systemLose.GetComponent<WinPVP>();
+        Engine.Step(1f / 60f);
+        Assert.True(UnityEngine.Object.FindObjectOfType<EnemyPVP>()._effectSet.activeSelf);
         Until(() => lose.systemButton.activeInHierarchy, 20f);
         Assert.False(ui.systemWin.activeSelf);
         Assert.True(GameManager.Stop);
