@@ -15,6 +15,7 @@ static partial class Scenes
         Engine.Scenes["LoadingShop"] = () => Loading(2);
         Engine.Scenes["Loading"] = () => Loading(0);
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
+        Engine.Scenes["SelectMap"] = SelectMap;
         Engine.Scenes["Shop"] = Shop;
         Heroes();
     }
@@ -82,9 +83,9 @@ static partial class Scenes
         shop.Player = hero.gameObject;
         shop._pets = new[] { Blank("Pet0", shop), Blank("Pet1", shop), Blank("Pet2", shop) };
         shop._pets[2].AddComponent<SkeletonAnimation>();
-        shop.manTutorial = Engine.NewPrefab("ManTutorial");
-        shop.Tutorial = Engine.NewPrefab("Tutorial");
-        shop.HandTutorial = Engine.NewPrefab("HandTutorial");
+        shop.manTutorial = Prefab<ManTutorialController>();
+        shop.Tutorial = Hand();
+        shop.HandTutorial = Engine.NewPrefab("HandTutorial", go => go.AddComponent<tk2dSprite>());
         shop.SystemGift = Prefab<SystemGift>(null, g => { foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap); });
 
         // The shop window: tab 0 the refresh shop, 1 gems and coins, 2 chests, 3 sets, 4 VIP.
@@ -122,7 +123,7 @@ static partial class Scenes
 
         // The bag and the item dialog (kept open off-screen; icons find it by its tag).
         SystemBagController bag = Panel<SystemBagController>("SystemBag");
-        bag.Item = Prefab<InfoItemController>("OnclickItem");
+        bag.Item = Prefab<InfoItemController>("OnclickItem", i => i.tag = "ItemNotUse");
         bag.ItemUse = Prefab<ItemInUse>("OnclickMyseft");
         Fill(bag, 40);
         shop.SystemBag = bag.gameObject;
@@ -149,7 +150,7 @@ static partial class Scenes
         forge.ShopCon = shop.gameObject;
         forge.Notifice = notice;
         forge.btnClose = Button(forge, "OnclickClose");
-        forge.ItemUpgrade = Prefab<ItemUpgradeAndCraft>("OnclickItem");
+        forge.ItemUpgrade = Prefab<ItemUpgradeAndCraft>("OnclickItem", i => i.tag = "ItemUpgrade");
         forge.ItemNotUpgrade = Prefab<ItemUpgradeAndCraft>();
         forge.jewel = Prefab<JewelEquiped>();
         forge.boxJewels = new[] { Socket(forge, 0, null), Socket(forge, 1, null), Socket(forge, 2, null) };
@@ -165,7 +166,7 @@ static partial class Scenes
         forge.systemJewel = jewels.gameObject;
         forge.systemItemUpgrade = Blank("SystemItemUpgrade", forge);
         forge.BoxItem = Blank("BoxItem", forge);
-        GameObject hammer = new GameObject("Ren");
+        GameObject hammer = new GameObject("Ren") { tag = "Ren" };
         hammer.AddComponent<SkeletonAnimation>();
         hammer.transform.parent = forge.systemItemUpgrade.transform;
         Ren ren = hammer.AddComponent<Ren>();
