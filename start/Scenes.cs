@@ -19,6 +19,7 @@ static partial class Scenes
         Engine.Scenes["Shop"] = Shop;
         Heroes();
         ForgeKeys();
+        Fight();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
