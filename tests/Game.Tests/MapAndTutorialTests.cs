@@ -1,4 +1,5 @@
 using System.Linq;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -98,10 +99,10 @@ public class MapAndTutorialTests : GameTest
     }
 
     /// <summary>Taps the hand, lets the step play out, and checks where the tutorial is.</summary>
-    static void Next(int tutorial, int step)
+    static void Next(int tutorial, int step, float seconds = 1.1f)
     {
         TapHand();
-        Engine.Run(1.1f);
+        Engine.Run(seconds);
         Assert.Equal((tutorial, step), (GameManager.Tutorial, (int)GameManager.TutorialNoSave));
     }
 
@@ -111,6 +112,9 @@ public class MapAndTutorialTests : GameTest
         // The tutorial item's colour is rolled: from blue on its upgrade (300-500) costs more than
         // the first win pays (200), and the forge step would wait; these coins pay any colour.
         GameManager.totalCoin = 300;
+        // Monsters are placed at random; one that falls to the tutorial's attack or skill drops the
+        // tutorial item before the jump step, whose hand then does nothing. These stand apart.
+        Random.InitState(2);
         Launch("Shop");
         Assert.StartsWith("Welcome", Said());
         Engine.Run(2.1f);
@@ -129,6 +133,72 @@ public class MapAndTutorialTests : GameTest
         Engine.Step(0.02f);
         Assert.Equal("LoadingGamePlay", Scene());
         Assert.Equal((0, 2), ((int)GameManager.stage, (int)GameManager.TutorialNoSave));
+
+        // The first fight: attack, skill, jump; then the joystick is back.
+        Assert.True(Engine.RunUntil(() => Scene() == "GamePlay", 5f));
+        Engine.Run(1f);
+        PlayerController hero = Object.FindObjectOfType<PlayerController>();
+        InstanceEnemyController game = Object.FindObjectOfType<InstanceEnemyController>();
+        Assert.Null(Object.FindObjectOfType<BGtutorial>());
+        Assert.Equal("Please try to control your warrior.", Said());
+        Assert.False(hero.systemJoytick.activeSelf);
+        Next(0, 4);
+        Assert.Equal("Well done, Now press \"Skill\" button for a speacial skill.", Said());
+        Next(0, 6);
+        Next(0, 10);
+        Assert.True(hero.systemJoytick.activeSelf);
+        // The player walks to the nearest monster and presses attack till every wave has fallen;
+        // the first kill drops the tutorial item.
+        for (int frame = 0; !game.systemWin.activeSelf && frame < 120 * 60; frame++)
+        {
+            GameObject enemy = GameManager.AllEnemy.OrderBy(e => Mathf.Abs(e.transform.position.x - hero.transform.position.x)).FirstOrDefault();
+            float dx = enemy == null ? 0f : enemy.transform.position.x - hero.transform.position.x;
+            if (Mathf.Abs(dx) > 1.5f) hero.OnMoveJoy(new Vector2(Mathf.Sign(dx), 0f));
+            else hero.OnStopPlayer();
+            if (enemy != null && Mathf.Abs(dx) <= 1.5f && frame % 10 == 0) EasyTouch.RaiseTouchDown(hero.btnAtk, Vector2.zero);
+            Engine.Step(1f / 60f);
+        }
+        ItemController drop = Assert.Single(DataController.ItemBags);
+        Assert.Equal((1, 4, 0), (GameManager.Tutorial, drop.typeOfItem, drop.Information.typejewel1));
+        Engine.Run(3f);
+        Assert.Equal(300 + 200 + GameManager.coinDropfollowStage, (int)GameManager.totalCoin);
+        Assert.Equal("Congratulation for your first win, Let's go back to explore other features.", Said());
+        TapHand();
+        Engine.Step(0.02f);
+        Assert.Equal("Shop", Scene());
+
+        // Back at the hub: bag, item, equip, close; forge, item, upgrade; sockets, item, jewel,
+        // socket it, close; play.
+        Engine.Step(0.02f);
+        ShopController shop = Object.FindObjectOfType<ShopController>();
+        SystemUpgradeController forge = shop.systemUpgrade.GetComponent<SystemUpgradeController>();
+        Assert.Equal("Please check the your bag! Let's see what we have picked!", Said());
+        Next(1, 1);
+        Assert.True(shop.SystemBag.activeSelf);
+        Next(1, 2);
+        Next(2, 10);
+        Assert.Equal((1, drop.ItemID), (drop.isUse, GameManager.indexItem[4]));
+        Next(2, 0);
+        Assert.False(shop.SystemBag.activeSelf);
+        Next(2, 1);
+        Assert.True(forge.gameObject.activeSelf);
+        Next(2, 2);
+        Assert.Equal(drop.ItemID, (int)GameManager.idItem);
+        int price = drop.Information.priceUpgrade, coins = GameManager.totalCoin;
+        Next(3, 10, 2.1f);
+        Assert.Equal((1, coins - price), (drop.Information.levelUpgrade, (int)GameManager.totalCoin));
+        Next(3, 1);
+        Assert.True(forge.systemLeft[1].activeSelf);
+        Next(3, 2);
+        InfoJewel ruby = Assert.Single(DataController.JewelBags);
+        GameObject icon = Object.FindObjectsOfType<DragJewels>().Single(j => j.IDjewel == ruby.ItemID).gameObject;
+        EasyTouch.RaiseDragSequence(icon, icon.transform.position, forge.boxJewels[0].transform.position);
+        Next(4, 10);
+        Assert.Equal((ruby.ItemID, 1), (drop.Information.jewel1, ruby.isUse));
+        Next(4, 0);
+        Assert.False(forge.gameObject.activeSelf);
+        Next(5, 1);
+        Assert.True(Engine.RunUntil(() => Scene() == "Loading", 1f));
         Assert.Empty(Engine.Errors);
     }
 }
