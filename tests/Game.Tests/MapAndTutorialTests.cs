@@ -51,6 +51,39 @@ public class MapAndTutorialTests : GameTest
     }
 
     [Fact]
+    public void BeforeStage100TheCameraGoesToTheLastOpenStageAndTheSecondMapStaysShut()
+    {
+        GameManager.Tutorial = 10;
+        GameManager.key_stage = 23;
+        Launch("SelectMap");
+        CameraSelectMap map = Object.FindObjectOfType<CameraSelectMap>();
+        Engine.Run(3.1f);
+        Assert.Equal(new Vector3(3f, 1f, -10f), map.transform.position);
+        Assert.True(map.Stage[23].activeSelf);
+        Assert.False(map.Stage[24].activeSelf || map.btnNext.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WithEveryStageOpenTheSecondMapCentresOnStage199AndTheFirstOnStage99()
+    {
+        GameManager.Tutorial = 10;
+        GameManager.key_stage = 200;
+        Launch("SelectMap");
+        CameraSelectMap map = Object.FindObjectOfType<CameraSelectMap>();
+        Engine.Run(3.1f);
+        Tap("OnclickChangeMap");
+        Engine.Run(3.6f);
+        Assert.Equal(new Vector3(19f, 9f, -10f), map.transform.position);
+        Assert.True(map.Stage[199].activeSelf);
+        Tap("OnclickChangeMap");
+        Engine.Run(3.6f);
+        Assert.Equal(0, GameManager.idMap);
+        Assert.Equal(new Vector3(19f, 4f, -10f), map.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheBossesOfClearedChaptersOpenAndTheBackButtonLeadsToTheShop()
     {
         GameManager.Tutorial = 10;
