@@ -106,6 +106,7 @@ public class MapAndTutorialTests : GameTest
         Assert.Equal("Shop", Scene());
 
         // Play leads back to the map, where the boss of chapter 13 is fought.
+        Engine.Run(0.5f);
         Tap("OnclickPlay");
         Assert.True(Engine.RunUntil(() => Scene() == "SelectMap", 5f));
         Tap("OnclickBigBoss");
