@@ -55,17 +55,6 @@ static partial class Scenes
     }
 
     /// <summary>
-    /// The GamePlay pad's attack and skill buttons stand apart from the joystick, which the first
-    /// fight's tutorial hides while its hand points at them (added after the fight's builder).
-    /// </summary>
-    static void PadButtons()
-    {
-        PlayerController hero = GameObject.FindWithTag("Player").GetComponent<PlayerController>();
-        hero.btnAtk.transform.parent = null;
-        foreach (GameObject box in hero.Boxskill) box.transform.parent = null;
-    }
-
-    /// <summary>
     /// The tutorial hand: pressed, it drops its highlight (OnclickTruot); tapped, it does the
     /// button it points at (its collider is off while a step plays).
     /// </summary>

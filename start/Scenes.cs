@@ -20,7 +20,6 @@ static partial class Scenes
         Heroes();
         ForgeKeys();
         Fight();
-        Engine.Scenes["GamePlay"] += PadButtons;
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
