@@ -15,6 +15,7 @@ static partial class Scenes
         Engine.Scenes["LoadingShop"] = () => Loading(2);
         Engine.Scenes["Loading"] = () => Loading(0);
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
+        Engine.Scenes["SelectMap"] = SelectMap;
         Engine.Scenes["Shop"] = Shop;
         ShopPrefabs();
         Heroes();
@@ -86,9 +87,9 @@ static partial class Scenes
         shop.Player = hero.gameObject;
         shop._pets = new[] { Blank("Pet0", shop), Blank("Pet1", shop), Blank("Pet2", shop) };
         shop._pets[2].AddComponent<SkeletonAnimation>();
-        shop.manTutorial = Engine.NewPrefab("ManTutorial");
-        shop.Tutorial = Engine.NewPrefab("Tutorial");
-        shop.HandTutorial = Engine.NewPrefab("HandTutorial");
+        shop.manTutorial = Prefab<ManTutorialController>();
+        shop.Tutorial = Hand();
+        shop.HandTutorial = Engine.NewPrefab("HandTutorial", go => go.AddComponent<tk2dSprite>());
         shop.SystemGift = Prefab<SystemGift>(null, g =>
         {
             foreach (string tap in new[] { "OnclickOK", "OnclickNoThanks", "OnclickClose" }) Button(g, tap);
