@@ -36,7 +36,8 @@ public class CatalogueTests : GameTest
     {
         Launch("Shop");
         Random.InitState(9);
-        // Drops of each item type at every stage (the fight's drop, until the start's fight has it).
+        // Drops of each item type at every stage: the monsters' drop, as a kill throws it.
+        GameObject drop = ((GameObject)Engine.Resources["Enemy/0"]).GetComponent<EnemyController>().ItemDrop;
         for (int stage = 0; stage < 215; stage++)
         {
             GameManager.stage = stage;
@@ -44,11 +45,11 @@ public class CatalogueTests : GameTest
             ItemDropController[] drops = new ItemDropController[5];
             Engine.Build(() =>
             {
-                for (int type = 0; type < 5; type++) (drops[type] = Wire(Make<ItemDropController>())).typesItemDrop = type;
+                for (int type = 0; type < 5; type++) (drops[type] = Object.Instantiate(drop).GetComponent<ItemDropController>()).typesItemDrop = type;
             });
             Engine.Step(0.02f);
             Assert.Equal(5, DataController.ItemBags.Count);
-            foreach (ItemDropController drop in drops) Object.Destroy(drop.gameObject);
+            foreach (ItemDropController thrown in drops) Object.Destroy(thrown.gameObject);
         }
         // Ten-reward chests of every tier.
         ShopController menu = Object.FindObjectOfType<ShopController>();

@@ -111,6 +111,12 @@ public class FightTests : GameTest
         Assert.Equal(0, ES2.Load<int[]>("idBonusMap")[0]);
         Assert.Equal(DataController.ItemBags.Count, ES2.LoadList<ItemController>("ItemBags").Count);
         Assert.Equal(DataController.ItemBags.Count + DataController.JewelBags.Count + 1, win.ItemDropShow.transform.childCount);
+
+        // Job 20: a finished video pays the stage's coins once more.
+        Tap("OnclickVideo");
+        Assert.Equal(200 + 2 * coins, (int)GameManager.totalCoin);
+        Assert.False(win.btnVideo.activeSelf);
+        Assert.Equal(1, GameManager.MaxClip[4]);
         Assert.Empty(Engine.Errors);
     }
 

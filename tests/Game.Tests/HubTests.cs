@@ -84,8 +84,6 @@ public class HubTests : GameTest
     {
         GameManager.lvPlayer = 15;
         GameManager.countSetTime = 1;
-        // TODO(pvp helper): drop this line once the start registers UI/SelectPVP.
-        Engine.Resources["UI/SelectPVP"] = Engine.NewPrefab("SelectPVP", go => go.AddComponent<SystemPVP>().enabled = false);
         Launch("Shop");
 
         Tap("OnclickPVP");
@@ -111,8 +109,6 @@ public class HubTests : GameTest
     {
         GameManager.lvPlayer = 20;
         GameManager.countSetTime = 1;
-        // TODO(pvp helper): drop this line once the start registers UI/SelectPVP.
-        Engine.Resources["UI/SelectPVP"] = Engine.NewPrefab("SelectPVP", go => go.AddComponent<SystemPVP>().enabled = false);
         Launch("Shop");
         ShopController shop = UnityEngine.Object.FindObjectOfType<ShopController>();
         GameObject[] tabs = shop.SystemShop.GetComponent<SystemShopController>().systemAllShop;

@@ -1,10 +1,30 @@
+using System.IO;
 using System.Linq;
+using System.Net;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 17: the missions popup the hub opens, with the start's main and daily entries.</summary>
 public class MissionTests : GameTest
 {
+    static readonly IWebProxy systemProxy = WebRequest.DefaultWebProxy;
+    Server.GameServer server;
+
+    public override void Dispose()
+    {
+        WebRequest.DefaultWebProxy = systemProxy;
+        server?.Dispose();
+        base.Dispose();
+    }
+
+    // The server stand-in, and its proxy as WebRequest's proxy, as the start sets them.
+    void StartServer()
+    {
+        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
+        server.Start();
+        WebRequest.DefaultWebProxy = new WebProxy(server.ProxyUrl);
+    }
+
     static SystemMissionController OpenMissions()
     {
         Launch("Shop");
@@ -24,7 +44,7 @@ public class MissionTests : GameTest
     {
         GameManager.lvPlayer = 12;
         GameManager.countSetTime = 1;
-        GameManager._hasNetwork = true;
+        StartServer();
         int[] dailyGoals = { 3, 5, 10, 2, 200, 5, 5 };
         dailyGoals.CopyTo(GameManager.MaxClipDaily, 0);
         SystemMissionController panel = OpenMissions();
@@ -45,6 +65,8 @@ public class MissionTests : GameTest
         Assert.Equal("Reach a new level III", level.texhMeshnameMission.text);
 
         Tap("OnclickDailyQuest");
+        Assert.True(GameManager._hasNetwork);
+        Assert.True(panel.systemDailyQUest.activeSelf);
         Assert.Equal(7, GameManager.MaxClipDaily[7]);
         BonusMissionDaily[] dailies = panel.GetComponentsInChildren<BonusMissionDaily>();
         Assert.Equal(Enumerable.Range(0, 8), dailies.Select(d => d.typeOfMission));
@@ -56,6 +78,21 @@ public class MissionTests : GameTest
             Assert.Equal(1, GameManager.receiveDaily[daily.typeOfMission]);
         }
         Assert.Equal(55, (int)GameManager.totalGem);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WithTheServerDownTheDailyTabShowsTheNoInternetNotice()
+    {
+        GameManager.countSetTime = 1;
+        StartServer();
+        server.Stop();
+        SystemMissionController panel = OpenMissions();
+        Tap("OnclickDailyQuest");
+        Engine.Step(1f / 60f);
+        Assert.False(GameManager._hasNetwork);
+        Assert.False(panel.systemDailyQUest.activeSelf);
+        Assert.Equal("No internet access!", Object.FindObjectOfType<NotificeController>().textmesh.text);
         Assert.Empty(Engine.Errors);
     }
 

@@ -156,39 +156,4 @@ public class RewardTests : GameTest
         Assert.Equal("The Gift has been received successfully!", MNPopup.Shown.Single().Message);
         Assert.Empty(Engine.Errors);
     }
-
-    [Fact]
-    public void AFinishedVideoAfterAWinDoublesTheStageCoins()
-    {
-        GameManager.Gift = 1;
-        GameManager.totalCoin = 300;
-        GameManager.coinDropfollowStage = 300;
-        GameManager.stage = 12;
-        SystemWin win = null;
-        Engine.Build(() =>
-        {
-            Audio();
-            Make<AdsVideoController>();
-            win = Make<SystemWin>();
-            win.currentstage = 12;
-            Child(win.gameObject, "Skeleton").AddComponent<SkeletonAnimation>();
-            foreach (string part in new[] { "Buttons", "Bonus", "Drops" }) Child(win.gameObject, part).SetActive(false);
-            win.systemButton = win.transform.Find("Buttons").gameObject;
-            win.Bonus = win.transform.Find("Bonus").gameObject;
-            win.ItemDropShow = win.transform.Find("Drops").gameObject;
-            win.texhMeshBonusCoin = Child(win.Bonus, "Coin").AddComponent<tk2dTextMesh>();
-            win.texhMeshBonusGem = Child(win.Bonus, "Gem").AddComponent<tk2dTextMesh>();
-            win.btnNext = Child(win.systemButton, "Next");
-            win.btnVideo = Button(win.systemButton, "Video", win.gameObject, "OnclickVideo").gameObject;
-        });
-        Assert.True(Engine.RunUntil(() => win.systemButton.activeSelf, 2f));
-        Assert.Equal("920", win.texhMeshBonusCoin.text);
-        Assert.Equal(1220, (int)GameManager.totalCoin);
-
-        Assert.True(win.btnVideo.GetComponent<tk2dUIItem>().SimulateClick());
-        Assert.Equal(1520, (int)GameManager.totalCoin);
-        Assert.False(win.btnVideo.activeSelf);
-        Assert.Equal(1, GameManager.MaxClip[4]);
-        Assert.Empty(Engine.Errors);
-    }
 }
