@@ -15,7 +15,7 @@ static partial class Scenes
         {
             Engine.Resources["Player/" + weapon] = Engine.NewPrefab("Hero" + weapon, go =>
             {
-                go.AddComponent<SkeletonAnimation>();
+                go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton("Hero" + weapon);
                 go.AddComponent<ExplosionRagdoll2D>();
                 BowPlayer bow = go.AddComponent<BowPlayer>();
                 Fill(bow);
@@ -25,11 +25,10 @@ static partial class Scenes
     }
 
     /// <summary>
-    /// The skeleton data the art would bring, keyed by animation name for every skeleton: the lengths
-    /// and events of the hero (PlayerController, and the PvP heroes that share his skeletons), the
-    /// monsters and the fighting pet (EnemyController, PetAttack: "hit" and "skill"), the bosses
-    /// (BossController: "hit", "skill", "sound") and the spells that strike on a keyframe.
-    /// The hero and the monsters share "attack2" and "attack3": each handler ignores the other's events.
+    /// The skeleton data the art would bring. Lengths by animation name, for every skeleton; the events
+    /// per skeleton, each raising only what its own handler acts on: the hero of each weapon (PlayerController,
+    /// and the PvP fighters that wear the same skeletons), the monsters (EnemyController), the bosses
+    /// (BossController), the fighting pet (PetAttack) and the card's tornado (TonardoCard).
     /// </summary>
     static void Keyframes()
     {
@@ -42,33 +41,77 @@ static partial class Scenes
         {
             Spine.AnimationState.SetDuration(length.Key, length.Value);
         }
-        // The hero: a blow on each step of the combo, "chuyen" opening the next step; the spells,
-        // the run and jump attacks strike on "attack1" (the weapon's own effect) and "attack".
-        Key("attack", 0.2f, "attack", 0.3f, "chuyen");
-        Key("attack2", 0.2f, "attackM", 0.25f, "attack", 0.3f, "chuyen");
-        Key("attack3", 0.2f, "attack1", 0.25f, "attack", 0.3f, "chuyen");
-        Key("attack4", 0.3f, "attack1", 0.35f, "attack");
-        Key("runAtt", 0.2f, "attack1", 0.25f, "attack");
-        Key("jumpAtt", 0.2f, "attack1");
-        Key("skill1", 0.4f, "attack1", 0.6f, "attack");
-        Key("skill2", 0.4f, "attack1", 0.6f, "attack");
-        Key("skill3", 0.4f, "attack1", 0.6f, "attack");
-        Key("Chaos_attack1", 0.2f, "attack1");
-        // Monsters, bosses and the pet: attack1 strikes, the other attacks and the skills cast.
-        Key("attack1", 0.4f, "hit");
-        Key("attack2", 0.3f, "skill");
-        Key("attack3", 0.3f, "skill");
-        Key("skill1", 0.5f, "skill", 0.5f, "sound");
-        Key("skill3", 0.5f, "skill");
-        Key("skill4x", 0.5f, "skill");
-        Key("skill4", 0.5f, "skill");
-        // The card's tornado (UI/TonardoCard).
-        Key("tornado", 0.3f, "attack");
+        // The hero: one blow a combo step, "chuyen" opening the next. attack2 strikes on "attackM"
+        // (a lunge and a knock-back), or on "attack" for the weapons whose handler has an attack2 blow
+        // of its own (7, 8, 10) and the ranged ones (4, 5, who never lunge); the melee weapons lunge
+        // ("move") into attack3 and attack4, weapon 10 shoving the enemies off first ("attackM" in
+        // attack2, "move"). attack4, the run and jump attacks and the skills strike on "attack1"
+        // (the bow: "attack1" in attack3, "attack" in attack4), and a skill strikes again on "attack"
+        // where its handler has a blow of that skill on "attack" (skill3: weapon 9's only blow;
+        // weapon 0 has none, its skill3 stays locked; weapon 12's starts the chaos of the PvP
+        // opponent). The hammer's run attack falls twice (its handler has both blows).
+        int[][] second = { new[] { 2, 4, 6, 11, 12 }, new[] { 2, 4, 6, 9, 12 }, new[] { 1, 5, 7, 9, 11 } };
+        for (int w = 0; w <= 12; w++)
+        {
+            string hero = "Hero" + w;
+            bool ranged = w == 4 || w == 5, own2 = ranged || w == 7 || w == 8 || w == 10;
+            Key(hero, "attack", 0.2f, "attack", 0.3f, "chuyen");
+            Key(hero, "attack2", 0.2f, own2 ? "attack" : "attackM", 0.3f, "chuyen");
+            Key(hero, "attack3", 0.25f, w == 5 ? "attack1" : "attack", 0.3f, "chuyen");
+            Key(hero, "attack4", 0.3f, w == 5 ? "attack" : "attack1");
+            if (!ranged) Key(hero, "attack3", 0.1f, "move", "attack4", 0.1f, "move");
+            if (w == 10) Key(hero, "attack2", 0.1f, "attackM");
+            Key(hero, "runAtt", 0.2f, "attack1", "jumpAtt", 0.2f, "attack1");
+            if (w == 8) Key(hero, "runAtt", 0.3f, "attack");
+            for (int s = 0; s < 3; s++)
+            {
+                string skill = "skill" + (s + 1);
+                if (s < 2 || (w != 0 && w != 9)) Key(hero, skill, 0.4f, "attack1");
+                if (Array.IndexOf(second[s], w) >= 0) Key(hero, skill, 0.6f, "attack");
+            }
+            if (w == 12) Key(hero, "Chaos_attack1", 0.2f, "attack1");
+        }
+        // Monsters: attack1 strikes ("hit"); from type 3 on, the other attack (attack3 below type 16,
+        // attack2 from 16) casts ("skill").
+        for (int t = 0; t < 24; t++)
+        {
+            Key("Enemy" + t, "attack1", 0.4f, "hit");
+            if (t >= 3) Key("Enemy" + t, t < 16 ? "attack3" : "attack2", 0.3f, "skill");
+        }
+        // Bosses: attack1 strikes ("hit"; 31 and 36 handle only "skill"), the other attacks and the
+        // skills cast ("skill"); the dragon (33) breathes fire on "sound" in skill1.
+        for (int t = 24; t <= 38; t++)
+        {
+            string boss = "Boss" + t;
+            Key(boss, "attack1", 0.4f, t == 31 || t == 36 ? "skill" : "hit");
+            if (t == 33) Key(boss, "skill1", 0.5f, "sound", "skill3", 0.5f, "skill", "skill4x", 0.5f, "skill");
+            else if (t >= 37) Key(boss, "skill1", 0.5f, "skill", "skill3", 0.5f, "skill");
+            else Key(boss, "attack2", 0.3f, "skill");
+            if (t >= 29 && t <= 32) Key(boss, "attack3", 0.3f, "skill");
+            if (t == 38) Key(boss, "skill4", 0.5f, "skill");
+        }
+        // The fighting pet: attack1 strikes, attack3 casts; attack2, its pose when the fight stops, raises nothing.
+        Key("Pet2", "attack1", 0.4f, "hit", "attack3", 0.3f, "skill");
+        Key("TonardoCard", "tornado", 0.3f, "attack");
     }
 
-    static void Key(string animation, params object[] events)
+    /// <summary>Keys events into a skeleton's animations: (animation,) time, event, ... - an animation name stays until the next.</summary>
+    static void Key(string skeleton, params object[] keys)
     {
-        for (int i = 0; i < events.Length; i += 2) Spine.AnimationState.AddKeyframeEvent(animation, (float)events[i], (string)events[i + 1]);
+        string animation = null;
+        for (int i = 0; i < keys.Length; i += 2)
+        {
+            if (keys[i] is string) animation = (string)keys[i++];
+            Spine.AnimationState.AddKeyframeEvent(skeleton, animation, (float)keys[i], (string)keys[i + 1]);
+        }
+    }
+
+    /// <summary>The skeleton asset a prefab's skeleton is made from: its data is named after it.</summary>
+    static SkeletonDataAsset Skeleton(string name)
+    {
+        SkeletonDataAsset asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+        asset.name = name;
+        return asset;
     }
 
     /// <summary>The GamePlay scene, and the prefabs its waves, spells and drops load.</summary>
@@ -110,7 +153,7 @@ static partial class Scenes
             Engine.Resources["Enemy/" + type] = Engine.NewPrefab("Enemy" + type, go =>
             {
                 go.tag = type < 24 ? "Enemy" : "Boss";
-                go.AddComponent<SkeletonAnimation>();
+                go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton((type < 24 ? "Enemy" : "Boss") + type);
                 Body(go, 1f, 2f, false);
                 go.AddComponent<SkeletonRagdoll2D>();
                 go.AddComponent<ExplosionRagdoll2D>();
@@ -174,7 +217,9 @@ static partial class Scenes
         Engine.Resources["UI/TonardoCard"] = Engine.NewPrefab("TonardoCard", go =>
         {
             go.AddComponent<Rigidbody2D>().gravityScale = 0f;
-            go.AddComponent<SkeletonAnimation>().AnimationName = "tornado";
+            SkeletonAnimation tornado = go.AddComponent<SkeletonAnimation>();
+            tornado.skeletonDataAsset = Skeleton("TonardoCard");
+            tornado.AnimationName = "tornado";
             go.AddComponent<TonardoCard>();
         });
         // The stage backgrounds (art only).
@@ -283,7 +328,7 @@ static partial class Scenes
         {
             GameObject pet = instance.pets[i] = new GameObject("Pet" + i);
             pet.transform.position = new Vector3(-2f, -2.5f, 0f);
-            pet.AddComponent<SkeletonAnimation>();
+            pet.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton("Pet" + i);
             if (i == 2) pet.AddComponent<PetAttack>();
             else
             {

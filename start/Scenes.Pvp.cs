@@ -62,7 +62,7 @@ static partial class Scenes
     {
         return Engine.NewPrefab("PlayerEnemyPVP" + weapon, go =>
         {
-            go.AddComponent<SkeletonAnimation>();
+            go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Skeleton("Hero" + weapon);
             go.AddComponent<MeshRenderer>();
             go.AddComponent<ExplosionRagdoll2D>();
             EquipmentController hand = go.AddComponent<EquipmentController>();

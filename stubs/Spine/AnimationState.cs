@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime's AnimationState (Spine): tracks of named animations with no art, each running for a stand-in length; Start/End/Complete/Event callbacks.
+// Stand-in for the Spine runtime's AnimationState (Spine): tracks of named animations with no art, each running for a stand-in length and raising the events keyed for its skeleton data (else for its name); Start/End/Complete/Event callbacks.
 using System;
 using System.Collections.Generic;
 
@@ -96,22 +96,47 @@ namespace Spine
             DefaultDuration = 1f;
             Durations.Clear();
             KeyframeEvents.Clear();
+            dataDurations.Clear();
+            dataEvents.Clear();
         }
 
-        /// <summary>Sets the stand-in length of an animation (by name) for every skeleton.</summary>
+        /// <summary>Sets the stand-in length of an animation (by name) for every skeleton that has none of its own.</summary>
         public static void SetDuration(string animationName, float seconds)
         {
             Durations[animationName] = seconds;
         }
 
-        /// <summary>Keys an event into an animation (by name) at a time, for every skeleton.</summary>
+        /// <summary>Keys an event into an animation (by name) at a time, for every skeleton that has none of its own.</summary>
         public static void AddKeyframeEvent(string animationName, float time, string eventName)
         {
+            AddKey(KeyframeEvents, animationName, time, eventName);
+        }
+
+        // What the art of one skeleton brings, by "<skeleton data>/<animation>": a length, or the
+        // events, keyed here for an animation of a skeleton data take the place of those by name.
+        private static readonly Dictionary<string, float> dataDurations = new Dictionary<string, float>();
+        private static readonly Dictionary<string, List<KeyValuePair<float, string>>> dataEvents =
+            new Dictionary<string, List<KeyValuePair<float, string>>>();
+
+        /// <summary>Sets the stand-in length of an animation of one skeleton data (by its name).</summary>
+        public static void SetDuration(string skeletonData, string animationName, float seconds)
+        {
+            dataDurations[skeletonData + "/" + animationName] = seconds;
+        }
+
+        /// <summary>Keys an event into an animation of one skeleton data (by its name) at a time.</summary>
+        public static void AddKeyframeEvent(string skeletonData, string animationName, float time, string eventName)
+        {
+            AddKey(dataEvents, skeletonData + "/" + animationName, time, eventName);
+        }
+
+        private static void AddKey(Dictionary<string, List<KeyValuePair<float, string>>> keys, string key, float time, string eventName)
+        {
             List<KeyValuePair<float, string>> list;
-            if (!KeyframeEvents.TryGetValue(animationName, out list))
+            if (!keys.TryGetValue(key, out list))
             {
                 list = new List<KeyValuePair<float, string>>();
-                KeyframeEvents[animationName] = list;
+                keys[key] = list;
             }
             list.Add(new KeyValuePair<float, string>(time, eventName));
             list.Sort((x, y) => x.Key.CompareTo(y.Key));
@@ -121,6 +146,23 @@ namespace Spine
         {
             float d;
             return animationName != null && Durations.TryGetValue(animationName, out d) ? d : DefaultDuration;
+        }
+
+        /// <summary>The length of an animation of a skeleton data, else of its name.</summary>
+        public static float DurationOf(string skeletonData, string animationName)
+        {
+            float d;
+            return dataDurations.TryGetValue(skeletonData + "/" + animationName, out d) ? d : DurationOf(animationName);
+        }
+
+        // The name of the skeleton data of the component that made this state (null if none).
+        private string SkeletonData
+        {
+            get
+            {
+                Spine.Unity.SkeletonRenderer renderer = owner as Spine.Unity.SkeletonRenderer;
+                return renderer == null ? null : renderer.skeleton.Data.Name;
+            }
         }
 
         // ---- Tracks ----
@@ -138,7 +180,7 @@ namespace Spine
         {
             if (animationName == null) throw new ArgumentNullException("animationName");
             if (trackIndex < 0) throw new ArgumentOutOfRangeException("trackIndex");
-            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(animationName)), loop, 0f);
+            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(SkeletonData, animationName)), loop, 0f);
             SetCurrent(trackIndex, entry);
             return entry;
         }
@@ -149,7 +191,7 @@ namespace Spine
         {
             if (animationName == null) throw new ArgumentNullException("animationName");
             if (trackIndex < 0) throw new ArgumentOutOfRangeException("trackIndex");
-            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(animationName)), loop, delay);
+            var entry = new TrackEntry(trackIndex, new Animation(animationName, DurationOf(SkeletonData, animationName)), loop, delay);
             TrackEntry last = GetCurrent(trackIndex);
             if (last == null)
             {
@@ -232,7 +274,8 @@ namespace Spine
         private bool FireKeyframes(int index, TrackEntry entry, float last, float now, bool first)
         {
             List<KeyValuePair<float, string>> keys;
-            if (!KeyframeEvents.TryGetValue(entry.Animation.Name, out keys) || keys.Count == 0) return true;
+            if (!dataEvents.TryGetValue(SkeletonData + "/" + entry.Animation.Name, out keys) && !KeyframeEvents.TryGetValue(entry.Animation.Name, out keys)) return true;
+            if (keys.Count == 0) return true;
             float duration = entry.Animation.Duration;
             var due = new List<KeyValuePair<float, string>>();
             if (entry.Loop && duration > 0f)
