@@ -235,8 +235,8 @@ static partial class Scenes
         GameObject ground = new GameObject("Ground") { tag = "Platform" };
         ground.transform.position = new Vector3(6f, -3.5f, 0f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(80f, 2f);
-        // The ends of the stage, beyond the hero's reach (-12 to 25.5).
-        foreach (float x in new[] { -14f, 27.5f })
+        // The ends of the stage, beyond the hero's reach (-12 to 25.5) and weapon 10's shove (6 past him).
+        foreach (float x in new[] { -20f, 33.5f })
         {
             GameObject wall = new GameObject("Wall");
             wall.transform.position = new Vector3(x, 5f, 0f);

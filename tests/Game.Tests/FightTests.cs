@@ -273,4 +273,24 @@ public class FightTests : GameTest
         Assert.Equal(1, GameManager.MaxClip[2]);
         Assert.Empty(Engine.Errors);
     }
+
+    [Theory]
+    [InlineData(207)] // big boss 7: boss 31
+    [InlineData(212)] // big boss 12: boss 36
+    public void TheBossesWhoseFirstAttackCastsHurtTheHeroWithIt(int stage)
+    {
+        Random.InitState(stage);
+        StartStage(stage, 60, 1e9f);
+        BossController boss = null;
+        Assert.True(Engine.RunUntil(() => (boss = UnityEngine.Object.FindObjectOfType<BossController>()) != null, 10f));
+        Spine.Unity.SkeletonAnimation art = boss.GetComponent<Spine.Unity.SkeletonAnimation>();
+        float health = hero.HealthMaxPlayer;
+        Assert.True(Engine.RunUntil(() =>
+        {
+            bool struck = hero.HealthMaxPlayer < health && art.AnimationName == "attack1";
+            health = hero.HealthMaxPlayer;
+            return struck;
+        }, 30f));
+        Assert.Empty(Engine.Errors);
+    }
 }
