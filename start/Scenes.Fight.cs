@@ -41,15 +41,16 @@ static partial class Scenes
         {
             Spine.AnimationState.SetDuration(length.Key, length.Value);
         }
-        // The hero: one blow a combo step, "chuyen" opening the next. attack2 strikes on "attackM"
-        // (a lunge and a knock-back), or on "attack" for the weapons whose handler has an attack2 blow
-        // of its own (7, 8, 10) and the ranged ones (4, 5, who never lunge); the melee weapons lunge
-        // ("move") into attack3 and attack4, weapon 10 shoving the enemies off first ("attackM" in
-        // attack2, "move"). attack4, the run and jump attacks and the skills strike on "attack1"
-        // (the bow: "attack1" in attack3, "attack" in attack4), and a skill strikes again on "attack"
-        // where its handler has a blow of that skill on "attack" (skill3: weapon 9's only blow;
-        // weapon 0 has none, its skill3 stays locked; weapon 12's starts the chaos of the PvP
-        // opponent). The hammer's run attack falls twice (its handler has both blows).
+        // The hero of each weapon. The combo: a blow a step, "chuyen" opening the next; attack2 strikes
+        // on "attackM" (a lunging knock-back), but on "attack" for 7, 8 and 10, whose handlers have an
+        // attack2 blow of their own, and for 4 and 5, who never lunge; the bow's attack3 shoots its
+        // special arrow ("attack1"). The melee weapons lunge ("move") into attack3 and attack4, weapon 10
+        // shoving the enemies off first (its "attackM" in attack2, and its "move"). attack4 (the bow's:
+        // "attack"), the run and jump attacks, the skills and the chaos attack strike on "attack1"; a
+        // skill strikes again on "attack" where the handler has a blow of that skill on "attack"
+        // (second). skill3: weapon 9 strikes on "attack" only, weapon 0 has none (always locked), weapon
+        // 12's starts the PvP opponent's chaos (the hero's plays no animation). The hammer's run attack
+        // falls twice: the handler has a blow of it on each event.
         int[][] second = { new[] { 2, 4, 6, 11, 12 }, new[] { 2, 4, 6, 9, 12 }, new[] { 1, 5, 7, 9, 11 } };
         for (int w = 0; w <= 12; w++)
         {

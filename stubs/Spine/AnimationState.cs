@@ -148,8 +148,8 @@ namespace Spine
             return animationName != null && Durations.TryGetValue(animationName, out d) ? d : DefaultDuration;
         }
 
-        /// <summary>The length of an animation of a skeleton data, else of its name.</summary>
-        public static float DurationOf(string skeletonData, string animationName)
+        // The length of an animation of a skeleton data, else of its name.
+        private static float DurationOf(string skeletonData, string animationName)
         {
             float d;
             return dataDurations.TryGetValue(skeletonData + "/" + animationName, out d) ? d : DurationOf(animationName);
