@@ -243,11 +243,7 @@ static partial class Scenes
             wall.transform.position = new Vector3(x, 5f, 0f);
             wall.AddComponent<BoxCollider2D>().size = new Vector2(2f, 20f);
         }
-        GameObject hand = Prefab<TutorialController>("OnclickhandTutorial", h =>
-        {
-            h._box = h.gameObject.AddComponent<BoxCollider>();
-            h.BG_Tutorial = Prefab<BGtutorial>();
-        });
+        GameObject hand = Hand();
         GameObject guide = Prefab<ManTutorialController>();
 
         GameObject game = new GameObject("InstanceEnemy") { tag = "InstanceEnemy" };
