@@ -17,6 +17,8 @@ static partial class Scenes
         Engine.Scenes["LoadingGamePlay"] = () => Loading(1);
         Engine.Scenes["Shop"] = Shop;
         Heroes();
+        Engine.Scenes["GameArena"] = Arena;
+        ArenaPrefabs();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
