@@ -78,10 +78,8 @@ static partial class Scenes
         {
             go.tag = "Player";
             go.AddComponent<PhotonView>();
-            go.AddComponent<Rigidbody2D>().gravityScale = 3f;
-            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(1f, 2f);
-            box.offset = new Vector2(0f, 1f);
+            Body(go, 1f, 2f, false);
+            go.GetComponent<Rigidbody2D>().gravityScale = 3f;
             PlayerPVP p = go.AddComponent<PlayerPVP>();
             // A body per weapon (0 bare hands), dressed by level: ten parts per level, levels 0-14.
             Sprite[] clothes = new Sprite[150];
@@ -111,50 +109,36 @@ static partial class Scenes
             p.emo = Blank("Emo", p, false).GetComponent<tk2dSprite>();
             p.Shield = Blank("Shield", p, false);
             p.EffDualBlade = Blank("EffDualBlade", p, false);
-            p.systemBlood = Prefab<TextmeshBlood>();
+            p.systemBlood = Number(0);
             p._prefabcombo = Prefab<Combo>();
-            // The weapons' shots and blasts.
-            p.Bow = Shot("Arrow", 4);
-            p.BowSpecial = Shot("ArrowSpecial", 1);
-            p.S1Bow = Shot("S1Bow", 1);
-            p.S2Bow = Shot("S2Bow", 2);
-            p.S3Bow = Shot("S3Bow", 1);
-            p.skillSword = Shot("SkillSword", 2);
-            p.skill1Mage = Shot("Skill1Mage", 4);
-            p.skill2Mage = Shot("Skill2Mage", 2);
-            p.skillHammer = Shot("SkillHammer", 3);
-            p.EffBlade = Shot("EffBlade", 2);
-            p.Tornado = Shot("Tornado", 2);
+            // The weapons' shots and blasts, as the hero's.
+            p.Bow = Bullet("Arrow", 0, 0.5f);
+            p.BowSpecial = Bullet("ArrowSpecial", 4, 0.6f);
+            p.S1Bow = Bullet("ArrowRain", 1, 0.6f, true);
+            p.S2Bow = Bullet("ArrowStorm", 3, 3f);
+            p.S3Bow = Bullet("ArrowWind", 2, 1f);
+            p.skill1Mage = Bullet("MageBolt", 4, 0.6f, true);
+            p.skill2Mage = Bullet("Phoenix", 5, 1f, true);
+            p.skillSword = Bullet("SwordWave", 6, 1f, true);
+            p.EffBlade = Bullet("Blade", 7, 1f);
+            p.skillHammer = Bullet("HammerQuake", 8, 1.5f);
+            p.Tornado = Bullet("Tornado", 9, 1f);
             p._vip = Blank("Vip", p);
             p._effectSet = Blank("SetEffect", p);
-            p.blood = Blank("Blood", p, false);
-            p.LockSkill = Blank("LockSkill", p, false);
         });
         Engine.Resources["Network/GamePlay/ItemDropPVP"] = Engine.NewPrefab("ItemDropPVP", go =>
         {
             go.AddComponent<PhotonView>();
-            go.AddComponent<Rigidbody2D>();
             // A solid box that lands on the ground and a larger trigger that a fighter walks into.
-            go.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+            Body(go, 0.5f, 0.5f, false);
             BoxCollider2D reach = go.AddComponent<BoxCollider2D>();
             reach.size = new Vector2(0.8f, 0.8f);
+            reach.offset = new Vector2(0f, 0.4f);
             reach.isTrigger = true;
             ItemDropPVP drop = go.AddComponent<ItemDropPVP>();
             drop.spriteItem = go.AddComponent<tk2dSprite>();
             drop.spriteLight = Blank("Light", drop).GetComponent<tk2dSprite>();
         });
         Engine.Resources["Network/GamePlay/Mo"] = Engine.NewPrefab("Mo", go => go.AddComponent<PhotonView>().gameObject.AddComponent<tk2dSprite>());
-    }
-
-    /// <summary>A fighter's shot: a flying trigger with its skeleton, hitting as typeOFBullet says.</summary>
-    static GameObject Shot(string name, int type)
-    {
-        return Engine.NewPrefab(name, go =>
-        {
-            go.AddComponent<SkeletonAnimation>();
-            go.AddComponent<Rigidbody2D>().gravityScale = 0f;
-            go.AddComponent<BoxCollider2D>().isTrigger = true;
-            go.AddComponent<ProjectileController>().typeOFBullet = type;
-        });
     }
 }

@@ -17,6 +17,14 @@ public class ArenaTests : GameTest
         ui = Object.FindObjectOfType<UIArena>();
     }
 
+    // The emotion icon that picks emotion id.
+    static tk2dUIItem Icon(int id)
+    {
+        foreach (tk2dUIItem item in Object.FindObjectsOfType<tk2dUIItem>())
+            if (item.SendMessageOnClickMethodName == "ChoiceIcon" && item.GetComponent<IndexController>().index == id) return item;
+        return null;
+    }
+
     // Frames of half a second until the clock has run out.
     void RunToTimeOut()
     {
@@ -81,6 +89,71 @@ public class ArenaTests : GameTest
         Assert.False(ui._joytick.activeSelf);
         RunToTimeOut();
         Assert.False(ui.systemWin.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EmotionsFoldOutAndThePickedOneShowsOverTheFighterForThreeSeconds()
+    {
+        EnterArena();
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        PlayerPVP player = ui._player;
+        Assert.False(Icon(4).SimulateClick());
+        Tap("ShowEmo");
+        Assert.False(Icon(4).SimulateClick());
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(3.5f, 0f, 0f), Icon(4).transform.localPosition);
+        Assert.True(Icon(4).SimulateClick());
+        Assert.True(player.emo.gameObject.activeSelf);
+        Assert.Equal("big_smile", player.emo.SpriteName);
+        Engine.Run(0.6f);
+        Assert.Equal(Vector3.zero, Icon(4).transform.localPosition);
+        Assert.False(Icon(4).SimulateClick());
+        Engine.Run(2f);
+        Assert.True(player.emo.gameObject.activeSelf);
+        Engine.Run(0.5f);
+        Assert.False(player.emo.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BareHandsCastTheFirstSkillNotTheThirdAndItsBoxWaitsOutTheCooldown()
+    {
+        EnterArena();
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        Engine.Run(0.5f);
+        SkeletonAnimation body = ui._player.GetComponentInChildren<SkeletonAnimation>();
+        Assert.False(tk2dUIItem.FindWiredTo("OnClickSkill3").SimulateClick());
+        Tap("OnClickSkill1");
+        Engine.Run(0.1f);
+        Assert.Equal("skill1", body.AnimationName);
+        Assert.True(ui._layerMaskBlack[1].activeSelf);
+        Assert.False(tk2dUIItem.FindWiredTo("OnClickSkill1").SimulateClick());
+        Engine.Run(2.5f);
+        Assert.Equal("6", ui._textMeshCD[1].text);
+        Engine.Run(6f);
+        Assert.False(ui._layerMaskBlack[1].activeSelf);
+        Assert.Equal("idle", body.AnimationName);
+        Assert.True(tk2dUIItem.FindWiredTo("OnClickSkill1").SimulateClick());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PausingStopsTheGameAndTheMenuLeavesTheRoom()
+    {
+        EnterArena();
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        Tap("OnclickPause");
+        Assert.True(ui.systemPause.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("OnclickContinue");
+        Assert.False(ui.systemPause.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Tap("OnclickPause");
+        Tap("OnclickMenu");
+        Engine.Run(0.1f);
+        Assert.Equal("Shop", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(PhotonNetwork.inRoom);
         Assert.Empty(Engine.Errors);
     }
 }
