@@ -73,6 +73,31 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
+    public void AHatFromADropIsWornInItsSlotAndRaisesTheFightersHealth()
+    {
+        EnterArena();
+        Random.InitState(12);
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        PlayerPVP player = ui._player;
+        Engine.Run(1f);
+        ItemDropPVP drop = Assert.Single(Object.FindObjectsOfType<ItemDropPVP>());
+        Assert.Equal(1, drop.kind);
+        Assert.Equal(2, drop.id);
+        Assert.Equal(3, drop.type);
+        Assert.Equal(GameManager.namespriteHead[2], drop.spriteItem.SpriteName);
+        Assert.Equal(GameManager.colorLight[drop.type], drop.spriteLight.color);
+
+        ui.MovePlayer(Vector2.right);
+        Assert.True(Engine.RunUntil(() => drop == null, 5f));
+        ui.StopPlayer();
+        Assert.True(player.pla[0].activeSelf);
+        Assert.Equal("cloth20", player.pla[0].GetComponent<SkeletonAnimation>().skeleton.FindSlot("hat").Attachment.Name);
+        // 6 x 2000, and a level 2 hat of colour 3 adds 1.2^2 x 300 x 1.5.
+        Assert.Equal(12648f, player.HealthMaxPlayer);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AFighterKilledByTheOpponentsBlowsLosesAndTheTimeOutDoesNotMakeItAWin()
     {
         EnterArena();
