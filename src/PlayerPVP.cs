@@ -219,7 +219,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
             typeOfWeapon = wearPVP[0];
             distanceCanAttackAll = indexDistance[typeOfWeapon];
 
-            if (ab != 0 && CurrentOfWeapon < 11)
+            if (ab != 0 && CurrentOfWeapon < 12)
                 pla[CurrentOfWeapon].SetActive(false);
             ab++;
             pla[typeOfWeapon].SetActive(true);

@@ -98,6 +98,26 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
+    public void AWeaponPickedUpAfterTheCardsPutsTheCardThrowerAway()
+    {
+        EnterArena();
+        Random.InitState(1923);
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        PlayerPVP player = ui._player;
+        Engine.Run(11f);
+        ItemDropPVP[] drops = Object.FindObjectsOfType<ItemDropPVP>();
+        // Weapon 11 (the cards) at x 0, then weapon 6 at x 9.
+        Assert.Equal(2, drops.Length);
+        Assert.True(drops[0].kind == 0 && drops[0].id == 10 && drops[1].kind == 0 && drops[1].id == 5);
+        ui.MovePlayer(Vector2.right);
+        Assert.True(Engine.RunUntil(() => drops[1] == null, 5f));
+        ui.StopPlayer();
+        Assert.True(player.pla[6].activeSelf);
+        Assert.False(player.pla[11].activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AFighterKilledByTheOpponentsBlowsLosesAndTheTimeOutDoesNotMakeItAWin()
     {
         EnterArena();
