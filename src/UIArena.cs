@@ -131,9 +131,8 @@ public class UIArena  : Photon.PunBehaviour,IPunObservable
 				} else {
 					valuesec = "" + valueSec;
 				}
-				// The leading "0" assumes minutes stay below ten, which holds while the remainder
-				// is at most 600 (10:00 at the very start).
-				_txtTime.text = "0" + valueMin + ":" + valuesec;
+				// A leading "0" below ten minutes; the very start shows 10:00.
+				_txtTime.text = (valueMin < 10 ? "0" : "") + valueMin + ":" + valuesec;
 				if (PhotonNetwork.isMasterClient) {
 					// Acts once per new second, since Update runs many times within one second;
 					// second zero is skipped.

@@ -184,7 +184,7 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
-    public void PausingStopsTheGameAndTheMenuLeavesTheRoom()
+    public void PausingStopsTheGameTheMenuLeavesTheRoomAndTheNextVisitStartsANewMatch()
     {
         EnterArena();
         Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
@@ -199,6 +199,14 @@ public class ArenaTests : GameTest
         Engine.Run(0.1f);
         Assert.Equal("Shop", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.False(PhotonNetwork.inRoom);
+
+        // Back through the PvP hub, still connected: a new room and a new match.
+        Engine.LoadScene("GameArena");
+        ui = Object.FindObjectOfType<UIArena>();
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        Assert.True(PhotonNetwork.inRoom);
+        Engine.Run(0.5f);
+        Assert.Equal("10:00", ui._txtTime.text);
         Assert.Empty(Engine.Errors);
     }
 }
