@@ -22,6 +22,8 @@ static partial class Scenes
         Fight();
         ForgeKeys();
         Pvp();
+        Engine.Scenes["GameArena"] = Arena;
+        ArenaPrefabs();
     }
 
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
