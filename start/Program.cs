@@ -17,9 +17,12 @@ static class Program
         {
             string value = i + 1 < args.Length ? args[i + 1] : null;
             if (args[i] == "--tap" && value != null) { taps.Add(value); i++; }
+            else if (args[i] == "--wait" && value != null) { taps.Add("wait:" + value); i++; }
+            else if (args[i] == "--touch" && value != null) { taps.Add("touch:" + value); i++; }
+            else if (args[i] == "--move" && value != null) { taps.Add("move:" + value); i++; }
             else if (args[i] == "--seconds" && value != null) { seconds = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; }
             else if (args[i] == "--scene" && value != null) { scene = value; i++; }
-            else { Console.Error.WriteLine("usage: start [--tap <Method>]... [--seconds <n>] [--scene <name>]"); return 2; }
+            else { Console.Error.WriteLine("usage: start [--tap <Method>[:index] | --touch <object> | --move <-1|0|1> | --wait <seconds>]... [--seconds <n>] [--scene <name>]"); return 2; }
         }
 
         string data = Path.GetFullPath("start-data");
@@ -46,7 +49,13 @@ static class Program
                 Tap(tk2dUIItem.FindWiredTo("LoginWithGuest") != null ? "LoginWithGuest" : "OnTapStart");
                 Until("Shop", 10f);
             }
-            foreach (string tap in taps) Tap(tap);
+            foreach (string tap in taps)
+            {
+                if (tap.StartsWith("wait:")) Run(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
+                else if (tap.StartsWith("touch:")) Touch(tap.Substring(6));
+                else if (tap.StartsWith("move:")) Move(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
+                else Tap(tap);
+            }
             Run(seconds);
             Console.WriteLine("[start] scene " + SceneManager.GetActiveScene().name + ": level " + (int)GameManager.lvPlayer + ", coins " + (int)GameManager.totalCoin
                 + ", gems " + (int)GameManager.totalGem + ", bag " + DataController.ItemBags.Count + " items, " + DataController.JewelBags.Count + " jewels"
@@ -76,6 +85,29 @@ static class Program
         Console.WriteLine("[tap] " + method + (item == null ? ": no such button here" : ""));
         if (item != null && !item.SimulateClick()) Console.WriteLine("[tap] " + method + ": not clickable");
         Run(0.5f);
+    }
+
+    /// <summary>A touch on the named object (EasyTouch's touch-down, as on the attack button), then half a second.</summary>
+    static void Touch(string name)
+    {
+        GameObject picked = GameObject.Find(name);
+        Console.WriteLine("[touch] " + name + (picked == null ? ": no such object here" : ""));
+        if (picked != null) HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchDown(picked, Vector2.zero);
+        Run(0.5f);
+    }
+
+    /// <summary>
+    /// The joystick held left (-1) or right (1), or let go (0): what it sends to the hero (the
+    /// arena's UIArena hands it on to the local fighter).
+    /// </summary>
+    static void Move(float x)
+    {
+        UIArena arena = UnityEngine.Object.FindObjectOfType<UIArena>();
+        GameObject target = arena != null ? arena.gameObject : GameObject.FindWithTag("Player");
+        Console.WriteLine("[move] " + x + (target == null ? ": no joystick here" : ""));
+        if (target == null) return;
+        if (x == 0) target.SendMessage(arena != null ? "StopPlayer" : "OnStopPlayer");
+        else target.SendMessage(arena != null ? "MovePlayer" : "OnMoveJoy", new Vector2(x, 0f));
     }
 
     /// <summary>Runs frames of 1/60 s, giving web replies a moment to arrive between them.</summary>
