@@ -20,9 +20,11 @@ static class Program
             else if (args[i] == "--wait" && value != null) { taps.Add("wait:" + value); i++; }
             else if (args[i] == "--touch" && value != null) { taps.Add("touch:" + value); i++; }
             else if (args[i] == "--move" && value != null) { taps.Add("move:" + value); i++; }
+            else if (args[i] == "--type" && value != null) { taps.Add("type:" + value); i++; }
+            else if (args[i] == "--drag" && value != null && i + 2 < args.Length) { taps.Add("drag:" + value + "\n" + args[i + 2]); i += 2; }
             else if (args[i] == "--seconds" && value != null) { seconds = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; }
             else if (args[i] == "--scene" && value != null) { scene = value; i++; }
-            else { Console.Error.WriteLine("usage: start [--tap <Method>[:index] | --touch <object> | --move <-1|0|1> | --wait <seconds>]... [--seconds <n>] [--scene <name>]"); return 2; }
+            else { Console.Error.WriteLine("usage: start [--tap <Method>[:index] | --touch <object> | --drag <object> <onto> | --move <-1|0|1> | --type <text> | --wait <seconds>]... [--seconds <n>] [--scene <name>]"); return 2; }
         }
 
         string data = Path.GetFullPath("start-data");
@@ -53,6 +55,8 @@ static class Program
             {
                 if (tap.StartsWith("wait:")) Run(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
                 else if (tap.StartsWith("touch:")) Touch(tap.Substring(6));
+                else if (tap.StartsWith("type:")) Type(tap.Substring(5));
+                else if (tap.StartsWith("drag:")) Drag(tap.Substring(5).Split('\n'));
                 else if (tap.StartsWith("move:")) Move(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
                 else Tap(tap);
             }
@@ -93,6 +97,24 @@ static class Program
         GameObject picked = GameObject.Find(name);
         Console.WriteLine("[touch] " + name + (picked == null ? ": no such object here" : ""));
         if (picked != null) HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchDown(picked, Vector2.zero);
+        Run(0.5f);
+    }
+
+    /// <summary>A finger drags the named object onto the other (EasyTouch's drag), then half a second.</summary>
+    static void Drag(string[] names)
+    {
+        GameObject picked = GameObject.Find(names[0]), onto = GameObject.Find(names[1]);
+        Console.WriteLine("[drag] " + names[0] + " onto " + names[1] + (picked == null || onto == null ? ": no such object here" : ""));
+        if (picked != null && onto != null) HedgehogTeam.EasyTouch.EasyTouch.RaiseDragSequence(picked, picked.transform.position, onto.transform.position);
+        Run(0.5f);
+    }
+
+    /// <summary>Types the text into the text field on top (the newest), then half a second.</summary>
+    static void Type(string text)
+    {
+        tk2dUITextInput[] fields = UnityEngine.Object.FindObjectsOfType<tk2dUITextInput>();
+        Console.WriteLine("[type] " + text + (fields.Length == 0 ? ": no text field here" : ""));
+        if (fields.Length > 0) fields[fields.Length - 1].Text = text;
         Run(0.5f);
     }
 
