@@ -31,8 +31,7 @@ static class Program
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(data, "profile"));
         Server.GameServer server = new Server.GameServer(Path.Combine(data, "server"), Application.version);
         server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(server.ProxyUrl);
+        Scenes.UseServer(server);
         Console.WriteLine("[start] server " + server.Url + ", profile in " + Path.Combine(data, "profile"));
         try
         {

@@ -31,6 +31,16 @@ static class Scenes
         ArenaPrefabs();
     }
 
+    /// <summary>
+    /// Points the game's web requests at the server stand-in, as a host on this machine does:
+    /// GAME_SERVER, and its proxy as WebRequest's proxy (the connection check's page).
+    /// </summary>
+    public static void UseServer(Server.GameServer server)
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(server.ProxyUrl);
+    }
+
     /// <summary>The objects of the first scene that live on through every scene (and the catalogues).</summary>
     public static void Persistent()
     {

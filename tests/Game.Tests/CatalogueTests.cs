@@ -10,15 +10,6 @@ using Random = UnityEngine.Random;
 /// <summary>Job 3: the catalogues the first scene loads, and every roll and reward that reads them.</summary>
 public class CatalogueTests : GameTest
 {
-    Server.GameServer server;
-
-    public override void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
-        if (server != null) server.Dispose();
-        base.Dispose();
-    }
-
     [Fact]
     public void TheCataloguesHoldAnEntryPerItemTypeLevelAndColourAndPerJewelType()
     {
@@ -84,9 +75,7 @@ public class CatalogueTests : GameTest
     [Fact]
     public void EverySetVipDailyRewardAndGiftCodeItemFindsItsCatalogueEntry()
     {
-        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        StartServer();
         GameManager.Tutorial = 10;
         GameManager.levelPets[2] = 1;
         for (int day = 0; day < 28; day++) GameManager.BonusDailyRewards[day] = 0;

@@ -12,19 +12,14 @@ using Object = UnityEngine.Object;
 public class CloudSaveTests : GameTest
 {
     const string Id = "100004567890123";
-    readonly GameServer server;
-
     public CloudSaveTests()
     {
-        server = new GameServer(Path.Combine(DataPath, "server"), "1.0");
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        StartServer("1.0");
     }
 
     public override void Dispose()
     {
-        server.Dispose();
-        foreach (string v in new[] { "GAME_SERVER", "FB_USER_ID", "GPG_USER_ID" }) Environment.SetEnvironmentVariable(v, null);
+        foreach (string v in new[] { "FB_USER_ID", "GPG_USER_ID" }) Environment.SetEnvironmentVariable(v, null);
         base.Dispose();
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Threading;
@@ -15,6 +16,9 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath;
+    static readonly IWebProxy systemProxy = WebRequest.DefaultWebProxy;
+    /// <summary>The server stand-in, once a test has started it.</summary>
+    protected Server.GameServer server;
 
     protected GameTest()
     {
@@ -52,8 +56,20 @@ public abstract class GameTest : IDisposable
         ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
+    /// <summary>The server stand-in on the test's own data, started, with the game's requests pointed at it as the start points them.</summary>
+    protected Server.GameServer StartServer(string version = "1")
+    {
+        server = new Server.GameServer(Path.Combine(DataPath, "server"), version);
+        server.Start();
+        Scenes.UseServer(server);
+        return server;
+    }
+
     public virtual void Dispose()
     {
+        if (server != null) server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        WebRequest.DefaultWebProxy = systemProxy;
         Engine.Reset();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
         try { Directory.Delete(DataPath, true); } catch (IOException) { }

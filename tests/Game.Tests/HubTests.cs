@@ -7,15 +7,6 @@ using Xunit;
 /// <summary>Job 6: the menu hub (ShopController).</summary>
 public class HubTests : GameTest
 {
-    Server.GameServer server;
-
-    public override void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
-        if (server != null) server.Dispose();
-        base.Dispose();
-    }
-
     [Fact]
     public void AWornWeaponWithTheStarterRubyAndPetsRaiseHpAndDamage()
     {
@@ -48,10 +39,7 @@ public class HubTests : GameTest
     [Fact]
     public void ANewServerDayClearsTheDailyMissionsOnce()
     {
-        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
-        server.Clock = () => new DateTime(2024, 3, 2, 9, 0, 0);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        StartServer().Clock = () => new DateTime(2024, 3, 2, 9, 0, 0);
         int today = (int)(new DateTime(2024, 3, 2) - new DateTime(1970, 1, 1)).TotalDays;
         GameManager.lvPlayer = 10;
         GameManager._saveDay = today - 1;

@@ -1,30 +1,10 @@
-using System.IO;
 using System.Linq;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 17: the missions popup the hub opens, with the start's main and daily entries.</summary>
 public class MissionTests : GameTest
 {
-    static readonly IWebProxy systemProxy = WebRequest.DefaultWebProxy;
-    Server.GameServer server;
-
-    public override void Dispose()
-    {
-        WebRequest.DefaultWebProxy = systemProxy;
-        server?.Dispose();
-        base.Dispose();
-    }
-
-    // The server stand-in, and its proxy as WebRequest's proxy, as the start sets them.
-    void StartServer()
-    {
-        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
-        server.Start();
-        WebRequest.DefaultWebProxy = new WebProxy(server.ProxyUrl);
-    }
-
     static SystemMissionController OpenMissions()
     {
         Launch("Shop");

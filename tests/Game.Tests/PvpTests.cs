@@ -11,24 +11,12 @@ using Xunit;
 
 public class PvpTests : GameTest
 {
-    readonly GameServer server;
-
     public PvpTests()
     {
-        server = new GameServer(Path.Combine(DataPath, "server"), "1.0");
-        server.Clock = () => new DateTime(2024, 5, 6, 10, 0, 0);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        StartServer("1.0").Clock = () => new DateTime(2024, 5, 6, 10, 0, 0);
         GameManager.key_sound = 0;
         // Every daily reward is claimed: the Shop opens with no popup over it.
         for (int i = 0; i < GameManager.BonusDailyRewards.Length; i++) GameManager.BonusDailyRewards[i] = 1;
-    }
-
-    public override void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
-        server.Dispose();
-        base.Dispose();
     }
 
     /// <summary>A tap on the button wired to the method in a window (with that index).</summary>

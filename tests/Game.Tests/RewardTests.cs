@@ -9,15 +9,6 @@ using Random = UnityEngine.Random;
 
 public class RewardTests : GameTest
 {
-    Server.GameServer server;
-
-    public override void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
-        if (server != null) server.Dispose();
-        base.Dispose();
-    }
-
     static string[] NoticeTexts()
     {
         return Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text).ToArray();
@@ -26,10 +17,7 @@ public class RewardTests : GameTest
     /// <summary>The hub's first visit of the launch past the tutorial: the server's day is asked, and the daily rewards open.</summary>
     DailyRewards OpenDailyRewards()
     {
-        server = new Server.GameServer(Path.Combine(DataPath, "server"), "1");
-        server.Clock = () => new DateTime(2024, 3, 2, 9, 0, 0);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        StartServer().Clock = () => new DateTime(2024, 3, 2, 9, 0, 0);
         GameManager.Tutorial = 10;
         Launch("Shop");
         Until(() => Object.FindObjectOfType<DailyRewards>() != null);
