@@ -256,6 +256,18 @@ static class Scenes
         item.SendMessageOnClickMethodName = method;
     }
 
+    /// <summary>A closed pause panel: the sound switch, continue, and the way to the menu, sent to the scene's controller.</summary>
+    static GameObject Pause(Component menu)
+    {
+        PauseGameController pause = new GameObject("SystemPause").AddComponent<PauseGameController>();
+        pause.SoundOn = Button(pause, "OnclickSoundOn");
+        pause.SoundOff = Button(pause, "OnclickSoundOff");
+        Button(pause, "OnclickContinue");
+        Button(menu, "OnclickMenu", 0, pause.gameObject);
+        pause.gameObject.SetActive(false);
+        return pause.gameObject;
+    }
+
     /// <summary>A jewel slot a dragged jewel is dropped on (found by a 2D ray).</summary>
     static GameObject Socket(Component parent, int index, string tag)
     {
@@ -897,12 +909,7 @@ static class Scenes
         }
 
         // The panels: pause (sound switch), win (rewards, drops, next/replay/menu/video), lose.
-        PauseGameController pause = Panel<PauseGameController>("SystemPause");
-        pause.SoundOn = Button(pause, "OnclickSoundOn");
-        pause.SoundOff = Button(pause, "OnclickSoundOff");
-        Button(pause, "OnclickContinue");
-        Button(instance, "OnclickMenu", 0, pause.gameObject);
-        instance.systemPause = pause.gameObject;
+        instance.systemPause = Pause(instance);
 
         SystemWin win = Panel<SystemWin>("SystemWin");
         Blank("WinArt", win).AddComponent<SkeletonAnimation>();
@@ -1076,12 +1083,7 @@ static class Scenes
             result.flagEnemy.AddComponent<FlagsController>();
             result.flagPlayer.AddComponent<FlagsController>();
         }
-        PauseGameController pause = Blank("Pause", ui, false).AddComponent<PauseGameController>();
-        ui.systemPause = pause.gameObject;
-        pause.SoundOn = Button(pause, "OnclickSoundOn");
-        pause.SoundOff = Button(pause, "OnclickSoundOff");
-        Button(pause, "OnclickContinue");
-        Button(ui, "OnclickMenu", 0, ui.systemPause);
+        ui.systemPause = Pause(ui);
         ui.systemJoytick = Blank("Joystick", ui);
         ui.BGMusic_GamePlay = ui.gameObject.AddComponent<AudioSource>();
         Fill(ui, 2);
@@ -1211,13 +1213,7 @@ static class Scenes
         }
 
         Button(ui, "OnclickPause");
-        PauseGameController pause = new GameObject("SystemPause").AddComponent<PauseGameController>();
-        pause.SoundOn = Button(pause, "OnclickSoundOn");
-        pause.SoundOff = Button(pause, "OnclickSoundOff");
-        Button(pause, "OnclickContinue");
-        Button(ui, "OnclickMenu", 0, pause.gameObject);
-        pause.gameObject.SetActive(false);
-        ui.systemPause = pause.gameObject;
+        ui.systemPause = Pause(ui);
         ui.systemWin = Blank("SystemWin", null, false);
         ui.systemLose = Blank("SystemLose", null, false);
         Button(ui, "OnclickMenu", 0, ui.systemWin);
