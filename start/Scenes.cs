@@ -268,6 +268,22 @@ static class Scenes
         return pause.gameObject;
     }
 
+    /// <summary>The four skill boxes of a fight's pad (jump, skills 1-3): buttons under the pad sending the methods to the target, each with its hidden dark mask and countdown.</summary>
+    static void SkillBoxes(Component target, string[] methods, GameObject pad, out GameObject[] boxes, out GameObject[] masks, out GameObject[] countdowns, out tk2dTextMesh[] texts)
+    {
+        boxes = new GameObject[4];
+        masks = new GameObject[4];
+        countdowns = new GameObject[4];
+        texts = new tk2dTextMesh[4];
+        for (int i = 0; i < 4; i++)
+        {
+            boxes[i] = Button(target, methods[i], 0, pad);
+            masks[i] = Blank("Mask", boxes[i].transform, false);
+            countdowns[i] = Blank("Countdown", boxes[i].transform, false);
+            texts[i] = countdowns[i].AddComponent<tk2dTextMesh>();
+        }
+    }
+
     /// <summary>A jewel slot a dragged jewel is dropped on (found by a 2D ray).</summary>
     static GameObject Socket(Component parent, int index, string tag)
     {
@@ -839,21 +855,7 @@ static class Scenes
         hero.btnAtk = Blank("BtnAttack", null);
         hero.btnAtk.transform.parent = buttons.transform;
         hero.btnAtk.AddComponent<BtnAttackController>().Player = player;
-        string[] skills = { "OnclickJump", "OnclickSkill1", "OnclickSkill2", "OnclickSkill3" };
-        hero.Boxskill = new GameObject[4];
-        hero.layerMaskBlack = new GameObject[4];
-        hero.NumberCD = new GameObject[4];
-        hero.texhMeshNumberCountdown = new tk2dTextMesh[4];
-        for (int i = 0; i < 4; i++)
-        {
-            hero.Boxskill[i] = Button(hero, skills[i]);
-            hero.Boxskill[i].transform.parent = buttons.transform;
-            hero.layerMaskBlack[i] = Blank("Mask", null, false);
-            hero.layerMaskBlack[i].transform.parent = hero.Boxskill[i].transform;
-            hero.NumberCD[i] = Blank("Countdown", null, false);
-            hero.NumberCD[i].transform.parent = hero.Boxskill[i].transform;
-            hero.texhMeshNumberCountdown[i] = hero.NumberCD[i].AddComponent<tk2dTextMesh>();
-        }
+        SkillBoxes(hero, new[] { "OnclickJump", "OnclickSkill1", "OnclickSkill2", "OnclickSkill3" }, buttons, out hero.Boxskill, out hero.layerMaskBlack, out hero.NumberCD, out hero.texhMeshNumberCountdown);
         hero.lightright = Blank("LightRight", null, false);
         hero.lightleft = Blank("LightLeft", null, false);
         hero.lightThumb = Blank("LightThumb", null, false);
@@ -1095,18 +1097,7 @@ static class Scenes
         GameObject player = new GameObject("Player") { tag = "Player" };
         Body(player, 1f, 2f, false);
         PlayerPVPOffline hero = player.AddComponent<PlayerPVPOffline>();
-        hero.Boxskill = new GameObject[4];
-        hero.NumberCD = new GameObject[4];
-        hero.layerMaskBlack = new GameObject[4];
-        hero.texhMeshNumberCountdown = new tk2dTextMesh[4];
-        string[] skills = { "OnclickJump", "OnclickSkill1", "OnclickSkill2", "OnclickSkill3" };
-        for (int i = 0; i < 4; i++)
-        {
-            hero.Boxskill[i] = Button(hero, skills[i], 0, ui.systemJoytick);
-            hero.NumberCD[i] = Blank("CD", hero.Boxskill[i].transform, false);
-            hero.texhMeshNumberCountdown[i] = hero.NumberCD[i].AddComponent<tk2dTextMesh>();
-            hero.layerMaskBlack[i] = Blank("Mask", hero.Boxskill[i].transform, false);
-        }
+        SkillBoxes(hero, new[] { "OnclickJump", "OnclickSkill1", "OnclickSkill2", "OnclickSkill3" }, ui.systemJoytick, out hero.Boxskill, out hero.layerMaskBlack, out hero.NumberCD, out hero.texhMeshNumberCountdown);
         GameObject attack = Blank("BtnAttack", ui.systemJoytick.transform);
         attack.AddComponent<BtnAttack>().Player = hero.gameObject;
         hero.btnAtk = attack;
@@ -1183,19 +1174,7 @@ static class Scenes
         ui._btnAttack.transform.parent = ui._joytick.transform;
         ui._btnAttack.AddComponent<BtnAttackArena>().controller = ui;
         // Box 0 jumps, boxes 1-3 cast the weapon's skills; each has its dark mask and its countdown.
-        string[] boxes = { "Jump", "OnClickSkill1", "OnClickSkill2", "OnClickSkill3" };
-        ui.BoxSkill = new GameObject[4];
-        ui._layerMaskBlack = new GameObject[4];
-        ui._numberCD = new GameObject[4];
-        ui._textMeshCD = new tk2dTextMesh[4];
-        for (int i = 0; i < 4; i++)
-        {
-            GameObject box = ui.BoxSkill[i] = Button(ui, boxes[i], 0, ui._joytick);
-            ui._layerMaskBlack[i] = Blank("Mask", null, false);
-            ui._numberCD[i] = Blank("CD", null, false);
-            ui._layerMaskBlack[i].transform.parent = ui._numberCD[i].transform.parent = box.transform;
-            ui._textMeshCD[i] = ui._numberCD[i].AddComponent<tk2dTextMesh>();
-        }
+        SkillBoxes(ui, new[] { "Jump", "OnClickSkill1", "OnClickSkill2", "OnClickSkill3" }, ui._joytick, out ui.BoxSkill, out ui._layerMaskBlack, out ui._numberCD, out ui._textMeshCD);
 
         // The emotions fold out of their button; each icon can be picked once it has arrived.
         Button(ui, "ShowEmo");
