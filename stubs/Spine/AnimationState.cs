@@ -112,11 +112,12 @@ namespace Spine
             AddKey(KeyframeEvents, animationName, time, eventName);
         }
 
-        // What the art of one skeleton brings, by "<skeleton data>/<animation>": a length, or the
-        // events, keyed here for an animation of a skeleton data take the place of those by name.
+        // What the art of one skeleton brings: a length by "<skeleton data>/<animation>", and the
+        // events by skeleton data, then animation; those keyed for a skeleton data take the place
+        // of those by name.
         private static readonly Dictionary<string, float> dataDurations = new Dictionary<string, float>();
-        private static readonly Dictionary<string, List<KeyValuePair<float, string>>> dataEvents =
-            new Dictionary<string, List<KeyValuePair<float, string>>>();
+        private static readonly Dictionary<string, Dictionary<string, List<KeyValuePair<float, string>>>> dataEvents =
+            new Dictionary<string, Dictionary<string, List<KeyValuePair<float, string>>>>();
 
         /// <summary>Sets the stand-in length of an animation of one skeleton data (by its name).</summary>
         public static void SetDuration(string skeletonData, string animationName, float seconds)
@@ -127,7 +128,13 @@ namespace Spine
         /// <summary>Keys an event into an animation of one skeleton data (by its name) at a time.</summary>
         public static void AddKeyframeEvent(string skeletonData, string animationName, float time, string eventName)
         {
-            AddKey(dataEvents, skeletonData + "/" + animationName, time, eventName);
+            Dictionary<string, List<KeyValuePair<float, string>>> own;
+            if (!dataEvents.TryGetValue(skeletonData, out own))
+            {
+                own = new Dictionary<string, List<KeyValuePair<float, string>>>();
+                dataEvents[skeletonData] = own;
+            }
+            AddKey(own, animationName, time, eventName);
         }
 
         private static void AddKey(Dictionary<string, List<KeyValuePair<float, string>>> keys, string key, float time, string eventName)
@@ -274,7 +281,10 @@ namespace Spine
         private bool FireKeyframes(int index, TrackEntry entry, float last, float now, bool first)
         {
             List<KeyValuePair<float, string>> keys;
-            if (!dataEvents.TryGetValue(SkeletonData + "/" + entry.Animation.Name, out keys) && !KeyframeEvents.TryGetValue(entry.Animation.Name, out keys)) return true;
+            Dictionary<string, List<KeyValuePair<float, string>>> own;
+            string data = SkeletonData;
+            if (!(data != null && dataEvents.TryGetValue(data, out own) && own.TryGetValue(entry.Animation.Name, out keys))
+                && !KeyframeEvents.TryGetValue(entry.Animation.Name, out keys)) return true;
             if (keys.Count == 0) return true;
             float duration = entry.Animation.Duration;
             var due = new List<KeyValuePair<float, string>>();
