@@ -305,6 +305,14 @@ static class Scenes
         return go;
     }
 
+    /// <summary>Blank sprites named prefix0, prefix1, ... (art the scripts pick by index).</summary>
+    static Sprite[] Sprites(string prefix, int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = prefix + i };
+        return sprites;
+    }
+
     /// <summary>
     /// Gives every unset public reference of a script to an engine or tk2d part (objects,
     /// transforms, sprites, texts, sounds; arrays get n) a blank child of its own.
@@ -405,8 +413,7 @@ static class Scenes
             // Ten slots, and ten sprites of them for each of the 17 armour levels.
             clothes.slot = new string[10];
             for (int s = 0; s < 10; s++) clothes.slot[s] = "slot" + s;
-            clothes.Sprite = new Sprite[170];
-            for (int s = 0; s < 170; s++) clothes.Sprite[s] = new Sprite { name = "armour" + s };
+            clothes.Sprite = Sprites("armour", 170);
             clothes.spriteNull = new Sprite { name = "none" };
             Fill(clothes, 17);
         }
@@ -1051,10 +1058,10 @@ static class Scenes
             EquipmentController hand = go.AddComponent<EquipmentController>();
             hand.typeOFWear = 1;
             hand.slotWeapon = new[] { "weapon" };
-            hand.SpriteWeapon = Enumerable.Range(0, 5).Select(i => new Sprite { name = "w" + i }).ToArray();
+            hand.SpriteWeapon = Sprites("w", 5);
             ClothesPVP clothes = go.AddComponent<ClothesPVP>();
             clothes.slot = Enumerable.Range(0, 10).Select(i => "s" + i).ToArray();
-            clothes.Sprite = Enumerable.Range(0, 170).Select(i => new Sprite { name = "c" + i }).ToArray();
+            clothes.Sprite = Sprites("c", 170);
             clothes.Special = Enumerable.Range(0, 17).Select(i => Blank("Wing" + i, clothes, false)).ToArray();
             foreach (GameObject wing in clothes.Special) Blank("Art", wing.transform).AddComponent<MeshRenderer>();
             Fill(go.AddComponent<BowPlayer>());
@@ -1211,8 +1218,7 @@ static class Scenes
             go.GetComponent<Rigidbody2D>().gravityScale = 3f;
             PlayerPVP p = go.AddComponent<PlayerPVP>();
             // A body per weapon (0 bare hands), dressed by level: ten parts per level, levels 0-14.
-            Sprite[] clothes = new Sprite[150];
-            for (int i = 0; i < clothes.Length; i++) clothes[i] = new Sprite { name = "cloth" + i };
+            Sprite[] clothes = Sprites("cloth", 150);
             p.pla = new GameObject[12];
             for (int i = 0; i < p.pla.Length; i++)
             {
