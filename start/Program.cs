@@ -10,19 +10,20 @@ static class Program
 {
     static int Main(string[] args)
     {
-        List<string> taps = new List<string>();
+        // What the player does once the game is up, in order.
+        List<Action> steps = new List<Action>();
         float seconds = 2f;
         string scene = null;
         for (int i = 0; i < args.Length; i++)
         {
             string value = i + 1 < args.Length ? args[i + 1] : null;
-            if (args[i] == "--tap" && value != null) { taps.Add(value); i++; }
-            else if (args[i] == "--wait" && value != null) { taps.Add("wait:" + value); i++; }
-            else if (args[i] == "--touch" && value != null) { taps.Add("touch:" + value); i++; }
-            else if (args[i] == "--move" && value != null) { taps.Add("move:" + value); i++; }
-            else if (args[i] == "--type" && value != null) { taps.Add("type:" + value); i++; }
-            else if (args[i] == "--drag" && value != null && i + 2 < args.Length) { taps.Add("drag:" + value + "\n" + args[i + 2]); i += 2; }
-            else if (args[i] == "--seconds" && value != null) { seconds = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); i++; }
+            if (args[i] == "--tap" && value != null) { steps.Add(() => Tap(value)); i++; }
+            else if (args[i] == "--wait" && value != null) { float wait = Number(value); steps.Add(() => Run(wait)); i++; }
+            else if (args[i] == "--touch" && value != null) { steps.Add(() => Touch(value)); i++; }
+            else if (args[i] == "--move" && value != null) { float x = Number(value); steps.Add(() => Move(x)); i++; }
+            else if (args[i] == "--type" && value != null) { steps.Add(() => Type(value)); i++; }
+            else if (args[i] == "--drag" && value != null && i + 2 < args.Length) { string onto = args[i + 2]; steps.Add(() => Drag(value, onto)); i += 2; }
+            else if (args[i] == "--seconds" && value != null) { seconds = Number(value); i++; }
             else if (args[i] == "--scene" && value != null) { scene = value; i++; }
             else { Console.Error.WriteLine("usage: start [--tap <Method>[:index] | --touch <object> | --drag <object> <onto> | --move <-1|0|1> | --type <text> | --wait <seconds>]... [--seconds <n>] [--scene <name>]"); return 2; }
         }
@@ -50,15 +51,7 @@ static class Program
                 Tap(tk2dUIItem.FindWiredTo("LoginWithGuest") != null ? "LoginWithGuest" : "OnTapStart");
                 Until("Shop", 10f);
             }
-            foreach (string tap in taps)
-            {
-                if (tap.StartsWith("wait:")) Run(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
-                else if (tap.StartsWith("touch:")) Touch(tap.Substring(6));
-                else if (tap.StartsWith("type:")) Type(tap.Substring(5));
-                else if (tap.StartsWith("drag:")) Drag(tap.Substring(5).Split('\n'));
-                else if (tap.StartsWith("move:")) Move(float.Parse(tap.Substring(5), System.Globalization.CultureInfo.InvariantCulture));
-                else Tap(tap);
-            }
+            foreach (Action step in steps) step();
             Run(seconds);
             Console.WriteLine("[start] scene " + SceneManager.GetActiveScene().name + ": level " + (int)GameManager.lvPlayer + ", coins " + (int)GameManager.totalCoin
                 + ", gems " + (int)GameManager.totalGem + ", bag " + DataController.ItemBags.Count + " items, " + DataController.JewelBags.Count + " jewels"
@@ -100,10 +93,10 @@ static class Program
     }
 
     /// <summary>A finger drags the named object onto the other (EasyTouch's drag), then half a second.</summary>
-    static void Drag(string[] names)
+    static void Drag(string name, string ontoName)
     {
-        GameObject picked = GameObject.Find(names[0]), onto = GameObject.Find(names[1]);
-        Console.WriteLine("[drag] " + names[0] + " onto " + names[1] + (picked == null || onto == null ? ": no such object here" : ""));
+        GameObject picked = GameObject.Find(name), onto = GameObject.Find(ontoName);
+        Console.WriteLine("[drag] " + name + " onto " + ontoName + (picked == null || onto == null ? ": no such object here" : ""));
         if (picked != null && onto != null) HedgehogTeam.EasyTouch.EasyTouch.RaiseDragSequence(picked, picked.transform.position, onto.transform.position);
         Run(0.5f);
     }
@@ -129,6 +122,11 @@ static class Program
         if (target == null) return;
         if (x == 0) target.SendMessage(arena != null ? "StopPlayer" : "OnStopPlayer");
         else target.SendMessage(arena != null ? "MovePlayer" : "OnMoveJoy", new Vector2(x, 0f));
+    }
+
+    static float Number(string value)
+    {
+        return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>Runs frames of 1/60 s, giving web replies a moment to arrive between them.</summary>
