@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using HedgehogTeam.EasyTouch;
 using UnityEngine;
@@ -143,12 +144,20 @@ public class MapAndTutorialTests : GameTest
     [Fact]
     public void ANewPlayersTutorialTapsEachButtonAndWalksToItsEnd()
     {
-        // The tutorial item's colour is rolled: from blue on its upgrade (300-500) costs more than
-        // the first win pays (200), and the forge step would wait; these coins pay any colour.
-        GameManager.totalCoin = 300;
-        // Monsters are placed at random; one that falls to the tutorial's attack or skill drops the
-        // tutorial item before the jump step, whose hand then does nothing. These stand apart.
-        Random.InitState(2);
+        // Monsters stand at random, and the tutorial item's colour is rolled: on every seed no
+        // monster falls before the jump step, and the first win pays the item's first upgrade.
+        for (int seed = 1; seed <= 6; seed++)
+        {
+            Directory.Delete(DataPath, true);
+            Directory.CreateDirectory(DataPath);
+            Relaunch();
+            Random.InitState(seed);
+            WalkTheTutorial();
+        }
+    }
+
+    void WalkTheTutorial()
+    {
         Launch("Shop");
         Assert.StartsWith("Welcome", Said());
         Engine.Run(2.1f);
@@ -195,7 +204,7 @@ public class MapAndTutorialTests : GameTest
         ItemController drop = Assert.Single(DataController.ItemBags);
         Assert.Equal((1, 4, 0), (GameManager.Tutorial, drop.typeOfItem, drop.Information.typejewel1));
         Engine.Run(3f);
-        Assert.Equal(300 + 200 + GameManager.coinDropfollowStage, (int)GameManager.totalCoin);
+        Assert.Equal(200 + GameManager.coinDropfollowStage, (int)GameManager.totalCoin);
         Assert.Equal("Congratulation for your first win, Let's go back to explore other features.", Said());
         TapHand();
         Engine.Step(0.02f);
