@@ -149,7 +149,7 @@ public class PvpTests : GameTest
     }
 
     // The ladder u1..uN (u5 from Japan, the others from Vietnam), each with its gear on the save
-    // server, and the player "777" at myRank with no turn left today.
+    // server, and the player "777" at myRank with no turn left today (0: not registered yet).
     void SeedLadder(int count, int myRank)
     {
         List<PvpUser> players = new List<PvpUser>();
@@ -159,7 +159,7 @@ public class PvpTests : GameTest
             WriteGear("u" + r, new List<ItemController>());
         }
         int today = (int)(server.Clock().Date - new DateTime(1970, 1, 1)).TotalDays;
-        players[myRank - 1] = new PvpUser { userID = "777", userName = "Hero", rank = myRank, country = "us", turnsDay = today };
+        if (myRank > 0) players[myRank - 1] = new PvpUser { userID = "777", userName = "Hero", rank = myRank, country = "us", turnsDay = today };
         server.SavePlayers(players);
         GameManager.userID = "777";
     }
@@ -249,6 +249,25 @@ public class PvpTests : GameTest
         Assert.Equal("5", win.GetComponent<WinPVP>().textMeshRankPlayer.text);
         Assert.Equal("777", server.Players()[4].userID);
         Assert.Equal("u5", server.Players()[5].userID);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ANewlyRegisteredPlayerFightsOnTheLadderStraightAway()
+    {
+        SeedLadder(5, 0);
+        GameManager.lvPlayer = 20;
+        Launch("Shop");
+        SystemPVP hub = OpenPvpHub();
+        Until(() => UnityEngine.Object.FindObjectOfType<EnterNamePVP>() != null);
+        TypeName("Hero");
+        Until(() => GameManager.MyRanking == 6);
+        Press(hub, "OnclickPVP");
+        PVPShopController ladder = null;
+        Until(() => (ladder = UnityEngine.Object.FindObjectOfType<PVPShopController>()) != null && ladder.textMeshRankUse[4].text == "5");
+        Press(ladder, "OnclickGame", 4);
+        Until(() => SceneManager.GetActiveScene().name == "GamePVP");
+        Assert.Equal((4, 4), (GameManager.numberBattlePVP, server.Players()[5].turns));
         Assert.Empty(Engine.Errors);
     }
 
