@@ -90,8 +90,7 @@ public class PvpTests : GameTest
         var gear = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(server.DataFolder, "ES2PVP", "777.json")))["items"].AsArray();
         Assert.Equal(2, (int)Assert.Single(gear)["levelID"]);
 
-        Press(hub, "OnclickPVP");
-        Until(() => UnityEngine.Object.FindObjectOfType<PVPShopController>() != null);
+        EnterLadder(hub);
 
         // An older version is sent to update; a banned player is stopped; the arena loads.
         server.Version = "2.0";
@@ -175,6 +174,12 @@ public class PvpTests : GameTest
         Launch("Shop");
         SystemPVP hub = OpenPvpHub();
         Until(() => GameManager.Myname == "Hero");
+        return EnterLadder(hub);
+    }
+
+    // The hub's button to the ladder, once the ladder has loaded.
+    static PVPShopController EnterLadder(SystemPVP hub)
+    {
         Press(hub, "OnclickPVP");
         PVPShopController ladder = null;
         Until(() => (ladder = UnityEngine.Object.FindObjectOfType<PVPShopController>()) != null);
@@ -262,9 +267,8 @@ public class PvpTests : GameTest
         Until(() => UnityEngine.Object.FindObjectOfType<EnterNamePVP>() != null);
         TypeName("Hero");
         Until(() => GameManager.MyRanking == 6);
-        Press(hub, "OnclickPVP");
-        PVPShopController ladder = null;
-        Until(() => (ladder = UnityEngine.Object.FindObjectOfType<PVPShopController>()) != null && ladder.textMeshRankUse[4].text == "5");
+        PVPShopController ladder = EnterLadder(hub);
+        Until(() => ladder.textMeshRankUse[4].text == "5");
         Press(ladder, "OnclickGame", 4);
         Until(() => SceneManager.GetActiveScene().name == "GamePVP");
         Assert.Equal((4, 4), (GameManager.numberBattlePVP, server.Players()[5].turns));
