@@ -140,15 +140,15 @@ public class DemonSave : MonoBehaviour
                         GameManager.wear=a;
                     }, "wear"));
 
-                    DataController.ItemBags.Clear();
-                    DataController.ItemRefresh.Clear();
                     yield return StartCoroutine(DownloadItemData((a) =>
                     {
+                        DataController.ItemBags.Clear();
                         DataController.ItemBags=a;
                     }, "ItemBags"));
                     yield return StartCoroutine(DownloadJewelData("JewelBags"));
                     yield return StartCoroutine(DownloadItemData((a) =>
                     {
+                        DataController.ItemRefresh.Clear();
                         DataController.ItemRefresh=a;
                     }, "ItemRefresh"));
                     yield return StartCoroutine(DownloadIntData((a) =>
@@ -290,15 +290,15 @@ public class DemonSave : MonoBehaviour
                     GameManager.wear=a;
                 }, "wear"));
 
-                DataController.ItemBags.Clear();
-                 DataController.ItemRefresh.Clear();
                 yield return StartCoroutine(DownloadItemData((a) =>
                 {
+                    DataController.ItemBags.Clear();
                     DataController.ItemBags=a;
                 }, "ItemBags"));
                 yield return StartCoroutine(DownloadJewelData("JewelBags"));
                 yield return StartCoroutine(DownloadItemData((a) =>
                 {
+                    DataController.ItemRefresh.Clear();
                     DataController.ItemRefresh=a;
                 }, "ItemRefresh"));
                 yield return StartCoroutine(DownloadIntData((a) =>

@@ -336,7 +336,14 @@ public class SaveGameController : MonoBehaviour
                 {
                     if (ES2.Exists("myfileDemon.txt?tag=JewelBags", _settingOld))
                     {
-                        DataController.JewelBags = ES2.LoadList<InfoJewel>("myfileDemon.txt?tag=JewelBags", _settingOld);
+                        // The tagged key holds old-format jewels here too; they are converted as above.
+                        List<InfoJewelOLD> _jewelBagsOLD = ES2.LoadList<InfoJewelOLD>("myfileDemon.txt?tag=JewelBags", _settingOld);
+
+                        for (int i = 0; i < _jewelBagsOLD.Count; i++)
+                        {
+                            InfoJewel _itemNew = InfoJewel.Create(_jewelBagsOLD[i].ItemID, _jewelBagsOLD[i].typeOfItem, _jewelBagsOLD[i].isUse, _jewelBagsOLD[i].increase, _jewelBagsOLD[i].priceSell, _jewelBagsOLD[i].nameJewel, _jewelBagsOLD[i].posInList, 1);
+                            DataController.JewelBags.Add(_itemNew);
+                        }
                     }
                     else
                     {

@@ -105,6 +105,23 @@ public class CloudSaveTests : GameTest
     }
 
     [Fact]
+    public void AFacebookRestoreKeepsTheLocalBagWhenTheCloudSaveHasNone()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(CloudFile));
+        File.WriteAllText(CloudFile, "{\"expPlayer\":10,\"lvPlayer\":5,\"totalCoin\":700}");
+        DataController.ItemBags.Add(new ItemController { ItemID = 0, levelID = 3, Information = new Info { name = "Axe" } });
+        DataController.ItemRefresh.Add(new ItemController { ItemID = 1, levelID = 2, Information = new Info { name = "Bow" } });
+        Environment.SetEnvironmentVariable("FB_USER_ID", Id);
+        OpenMenu();
+        Tap("LoginWithFB");
+        Assert.True(Wait(() => Scene == "LoadingShop"));
+        Assert.Equal(5, (int)GameManager.lvPlayer);
+        Assert.Equal(700, (int)GameManager.totalCoin);
+        Assert.Equal("Axe", DataController.ItemBags.Single().Information.name);
+        Assert.Equal("Bow", DataController.ItemRefresh.Single().Information.name);
+    }
+
+    [Fact]
     public void FailedFacebookLoginShowsItsPopupAndStaysOnTheMenu()
     {
         MenuController menu = OpenMenu();
