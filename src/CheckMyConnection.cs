@@ -25,8 +25,8 @@ public class CheckMyConnection : MonoBehaviour {
 				if(isSuccess){using (StreamReader sr = new StreamReader(resp.GetResponseStream()))
 					{
 						char[] cs = new char[80];
-						sr.Read(cs, 0, cs.Length);						foreach (char ch in cs){
-							html +=ch;
+						int count = sr.ReadBlock(cs, 0, cs.Length);						for (int i = 0; i < count; i++){
+							html +=cs[i];
 						}
 					}
 				}

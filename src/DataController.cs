@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Catalogue lists are static, so they are shared across scenes and any second instance's Awake
-/// appends a duplicate copy of every entry.
+/// Catalogue lists are static, so they are shared across scenes; each instance's Awake refills them
+/// from the data files.
 /// </summary>
 public class DataController : MonoBehaviour
 {
@@ -37,6 +37,7 @@ public class DataController : MonoBehaviour
         // Each record becomes one catalogue entry; missing JSON keys read as 0 or an empty name.
         var jNode = JSON.Parse(textAssetInstance.text);
         JSONArray blackSmith = jNode["weapon"].AsArray;
+        Items.Clear();
         for (int i = 0; i < blackSmith.Count; i++)
         {
             // Every catalogue entry gets index 0; per-instance state such as stars, lock and
@@ -91,6 +92,7 @@ public class DataController : MonoBehaviour
     {
         var jNode = JSON.Parse(textAssetjewel.text);
         JSONArray blackSmith = jNode["jewel"].AsArray;
+        Jewels.Clear();
         for (int i = 0; i < blackSmith.Count; i++)
         {
             int index = 0;

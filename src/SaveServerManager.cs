@@ -36,8 +36,9 @@ public class SaveServerManager : MonoBehaviour {
 			form.AddField ("power", powwer);
 		}
 		string uploadUrl = "http://game-backup.example/PvPBattle.php";
-		WWW w = new WWW(uploadUrl, form);
-		yield return w;
+		using (WWW w = new WWW(uploadUrl, form)) {
+			yield return w;
+		}
 	}
 
 	IEnumerator SendMyItemPVP(string userID)
