@@ -27,6 +27,10 @@ public class CreateJewels : MonoBehaviour {
         {
             pos = hit.collider.gameObject;
         }
+        else
+        {
+            pos = null;
+        }
     }
 
     public void create_Jewels()

@@ -43,6 +43,7 @@ public class SystemChestController : MonoBehaviour
                 GameObject tempBonus = Instantiate(Bonus, new Vector3(0,0,-1),Quaternion.identity);
                 tempBonus.GetComponent<BonusChest>().numberItem = 1;
                 tempBonus.GetComponent<BonusChest>().idChest = _idchest;
+                countItem += 1;
             }
             else {
                 AudioController.Instance.SoundError();
@@ -75,6 +76,7 @@ public class SystemChestController : MonoBehaviour
                 GameObject tempBonus = Instantiate(Bonus, new Vector3(0, 0, -1), Quaternion.identity);
                 tempBonus.GetComponent<BonusChest>().numberItem = 10;
                 tempBonus.GetComponent<BonusChest>().idChest = _idchest;
+                countItem += 10;
             }
             else
             {
@@ -92,8 +94,8 @@ public class SystemChestController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Counts bag items whose isUse is 0; only called from OnEnable, so the count goes stale while
-    /// the panel stays open.
+    /// Counts bag items whose isUse is 0; called from OnEnable and from a chest's OK. Each open
+    /// adds its rewards to the count meanwhile, so chests opened in a row are checked too.
     /// </summary>
     public void TinhItem( )
     {

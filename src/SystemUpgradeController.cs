@@ -177,7 +177,6 @@ public class SystemUpgradeController : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(this.BoxItem.transform.GetChild(0).gameObject);
 		}
-		this.items = UnityEngine.Object.Instantiate<GameObject>(this.ItemNotUpgrade, this.IconItem.transform.position, Quaternion.identity);
 		// A running move is completed first so its FinishMove lands the previous item before the
 		// next one starts.
 		bool flag2 = this._t != null && this._t.IsPlaying();
@@ -185,6 +184,7 @@ public class SystemUpgradeController : MonoBehaviour
 		{
 			this._t.Complete();
 		}
+		this.items = UnityEngine.Object.Instantiate<GameObject>(this.ItemNotUpgrade, this.IconItem.transform.position, Quaternion.identity);
 		this._t = this.items.transform.DOMove(this.BoxItem.transform.position, 0.5f, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.FinishMove));
 		this.items.GetComponent<ItemUpgradeAndCraft>().SetData(id);
 		GameManager.idItem = id;

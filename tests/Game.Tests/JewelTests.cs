@@ -1,4 +1,5 @@
 using System.Linq;
+using HedgehogTeam.EasyTouch;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -45,6 +46,32 @@ public class JewelTests : GameTest
     }
 
     [Fact]
+    public void JewelDraggedOverASocketAndLetGoBackOnTheGridIsNotSocketed()
+    {
+        ItemController armor = Forge.Worn(2, 200, 0, 10, 0);
+        InfoJewel ruby = Forge.Jewel(0, 2, 9);
+        SystemUpgradeController forge = Forge.Open(1);
+        Forge.Press(Forge.ItemIcon(forge, 0));
+
+        GameObject icon = Forge.GridIcon(ruby);
+        Vector2 grid = icon.transform.position;
+        EasyTouch.RaiseDragStart(icon, grid);
+        Engine.Step(1f / 60f);
+        EasyTouch.RaiseDrag(forge.boxJewels[0].transform.position);
+        Engine.Step(1f / 60f);
+        EasyTouch.RaiseDrag(grid);
+        Engine.Step(1f / 60f);
+        EasyTouch.RaiseDragEnd(grid);
+        Engine.Step(1f / 60f);
+        Assert.Equal(0, forge.boxJewels[0].transform.childCount);
+        Assert.True(Forge.GridIcon(ruby) != null);
+        Forge.Press("Craft");
+        Assert.Equal(0, armor.Information.jewel1);
+        Assert.Equal(0, ruby.isUse);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TwoAlikeJewelsFuseIntoOneOfTheNextLevelForItsGemsAndAMismatchIsRefused()
     {
         GameManager.totalGem = 120;
@@ -75,6 +102,22 @@ public class JewelTests : GameTest
         Assert.Equal(2, DataController.JewelBags.Count);
         Assert.Equal(2, GameManager.ListJewels.Count);
         Assert.Contains("Please use two of the same type of jewel!", Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TwoMaxLevelJewelsAreNotFusedAndTheMaxLevelNoticeShows()
+    {
+        GameManager.totalGem = 1000;
+        InfoJewel a = Forge.Jewel(0, 5, 30), b = Forge.Jewel(0, 5, 31);
+        SystemUpgradeController forge = Forge.Open(2);
+        Forge.Drag(a, forge.BoxItemJoinRight[0]);
+        Forge.Drag(b, forge.BoxItemJoinRight[1]);
+        Forge.Press("OnclickJoinJewel");
+        Engine.Run(1.1f);
+        Assert.Equal(1000, (int)GameManager.totalGem);
+        Assert.Equal(new[] { a, b }, DataController.JewelBags.ToArray());
+        Assert.Contains("This Jewel is max level!", Object.FindObjectsOfType<NotificeController>().Select(n => n.textmesh.text));
         Assert.Empty(Engine.Errors);
     }
 

@@ -164,6 +164,26 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ChestsOpenedInARowCountTheRewardsStillToComeAgainstTheBagCap()
+    {
+        ShopController menu = ShopScene.Menu();
+        while (DataController.ItemBags.Count < 29) DataController.ItemBags.Add(new ItemController());
+        int jewels = DataController.JewelBags.Count;
+        SystemChestController chests = ShopScene.OpenTab<SystemChestController>(menu, 2);
+        GameManager.totalGem = 1000;
+        ShopScene.Tap(chests, "OnclickOpenOneChest", 0); // 30 with its reward
+        Engine.Step(0.02f);
+        ShopScene.Tap(chests, "OnclickOpenTenChest", 0); // 40 with these ten
+        Engine.Step(0.02f);
+        ShopScene.Tap(chests, "OnclickOpenOneChest", 0);
+        Assert.Equal(1000 - 20 - 150, (int)GameManager.totalGem);
+        Assert.Single(GameManager.ListNoti);
+        Engine.Run(2f);
+        Assert.Equal(40, DataController.ItemBags.Count + DataController.JewelBags.Count - jewels);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void GemsExchangeForCoinsAtTheFiveRates()
     {
         ShopController menu = ShopScene.Menu();
