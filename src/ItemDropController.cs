@@ -250,11 +250,10 @@ public class ItemDropController : MonoBehaviour
                 else if ((int)GameManager.stage >= 100 && (int)GameManager.stage < 120) {
                     randomWeapon = Random.Range(0, 100);
                     // Both branches give tier 12, so only a roll at or above 100 minus (stage -
-                    // 100), or exactly on the first threshold (skipped by the strict >), gives
-                    // tier 13.
+                    // 100) gives tier 13.
                     if (randomWeapon < 80 - ((int)GameManager.stage - 100) * 4) {
                         IdItemdrop = 12;
-                    } else if (randomWeapon > 80 - ((int)GameManager.stage - 100) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 100)) {
+                    } else if (randomWeapon >= 80 - ((int)GameManager.stage - 100) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 100)) {
                         IdItemdrop = 12;
                     } else {
                         IdItemdrop = 13;
@@ -495,7 +494,7 @@ public class ItemDropController : MonoBehaviour
                     {
                         IdItemdrop = 4;
                     }
-                    else if (randomWeapon > 80 - ((int)GameManager.stage - 60) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 60))
+                    else if (randomWeapon >= 80 - ((int)GameManager.stage - 60) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 60))
                     {
                         IdItemdrop = 5;
                     }
@@ -511,7 +510,7 @@ public class ItemDropController : MonoBehaviour
                     {
                         IdItemdrop = 5;
                     }
-                    else if (randomWeapon > 80 - ((int)GameManager.stage - 80) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 80))
+                    else if (randomWeapon >= 80 - ((int)GameManager.stage - 80) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 80))
                     {
                         IdItemdrop = 6;
                     }
@@ -527,7 +526,7 @@ public class ItemDropController : MonoBehaviour
                     {
                         IdItemdrop = 7;
                     }
-                    else if (randomWeapon > 80 - ((int)GameManager.stage - 100) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 100))
+                    else if (randomWeapon >= 80 - ((int)GameManager.stage - 100) * 4 && randomWeapon < 100 - ((int)GameManager.stage - 100))
                     {
                         IdItemdrop = 7;
                     }
