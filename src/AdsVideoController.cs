@@ -51,6 +51,9 @@ public class AdsVideoController : MonoBehaviour {
 	public static void RequestInterstitial()
 	{
 		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd (request);
@@ -66,7 +69,8 @@ public class AdsVideoController : MonoBehaviour {
 		if(interstitial!=null && interstitial.IsLoaded()){
 			interstitial.Show();
 		} else {
-			var options = new ShowOptions { resultCallback = AdCallbackhandler };
+			// A plain full-screen ad pays nothing, so it reports to no reward handler.
+			var options = new ShowOptions ();
 			if (Advertisement.IsReady("video")) {
 				Advertisement.Show("video", options);
 			}
@@ -135,6 +139,10 @@ public class AdsVideoController : MonoBehaviour {
 	}
 	public static void AdCallbackhandler (ShowResult result)
 	{
+		// Only a video watched to its end pays; a skipped or failed one gives nothing.
+		if (result != ShowResult.Finished) {
+			return;
+		}
 		if (Application.systemLanguage == SystemLanguage.Vietnamese) {
 			MNPopup mnPopup = new MNPopup("Chúc mừng", "Chúc mừng bạn đã nhận quà thành công!");
 			mnPopup.AddAction("Ok", delegate

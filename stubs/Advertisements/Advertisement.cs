@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): placements are ready once initialised, and a shown ad plays to its end and reports Finished.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): placements are ready once initialised, and a shown ad plays to its end and reports Finished, unless a test has the player skip it.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,9 +19,12 @@ namespace UnityEngine.Advertisements
     {
         static bool initialized;
 
+        // Host hook: the player skips every ad shown (it reports Skipped).
+        public static bool PlayerSkips;
+
         static Advertisement()
         {
-            Engine.Resetting += () => { initialized = false; };
+            Engine.Resetting += () => { initialized = false; PlayerSkips = false; };
         }
 
         public static bool isInitialized { get { return initialized; } }
@@ -42,8 +45,8 @@ namespace UnityEngine.Advertisements
             ShowResult result;
             if (IsReady(placementId))
             {
-                Debug.Log("UnityAds: showed " + placementId + " to its end");
-                result = ShowResult.Finished;
+                Debug.Log("UnityAds: showed " + placementId + (PlayerSkips ? ", skipped by the player" : " to its end"));
+                result = PlayerSkips ? ShowResult.Skipped : ShowResult.Finished;
             }
             else
             {

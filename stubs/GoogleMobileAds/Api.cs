@@ -1,4 +1,4 @@
-// Stand-in for AdMob (GoogleMobileAds.Api): an ad loads at once, and a shown ad plays to its end and reports so (rewarded: OnAdRewarded, then OnAdClosed).
+// Stand-in for AdMob (GoogleMobileAds.Api): an ad loads at once (unless a test has the network fill none), and a shown ad plays to its end and reports so (rewarded: OnAdRewarded, then OnAdClosed).
 using System;
 using UnityEngine;
 
@@ -6,6 +6,14 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
+        // Host hook: the network has no ad to fill any request, so every load fails.
+        public static bool NoFill;
+
+        static MobileAds()
+        {
+            UnityEngine.Engine.Resetting += () => { NoFill = false; };
+        }
+
         public static void Initialize(string appId)
         {
             Debug.Log("AdMob: initialised (app " + appId + ")");
@@ -50,13 +58,19 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            loaded = request != null && !string.IsNullOrEmpty(adUnitId);
+            loaded = request != null && !string.IsNullOrEmpty(adUnitId) && !MobileAds.NoFill;
             Debug.Log(loaded ? "AdMob: interstitial " + adUnitId + " loaded" : "AdMob: interstitial failed to load");
         }
 
         public bool IsLoaded()
         {
             return loaded;
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Debug.Log("AdMob: interstitial " + adUnitId + " destroyed");
         }
 
         public void Show()
@@ -102,12 +116,12 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            if (request == null || string.IsNullOrEmpty(adUnitId))
+            if (request == null || string.IsNullOrEmpty(adUnitId) || MobileAds.NoFill)
             {
                 loadedUnit = null;
                 Debug.Log("AdMob: rewarded video failed to load");
                 if (OnAdFailedToLoad != null)
-                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request or ad unit id" });
+                    OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = MobileAds.NoFill ? "No fill" : "Invalid request or ad unit id" });
                 return;
             }
             loadedUnit = adUnitId;

@@ -164,6 +164,40 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void TheFullScreenAdAfterALostStagePaysNoGift()
+    {
+        // From stage 7 on, a loss shows a full-screen ad; AdMob has none to show, so Unity Ads plays one.
+        Random.InitState(2);
+        GoogleMobileAds.Api.MobileAds.NoFill = true;
+        StartStage(7, 60, 100f);
+        Assert.True(Engine.RunUntil(() => instance.systemLose.activeSelf, 60f));
+        Engine.Run(1.5f);
+        Assert.Contains("UnityAds: showed video to its end", Engine.Logs);
+        Assert.Equal(new[] { 0, 0 }, new[] { GameManager.MaxClip[4], GameManager.MaxClipDaily[5] });
+        Assert.Empty(MNPopup.Shown);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ASkippedVideoAfterAWinPaysNoMoreCoins()
+    {
+        // AdMob has no video to show, so Unity Ads plays one, and the player skips it.
+        Random.InitState(5);
+        GoogleMobileAds.Api.MobileAds.NoFill = true;
+        UnityEngine.Advertisements.Advertisement.PlayerSkips = true;
+        StartStage(0, 60);
+        Assert.True(Fight(() => instance.systemWin.activeSelf, 120f));
+        Engine.Run(1.5f);
+        int coins = GameManager.totalCoin;
+        Tap("OnclickVideo");
+        Assert.Contains("UnityAds: showed rewardedVideo, skipped by the player", Engine.Logs);
+        Assert.Equal(coins, (int)GameManager.totalCoin);
+        Assert.Equal(new[] { 0, 0 }, new[] { GameManager.MaxClip[4], GameManager.MaxClipDaily[5] });
+        Assert.Empty(MNPopup.Shown);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void NextAfterAWinPlaysTheStageAfterTheOneWon()
     {
         Random.InitState(7);
