@@ -104,9 +104,15 @@ public class BonusMisson : MonoBehaviour
             {
                 clip.ClipRect = new Rect(0, 0, 1, 1);
             }
-            // When finished the last tier (receive - 1) is shown; this branch always uses the
-            // non-Vietnamese names.
-            texhMeshnameMission.text = GameManager.nameMission[typeOfMission][GameManager.receive[typeOfMission]-1];
+            // When finished the last tier (receive - 1) is shown.
+            if (Application.systemLanguage == SystemLanguage.Vietnamese)
+            {
+                texhMeshnameMission.text = GameManager.nameMissionVN[typeOfMission][GameManager.receive[typeOfMission]-1];
+            }
+            else
+            {
+                texhMeshnameMission.text = GameManager.nameMission[typeOfMission][GameManager.receive[typeOfMission]-1];
+            }
             texhMeshnameMission.Commit();
             texhMeshMission1.text = maxClip[GameManager.receive[typeOfMission]-1].ToString();
             texhMeshMission1.Commit();

@@ -26,7 +26,7 @@ public class Giftcode : MonoBehaviour {
 	public SystemPet _systemPet;
 	/// <summary>
 	/// The bag counts are taken when the panel opens, so the capacity checks in OnclickAccept use
-	/// these values and are refreshed only after item rewards.
+	/// these values and are refreshed after item and jewel rewards.
 	/// </summary>
 	void OnEnable () {
 		Board.transform.DOScale (1f, 0.75f).SetEase (Ease.OutBack);
@@ -98,8 +98,9 @@ public class Giftcode : MonoBehaviour {
 						GameManager.BonusGiftcode [a] += 1;
 						ReceiveBonus ();
 					} else if (a>20 && a<29) {
-						// Codes 21 to 28 add five items each, so the limit is 35 rather than 40.
-						if (countItem < 35) {
+						// Codes 21 to 28 add five items each, so they need 35 or fewer free items to
+						// stay within 40.
+						if (countItem <= 35) {
 							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 							GameManager.BonusGiftcode [a] += 1;
@@ -157,6 +158,7 @@ public class Giftcode : MonoBehaviour {
 			break;
 		case 4://ngoc uuu viet
 			AddJewelsToList (2);	
+			TinhJewels ();
 			break;
 		case 5:
 			AddItemToList (0,9,4);
@@ -231,6 +233,7 @@ public class Giftcode : MonoBehaviour {
 				GameManager.totalCoin += 50000;
 				GameManager.totalGem += 100;
 				TinhItem ();
+				TinhJewels ();
 			}
 			break;
 		case 21:
@@ -292,80 +295,112 @@ public class Giftcode : MonoBehaviour {
 			TinhItem ();
 			break;
 		case 29:
-			GameManager.lvPlayer = 10;
-			GameManager.expPlayer = 0;
+			// A player already at or past the code's level keeps his level and experience.
+			if ((int)GameManager.lvPlayer < 10) {
+				GameManager.lvPlayer = 10;
+				GameManager.expPlayer = 0;
+			}
 			// Reloading through LoadingShop brings the new level into scenes that already read the
 			// old values.
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 30:
-			GameManager.lvPlayer = 20;
-			GameManager.expPlayer = 0;
+			if ((int)GameManager.lvPlayer < 20) {
+				GameManager.lvPlayer = 20;
+				GameManager.expPlayer = 0;
+			}
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 31:
-			GameManager.lvPlayer = 30;
-			GameManager.expPlayer = 0;
+			if ((int)GameManager.lvPlayer < 30) {
+				GameManager.lvPlayer = 30;
+				GameManager.expPlayer = 0;
+			}
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 32:
-			GameManager.lvPlayer = 40;
-			GameManager.expPlayer = 0;
+			if ((int)GameManager.lvPlayer < 40) {
+				GameManager.lvPlayer = 40;
+				GameManager.expPlayer = 0;
+			}
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 33:
-			GameManager.lvPlayer = 50;
-			GameManager.expPlayer = 0;
+			if ((int)GameManager.lvPlayer < 50) {
+				GameManager.lvPlayer = 50;
+				GameManager.expPlayer = 0;
+			}
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 34:
-			GameManager.key_stage = 10;
-			// Stages below the new key_stage are unlocked before the scene reload.
+			// A player who has unlocked further keeps his stage. Stages below the code's key_stage
+			// are unlocked before the scene reload.
+			if ((int)GameManager.key_stage < 10) {
+				GameManager.key_stage = 10;
+			}
 			CheckIDBonus (10);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 35:
-			GameManager.key_stage = 20;
+			if ((int)GameManager.key_stage < 20) {
+				GameManager.key_stage = 20;
+			}
 			CheckIDBonus (20);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 36:
-			GameManager.key_stage = 30;
+			if ((int)GameManager.key_stage < 30) {
+				GameManager.key_stage = 30;
+			}
 			CheckIDBonus (30);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 37:
-			GameManager.key_stage =40;
+			if ((int)GameManager.key_stage < 40) {
+				GameManager.key_stage = 40;
+			}
 			CheckIDBonus (40);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 38:
-			GameManager.key_stage = 50;
+			if ((int)GameManager.key_stage < 50) {
+				GameManager.key_stage = 50;
+			}
 			CheckIDBonus (50);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 39:
-			GameManager.key_stage = 60;
+			if ((int)GameManager.key_stage < 60) {
+				GameManager.key_stage = 60;
+			}
 			CheckIDBonus (60);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 40:
-			GameManager.key_stage = 70;
+			if ((int)GameManager.key_stage < 70) {
+				GameManager.key_stage = 70;
+			}
 			CheckIDBonus (70);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 41:
-			GameManager.key_stage =80;
+			if ((int)GameManager.key_stage < 80) {
+				GameManager.key_stage = 80;
+			}
 			CheckIDBonus (80);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 42:
-			GameManager.key_stage = 90;
+			if ((int)GameManager.key_stage < 90) {
+				GameManager.key_stage = 90;
+			}
 			CheckIDBonus (90);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		case 43:
-			GameManager.key_stage = 100;
+			if ((int)GameManager.key_stage < 100) {
+				GameManager.key_stage = 100;
+			}
 			CheckIDBonus (100);
 			SceneManager.LoadScene ("LoadingShop");
 			break;
@@ -373,8 +408,10 @@ public class Giftcode : MonoBehaviour {
 			GameManager.totalGem += 6000;
 			break;
 		case 45:
-			GameManager.lvPlayer = 60;
-			GameManager.expPlayer = 0;
+			if ((int)GameManager.lvPlayer < 60) {
+				GameManager.lvPlayer = 60;
+				GameManager.expPlayer = 0;
+			}
 			SceneManager.LoadScene ("LoadingShop");
 			break;
 		}

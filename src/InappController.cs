@@ -176,12 +176,13 @@ public class InappController : MonoBehaviour, IStoreListener
             Debug.Log("RestorePurchases started ...");
 
             var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
-            // The popup reports success whatever result holds; any restored items still arrive one
+            // The popup tells whether the restore succeeded; any restored items still arrive one
             // by one through ProcessPurchase.
             apple.RestoreTransactions((bool result) =>
             {
-                MNPopup popup = new MNPopup("Successful",
-                                    "Your in-app purchases restore completed!");
+                MNPopup popup = result ? new MNPopup("Successful",
+                                    "Your in-app purchases restore completed!")
+                                    : new MNPopup("Error!", "Your in-app purchases restore failed!");
                 popup.AddAction("Ok", () => { });
 
                 popup.AddDismissListener(delegate () { });
