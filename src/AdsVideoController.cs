@@ -51,9 +51,6 @@ public class AdsVideoController : MonoBehaviour {
 	public static void RequestInterstitial()
 	{
 		string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
-		if (interstitial != null) {
-			interstitial.Destroy ();
-		}
 		interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd (request);

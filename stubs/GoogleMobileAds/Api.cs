@@ -67,12 +67,6 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        public void Destroy()
-        {
-            loaded = false;
-            Debug.Log("AdMob: interstitial " + adUnitId + " destroyed");
-        }
-
         public void Show()
         {
             if (!loaded)
