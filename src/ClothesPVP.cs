@@ -112,7 +112,7 @@ public class ClothesPVP : MonoBehaviour
             // When keepLoaderInMemory is false, the loaders are released once every item has been
             // applied. The attachments stay on the skeleton.
             if (!keepLoaderInMemory)
-                loader = null;
+                System.Array.Clear(loader, 0, loader.Length);
         }
     }
 
@@ -201,7 +201,7 @@ public class ClothesPVP : MonoBehaviour
             }
         }
         if (!keepLoaderInMemory)
-            loader = null;
+            System.Array.Clear(loader, 0, loader.Length);
     }
 
     /// <summary>
@@ -283,6 +283,6 @@ public class ClothesPVP : MonoBehaviour
         // Same release rule as the other dressing methods: the loaders are dropped only after all
         // four pieces have been applied.
         if (!keepLoaderInMemory)
-            loader = null;
+            System.Array.Clear(loader, 0, loader.Length);
     }
 }

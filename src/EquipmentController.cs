@@ -55,7 +55,7 @@ public class EquipmentController : MonoBehaviour
 
             if (!keepLoaderInMemory)
             {
-                loaderWeapon = null;
+                System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
             }
         }
     }
@@ -97,7 +97,7 @@ public class EquipmentController : MonoBehaviour
         }
         if (!keepLoaderInMemory)
         {
-            loaderWeapon = null;
+            System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
         }
     }
 
@@ -116,7 +116,7 @@ public class EquipmentController : MonoBehaviour
         }
         if (!keepLoaderInMemory)
         {
-            loaderWeapon = null;
+            System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
         }
     }
 
@@ -134,7 +134,7 @@ public class EquipmentController : MonoBehaviour
         }
         if (!keepLoaderInMemory)
         {
-            loaderWeapon = null;
+            System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
         }
     }
 

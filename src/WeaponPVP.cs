@@ -25,7 +25,7 @@ public class WeaponPVP : MonoBehaviour {
         }
         if (!keepLoaderInMemory)
         {
-            loaderWeapon = null;
+            System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
         }
     }
 
