@@ -245,7 +245,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
 
             if (photonView.isMine)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 1; i < 4; i++)
                 {
                     NumberCD[i].SetActive(false);
                     layerMaskBlack[i].SetActive(false);
@@ -315,6 +315,8 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
         Boxskill[1].GetComponent<tk2dSprite>().SetSprite(GameManager.nameSkill[typeOfWeapon][0]);
         Boxskill[2].GetComponent<tk2dSprite>().SetSprite(GameManager.nameSkill[typeOfWeapon][1]);
         Boxskill[3].GetComponent<tk2dSprite>().SetSprite(GameManager.nameSkill[typeOfWeapon][2]);
+        for (int i = 1; i < 4; i++)
+            Boxskill[i].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
         if (typeOfWeapon == 0)
         {
             Boxskill[1].GetComponent<Collider>().enabled = true;
@@ -1431,6 +1433,10 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
                             {
                                 GameManager.AllEnemy[i].gameObject.GetComponent<EnemyPVP>().Hit_Player(0, 4);//CauDayTockeTay
                             }
+                            else if (GameManager.AllEnemy[i].gameObject.tag == "PlayerPVP")
+                            {
+                                GameManager.AllEnemy[i].gameObject.GetComponent<PlayerPVP>().get_HitPlayerPVP(0, null);
+                            }
                             else
                             {
                                 GameManager.AllEnemy[i].gameObject.GetComponent<BossController>().Hit_Player(0, 4);
@@ -1448,6 +1454,10 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
                             else if (GameManager.AllEnemy[i].gameObject.tag == "PlayerEnemyPVP")
                             {
                                 GameManager.AllEnemy[i].gameObject.GetComponent<EnemyPVP>().Hit_Player(0, 4);
+                            }
+                            else if (GameManager.AllEnemy[i].gameObject.tag == "PlayerPVP")
+                            {
+                                GameManager.AllEnemy[i].gameObject.GetComponent<PlayerPVP>().get_HitPlayerPVP(0, null);
                             }
                             else
                             {
@@ -1948,6 +1958,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
         else
         {
             currentDmg = d1;
+            isCritttt = false;
         }
         if (currentDmg < 50) currentDmg = 50;
         if (photonView.isMine)

@@ -138,6 +138,44 @@ public class ArenaTests : GameTest
     }
 
     [Fact]
+    public void TheHookOfWeaponTenReachesAnotherPlayersFighter()
+    {
+        EnterArena();
+        Random.InitState(209);
+        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
+        PlayerPVP player = ui._player;
+        Engine.Run(1f);
+        // Weapon 10 (the hook) at x 8.
+        ItemDropPVP drop = Assert.Single(Object.FindObjectsOfType<ItemDropPVP>());
+        Assert.Equal((0, 9), (drop.kind, drop.id));
+        ui.MovePlayer(Vector2.right);
+        Assert.True(Engine.RunUntil(() => drop == null, 5f));
+        ui.StopPlayer();
+        Assert.True(player.pla[10].activeSelf);
+
+        // A second player's fighter, spawned by its own client (actor 2), stands just ahead.
+        GameObject other = Object.Instantiate((GameObject)Resources.Load("Network/GamePlay/Player"), player.transform.position + new Vector3(2f, 0f, 0f), Quaternion.identity);
+        other.GetComponent<PhotonView>().viewID = 2001;
+        Engine.Step(1f / 60f);
+        Assert.Equal("PlayerPVP", other.tag);
+        Assert.Contains(other, GameManager.AllEnemy);
+
+        // The combo's second blow hooks ("attackM") whoever stands in reach.
+        SkeletonAnimation body = player.GetComponentInChildren<SkeletonAnimation>();
+        bool hooked = false;
+        for (int i = 0; i < 180 && !hooked; i++)
+        {
+            if (i % 20 == 0) EasyTouch.RaiseTouchDown(ui._btnAttack, Vector2.zero);
+            Engine.Step(1f / 60f);
+            hooked = body.AnimationName == "attack2";
+        }
+        Assert.True(hooked);
+        Engine.Run(0.5f);
+        Assert.NotEmpty(Object.FindObjectsOfType<TextmeshBlood>());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AFighterKilledByTheOpponentsBlowsLosesAndTheTimeOutDoesNotMakeItAWin()
     {
         EnterArena();
