@@ -352,14 +352,13 @@ public class EnemyPVP : MonoBehaviour
     IEnumerator StartChaos()
     {
         Instantiate(Resources.Load("UI/SummonChaos"),transform.position, Quaternion.identity);
-        distanceAttack = 5.5f;
+        distanceAttackNone = distanceAttack = 5.5f;
         isChaos = true;
         Special.SetActive(false);
         yield return new WaitForSeconds(15.0f);
         Instantiate(Resources.Load("UI/SummonChaos"), transform.position, Quaternion.identity);
-        // On exit the reach is set to a fixed 3.5, not back to the value from indexDistance, and
-        // distanceAttackNone is never changed by this mode.
-        distanceAttack = 3.5f;
+        // On exit both reaches go back to the weapon's, as SetDataPlayerEnemyPVP set them.
+        distanceAttackNone = distanceAttack = indexDistance[typeOfWeapon] + 0.2f;
         isChaos = false;
         Special.SetActive(true);
 
@@ -585,7 +584,6 @@ public class EnemyPVP : MonoBehaviour
                 }
                 else if (typeOfWeapon == 12)
                 {
-                    Instantiate(Resources.Load("UI/SummonChaos"), this.transform.position, Quaternion.identity);
                     StartCoroutine(StartChaos());
                 }
 
@@ -948,9 +946,8 @@ public class EnemyPVP : MonoBehaviour
         }
         else
         {
-            // isCritttt is not cleared here, so with no crit chance the damage text keeps the last
-            // roll's crit state.
             currentDmg = damageTake;
+            isCritttt = false;
         }
         // Every hit deals at least 50, even after armor and shields.
         if(currentDmg < 50)

@@ -1265,10 +1265,12 @@ public class PlayerPVPOffline : MonoBehaviour
     }
 
 	/// <summary>
-	/// timeScale is set back to 1 before the lose screen, which undoes the 0.5 death slow motion.
+	/// The 0.5 death slow motion plays for a second; then timeScale is set back to 1 and the lose
+	/// screen shows.
 	/// </summary>
-	void LoseGame() {
+	IEnumerator LoseGame() {
 		GameManager.Stop = true;
+		yield return new WaitForSeconds(1);
 		Time.timeScale = 1;
 		_UIPVP.GetComponent<UIPVP> ().Lose ();
 	}
@@ -1903,6 +1905,7 @@ public class PlayerPVPOffline : MonoBehaviour
         }
         else {
             currentDmg = a;
+            isCritttt = false;
         }
         // Every hit that lands takes at least 50 health, however high the armour or the defence
         // buff is.
@@ -1932,7 +1935,7 @@ public class PlayerPVPOffline : MonoBehaviour
             AudioController.Instance.SoundPlayerdie();
             HPBAR.SetActive(false);
             isDeath = true;
-            // This slows the game while the ragdoll plays. LoseGame then sets timeScale back to 1.
+            // This slows the game while the ragdoll plays. LoseGame sets timeScale back to 1 a second later.
             Time.timeScale = 0.5f;
             GetComponent<Rigidbody2D>().isKinematic = true;
             GetComponent<Collider2D>().enabled = false;
@@ -1946,7 +1949,7 @@ public class PlayerPVPOffline : MonoBehaviour
                 GetComponentInChildren<Spine.Unity.Modules.ExplosionRagdoll2D>().isLeft = false;
             }
             GetComponentInChildren<Spine.Unity.Modules.ExplosionRagdoll2D>().Apply();
-            LoseGame();
+            StartCoroutine(LoseGame());
         }
         // Reflection uses a, the value after armour and before crit and the 50 floor. With a = 200
         // and a bonus of 20, it sends back 40.
