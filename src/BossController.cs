@@ -183,8 +183,8 @@ public class BossController : MonoBehaviour
         // and the attack methods wait until it passes 1.5 s or 2 s.
         currentTime += Time.deltaTime;
 
-        // While there is no target, distance is whatever FindPlayer last computed, and the code
-        // below reads _target.transform directly.
+        // While there is no target, distance is whatever FindPlayer last computed, and the boss
+        // does not walk.
         if (_target == null)
         {
             FindPlayer();
@@ -200,7 +200,7 @@ public class BossController : MonoBehaviour
         {
             // Walks only while no attack, hit or skill is in progress. Move is set only if not
             // already playing, so the looping animation does not restart every frame.
-            if (!isattack && !ishurt && !isNotSkill && isComplete && !isAttacking)
+            if (!isattack && !ishurt && !isNotSkill && isComplete && !isAttacking && _target != null)
             {
 
                 if (transform.position.x < _target.transform.position.x)

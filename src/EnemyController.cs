@@ -142,7 +142,7 @@ public class EnemyController : MonoBehaviour
 
     /// <summary>
     /// Heals the enemy and never lets it exceed the maximum. The health bar is clipped by shifting
-    /// ClipRect.x by health / max. With a max of 200, healing 20 moves x back by 0.1.
+    /// ClipRect.x by health / max. With a max of 200, healing 20 moves x up by 0.1, toward full.
     /// </summary>
     public void LifeSteal(float health)
     {
@@ -156,7 +156,7 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            clipHealthBar.ClipRect = new Rect(clipHealthBar.ClipRect.x - health / currentHealthMax, 0f, 1f, 1f);
+            clipHealthBar.ClipRect = new Rect(clipHealthBar.ClipRect.x + health / currentHealthMax, 0f, 1f, 1f);
         }
     }
 
@@ -190,7 +190,7 @@ public class EnemyController : MonoBehaviour
             // when a non-loop, non-hit animation finishes.
             currentTime += Time.deltaTime;
             //Di chuyển quái
-            if (!isattack && !ishurt && isComplete && !isAttacking)
+            if (!isattack && !ishurt && isComplete && !isAttacking && _target != null)
             {
                 if (transform.position.x < _target.transform.position.x)
                 {

@@ -80,6 +80,30 @@ public class FightTests : GameTest
         return done();
     }
 
+    // The player keeps the hero at the stage's right end (the joystick held right), fighting the
+    // monsters that come close and, once at the end, going for the nearest one in sight.
+    bool HoldTheRightEnd(Func<bool> done, float maxSeconds)
+    {
+        for (int frame = 0; frame < maxSeconds * 60; frame++)
+        {
+            if (done()) return true;
+            float x = hero.transform.position.x;
+            GameObject near = GameManager.AllEnemy.Where(e => e && Mathf.Abs(e.transform.position.x - x) < 40f).OrderBy(e => Mathf.Abs(e.transform.position.x - x)).FirstOrDefault();
+            if (near != null && (x > 31f || Mathf.Abs(near.transform.position.x - x) < 3f))
+            {
+                hero.OnMoveJoy(new Vector2(near.transform.position.x < x ? -1f : 1f, 0f));
+                if (Mathf.Abs(near.transform.position.x - x) < 1.5f)
+                {
+                    hero.OnStopPlayer();
+                    if (frame % 10 == 0) EasyTouch.RaiseTouchDown(hero.btnAtk, Vector2.zero);
+                }
+            }
+            else hero.OnMoveJoy(new Vector2(1f, 0f));
+            Engine.Step(1f / 60f);
+        }
+        return done();
+    }
+
     [Fact]
     public void AttackTapsClearEveryWaveAndTheWinPaysUnlocksAndSaves()
     {
@@ -297,6 +321,46 @@ public class FightTests : GameTest
             health = hero.HealthMaxPlayer;
             return struck;
         }, 30f));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The hero waits at the stage's right end: a monster or boss of the next wave born over 40
+    // units away has no one in sight and stands until he comes back, and the stage is won.
+    [Theory]
+    [InlineData(0, 29)]  // a monster of wave 3
+    [InlineData(19, 20)] // chapter 2's boss, 25
+    public void AMonsterBornOutOfTheHerosSightWaitsForHimAndTheStageIsWon(int stage, int seed)
+    {
+        Random.InitState(seed);
+        GameManager.lvPlayer = 90;
+        StartStage(stage, 100000000, 1e12f);
+        GameObject far = null;
+        Assert.True(HoldTheRightEnd(() => (far = GameManager.AllEnemy.FirstOrDefault(e => e && Mathf.Abs(e.transform.position.x - hero.transform.position.x) >= 40f)) != null, 60f));
+        Assert.Equal(stage == 19 ? "Enemy25(Clone)" : "Enemy3(Clone)", far.name);
+        HoldTheRightEnd(() => false, 3f);
+        Assert.Empty(Engine.Errors);
+        Assert.True(Fight(() => instance.systemWin.activeSelf, 120f));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // Monster 20 heals by the damage it deals: its bar grows back with its health.
+    [Fact]
+    public void AMonsterThatHealsOnItsHitsRefillsItsHealthBar()
+    {
+        Random.InitState(1);
+        GameManager.lvPlayer = 90;
+        GameManager.ArmorPlayer = 10000; // the stage 180 monsters' 608000 land as 6019
+        StartStage(180, 50000, 1e12f); // its first wave: monsters 18, 19 and 20, each over 150000
+        EnemyController healer = null;
+        Assert.True(Engine.RunUntil(() => (healer = GameManager.AllEnemy.Select(e => e.GetComponent<EnemyController>()).FirstOrDefault(e => e.typeOfEnemy == 20)) != null && healer.HealthMaxEnemy > 0, 5f));
+        float max = healer.HealthMaxEnemy;
+        Assert.True(Fight(() => healer.HealthMaxEnemy < max, 30f));
+        hero.OnStopPlayer();
+        float health = healer.HealthMaxEnemy;
+        Assert.Equal(health / max - 1f, healer.clipHealthBar.ClipRect.x, 3);
+        Assert.True(Engine.RunUntil(() => healer.HealthMaxEnemy > health, 10f));
+        Assert.True(healer.HealthMaxEnemy < max);
+        Assert.Equal(healer.HealthMaxEnemy / max - 1f, healer.clipHealthBar.ClipRect.x, 3);
         Assert.Empty(Engine.Errors);
     }
 }
