@@ -228,8 +228,7 @@ public class PlayerController : MonoBehaviour
             damagePlayer = 100;
         }
         currentHealthMaxPlayer = HealthMaxPlayer;
-        // randomDamage keeps the base damage, because changeDamage overwrites damagePlayer with a
-        // rolled value.
+        // randomDamage keeps the base damage that changeDamage rolls a projectile's damage from.
         randomDamage = damagePlayer;
         // Armor rate: 0 armor gives 1.0 and 100 armor gives 0.5.
         rateArmor = (100f / (100f + armor));
@@ -1753,19 +1752,16 @@ public class PlayerController : MonoBehaviour
         {
             GameObject swordSkill = Instantiate(skillSword, transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
-            // changeDamage overwrites damagePlayer with a fresh roll, so the projectile damage
-            // uses the rolled value, and the next hit rolls again from randomDamage and does not
-            // compound.
-            changeDamage();
-            swordSkill.GetComponent<ProjectileController>().damage = damagePlayer * 3;
+            // changeDamage gives a fresh roll for the projectile and leaves damagePlayer at the base,
+            // so the next hit rolls again from the base and does not compound.
+            swordSkill.GetComponent<ProjectileController>().damage = changeDamage() * 3;
             swordSkill.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 400f);
         }
         else
         {
             GameObject swordSkill = Instantiate(skillSword, transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
-            changeDamage();
-            swordSkill.GetComponent<ProjectileController>().damage = damagePlayer * 3;
+            swordSkill.GetComponent<ProjectileController>().damage = changeDamage() * 3;
             swordSkill.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 400f);
         }
 
@@ -1776,16 +1772,14 @@ public class PlayerController : MonoBehaviour
         {
             GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity) as GameObject;
             nam.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
-            nam.GetComponent<ProjectileController>().damage = damagePlayer * 2;
-            changeDamage();
+            nam.GetComponent<ProjectileController>().damage = changeDamage() * 2;
             nam.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 600f);
         }
         else
         {
             GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity) as GameObject;
             nam.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
-            changeDamage();
-            nam.GetComponent<ProjectileController>().damage = damagePlayer * 2;
+            nam.GetComponent<ProjectileController>().damage = changeDamage() * 2;
             nam.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 600f);
         }
     }
@@ -1794,14 +1788,12 @@ public class PlayerController : MonoBehaviour
         if (isright == false)
         {
             GameObject mua = Instantiate(S2Bow, transform.position - new Vector3(4.5f, 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            mua.GetComponent<ProjectileController>().damage = damagePlayer * 5 / 2;
+            mua.GetComponent<ProjectileController>().damage = changeDamage() * 5 / 2;
         }
         else
         {
             GameObject mua = Instantiate(S2Bow, transform.position + new Vector3(4.5f, 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            mua.GetComponent<ProjectileController>().damage = damagePlayer * 5 / 2;
+            mua.GetComponent<ProjectileController>().damage = changeDamage() * 5 / 2;
         }
     }
     void Skill3Bow()
@@ -1810,16 +1802,14 @@ public class PlayerController : MonoBehaviour
         {
             GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity) as GameObject;
             phong.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 1000f);
-            changeDamage();
-            phong.GetComponent<ProjectileController>().damage = damagePlayer / 2;
+            phong.GetComponent<ProjectileController>().damage = changeDamage() / 2;
             phong.transform.localScale = new Vector3(1f, 1f, 1f);
         }
         else
         {
             GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity) as GameObject;
             phong.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 1000f);
-            changeDamage();
-            phong.GetComponent<ProjectileController>().damage = damagePlayer / 2;
+            phong.GetComponent<ProjectileController>().damage = changeDamage() / 2;
             phong.transform.localScale = new Vector3(-1f, 1f, 1f);
         }
     }
@@ -1830,8 +1820,7 @@ public class PlayerController : MonoBehaviour
         {
             GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity) as GameObject;
             luoi.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 850);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage();
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
             Destroy(luoi, 0.45f);
 
@@ -1841,8 +1830,7 @@ public class PlayerController : MonoBehaviour
             GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity) as GameObject;
 
             luoi.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 850f);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage();
             Destroy(luoi, 0.45f);
 
         }
@@ -1855,8 +1843,7 @@ public class PlayerController : MonoBehaviour
         {
             GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity) as GameObject;
             luoi.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 850);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer * 3 / 2;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.45f);
         }
         else
@@ -1864,8 +1851,7 @@ public class PlayerController : MonoBehaviour
             GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity) as GameObject;
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
             luoi.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 850);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer * 3 / 2;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.35f);
         }
     }
@@ -1876,8 +1862,7 @@ public class PlayerController : MonoBehaviour
         {
             GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, -330))) as GameObject;
             luoi.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1.7f, -1f) * 350);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer * 3 / 2;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.5f);
         }
         else
@@ -1885,8 +1870,7 @@ public class PlayerController : MonoBehaviour
             GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, 330))) as GameObject;
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
             luoi.GetComponent<Rigidbody2D>().AddForce(new Vector2(1.7f, -1f) * 350f);
-            changeDamage();
-            luoi.GetComponent<ProjectileController>().damage = damagePlayer * 3 / 2;
+            luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.5f);
         }
     }
@@ -1925,12 +1909,12 @@ public class PlayerController : MonoBehaviour
         }
     }
     /// <summary>
-    /// The jump countdown runs from 4 down to 0 through Invoke, then resets to 5 for the next jump.
+    /// The jump countdown runs from 4 down to 1 through Invoke, then resets to 5 for the next jump.
     /// </summary>
     void countdown()
     {
         countdownJump--;
-        if (countdownJump >= 0)
+        if (countdownJump >= 1)
         {
             Invoke("countdown", 1f);
             texhMeshNumberCountdown[0].text = countdownJump.ToString();
@@ -1995,8 +1979,7 @@ public class PlayerController : MonoBehaviour
         {
             AudioController.Instance.SoundSkill2Hammer();
             GameObject bl = Instantiate(EffBlade, transform.position - new Vector3((1.5f + i), 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            bl.GetComponent<ProjectileController>().damage = damagePlayer * 2 / 3;
+            bl.GetComponent<ProjectileController>().damage = changeDamage() * 2 / 3;
             yield return new WaitForSeconds(0.1f);
         }
 
@@ -2008,8 +1991,7 @@ public class PlayerController : MonoBehaviour
         {
             AudioController.Instance.SoundSkill2Hammer();
             GameObject bl = Instantiate(EffBlade, transform.position + new Vector3((1.5f + i), 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            bl.GetComponent<ProjectileController>().damage = damagePlayer * 2 / 3;
+            bl.GetComponent<ProjectileController>().damage = changeDamage() * 2 / 3;
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -2032,8 +2014,7 @@ public class PlayerController : MonoBehaviour
         {
             AudioController.Instance.SoundSkill2Hammer();
             GameObject ham = Instantiate(skillHammer, transform.position - new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            ham.GetComponent<ProjectileController>().damage = damagePlayer * 5;
+            ham.GetComponent<ProjectileController>().damage = changeDamage() * 5;
             CMR.GetComponent<CameraFollow>().ShakeCamera1();
             yield return new WaitForSeconds(0.15f);
         }
@@ -2044,8 +2025,7 @@ public class PlayerController : MonoBehaviour
         {
             AudioController.Instance.SoundSkill2Hammer();
             GameObject ham = Instantiate(skillHammer, transform.position + new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity) as GameObject;
-            changeDamage();
-            ham.GetComponent<ProjectileController>().damage = damagePlayer * 5;
+            ham.GetComponent<ProjectileController>().damage = changeDamage() * 5;
             CMR.GetComponent<CameraFollow>().ShakeCamera1();
             yield return new WaitForSeconds(0.15f);
         }
@@ -2165,11 +2145,11 @@ public class PlayerController : MonoBehaviour
         GameManager.numberCombo = 0;
         CancelInvoke("DestroyCombo");
     }
-    void changeDamage()
+    int changeDamage()
     {
         // Rolls from the base damage kept in randomDamage, so repeated calls never drift downward.
         float randomValue = UnityEngine.Random.Range(0.8f * randomDamage, randomDamage);
-        damagePlayer = (int)randomValue;
+        return (int)randomValue;
     }
     /// <summary>
     /// The shield halves incoming damage for 15 seconds.

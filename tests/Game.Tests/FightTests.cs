@@ -363,4 +363,36 @@ public class FightTests : GameTest
         Assert.Equal(healer.HealthMaxEnemy / max - 1f, healer.clipHealthBar.ClipRect.x, 3);
         Assert.Empty(Engine.Errors);
     }
+
+    // The sword wave's damage is rolled from the hero's; a level won after it still adds to the
+    // full damage, not to the roll.
+    [Fact]
+    public void ALevelReachedAfterTheSwordWaveRaisesTheFullDamage()
+    {
+        Random.InitState(2);
+        GameManager.expPlayer = 95; // ExpMaxlvPlayer[0] = 100; a stage 0 kill gives 10
+        GameManager.idWeapon = 1;
+        GameManager.colorWeapon = 2; // the sword with its wave (skill 2) unlocked
+        StartStage(0, 30); // arraydamagePlayer[0], no gear
+        Assert.True(Fight(() => GameManager.AllEnemy.Any(e => Mathf.Abs(e.transform.position.x - hero.transform.position.x) < 1.5f), 10f));
+        hero.OnStopPlayer();
+        Engine.Run(1f);
+        Assert.True(hero.Boxskill[2].GetComponent<tk2dUIItem>().SimulateClick());
+        Engine.Run(2f);
+        Assert.Equal(1, (int)GameManager.lvPlayer);
+        Assert.True(Fight(() => GameManager.lvPlayer == 2, 60f));
+
+        // Every later blow rolls 80-100% of 30 - arraydamagePlayer[0] + arraydamagePlayer[1] = 40,
+        // the combo's fourth (attack4) of 3/2 of it.
+        Spine.Unity.SkeletonAnimation art = hero.GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+        for (int blow = 0; blow < 4; blow++)
+        {
+            EnemyController next = NextTarget().GetComponent<EnemyController>();
+            float health = next.HealthMaxEnemy;
+            Assert.True(Fight(() => next.HealthMaxEnemy != health, 30f));
+            float full = art.AnimationName == "attack4" ? 60f : 40f;
+            Assert.InRange(health - next.HealthMaxEnemy, 0.8f * full, full);
+        }
+        Assert.Empty(Engine.Errors);
+    }
 }
