@@ -671,9 +671,8 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            // isCritttt is left unchanged here, so non-normal hits reuse the flag from the last
-            // normal hit when showing the number.
             currentDmg = (int)damage;
+            isCritttt = false;
         }
 
         HealthMaxEnemy -= currentDmg;
