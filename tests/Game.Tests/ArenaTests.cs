@@ -72,10 +72,16 @@ public class ArenaTests : GameTest
         Assert.Empty(Engine.Errors);
     }
 
-    [Fact]
-    public void AHatFromADropIsWornInItsSlotAndRaisesTheFightersHealth()
+    // With keepLoaderInMemory off, the fighter's bodies drop their attachment loaders once dressed,
+    // and the hat is the second dressing.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AHatFromADropIsWornInItsSlotAndRaisesTheFightersHealth(bool keepLoaders)
     {
         EnterArena();
+        foreach (ClothesPVP body in ((GameObject)Resources.Load("Network/GamePlay/Player")).GetComponentsInChildren<ClothesPVP>(true))
+            body.keepLoaderInMemory = keepLoaders;
         Random.InitState(12);
         Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
         PlayerPVP player = ui._player;
@@ -114,26 +120,6 @@ public class ArenaTests : GameTest
         ui.StopPlayer();
         Assert.True(player.pla[6].activeSelf);
         Assert.False(player.pla[11].activeSelf);
-        Assert.Empty(Engine.Errors);
-    }
-
-    [Fact]
-    public void AFighterWhoseBodiesReleaseTheirLoadersAfterDressingStillWearsAPickedUpHat()
-    {
-        EnterArena();
-        // The fighter's bodies drop their attachment loaders once dressed (keepLoaderInMemory off).
-        foreach (ClothesPVP body in ((GameObject)Resources.Load("Network/GamePlay/Player")).GetComponentsInChildren<ClothesPVP>(true))
-            body.keepLoaderInMemory = false;
-        Random.InitState(12);
-        Assert.True(Engine.RunUntil(() => ui._player != null, 1f));
-        PlayerPVP player = ui._player;
-        Engine.Run(1f);
-        ItemDropPVP drop = Assert.Single(Object.FindObjectsOfType<ItemDropPVP>());
-        Assert.Equal((1, 2), (drop.kind, drop.id));
-        ui.MovePlayer(Vector2.right);
-        Assert.True(Engine.RunUntil(() => drop == null, 5f));
-        ui.StopPlayer();
-        Assert.Equal("cloth20", player.pla[0].GetComponent<SkeletonAnimation>().skeleton.FindSlot("hat").Attachment.Name);
         Assert.Empty(Engine.Errors);
     }
 
