@@ -277,12 +277,12 @@ public class AudioController : MonoBehaviour
 			StartCoroutine (PlaySound(Jump,0));
 		}
 	}
-	private IEnumerator PlaySound( AudioClip clip ,int a)
+	private IEnumerator PlaySound( AudioClip clip ,int quiet)
 	{
 		GameObject go = new GameObject("Audio: " + clip.name);
 		var source = go.AddComponent< AudioSource >();
 		source.clip = clip;
-		if (a == 1) {
+		if (quiet == 1) {
 			go.GetComponent<AudioSource> ().volume = 0.2f;
 		}
 

@@ -8,7 +8,7 @@ public class LoadingController : MonoBehaviour {
 
 	public tk2dClippedSprite clipBar;
 	public tk2dSprite _bgLoading;
-	private float a;
+	private float fillSpeed;
 	/// <summary>
 	/// 0: Map
 	/// 1: Gameplay
@@ -26,7 +26,7 @@ public class LoadingController : MonoBehaviour {
 	}
 	void Start () 
 	{
-		a = 1.65f;
+		fillSpeed = 1.65f;
 		StartCoroutine (EndLoading ());
 	}
 	/// <summary>
@@ -38,7 +38,7 @@ public class LoadingController : MonoBehaviour {
 		for (int i = 0; i < 60; i++) 
 		{
 			yield return new WaitForSeconds (0.02f);
-			clipBar.ClipRect = new Rect (clipBar.ClipRect.x + a / 100f, 0f, 1f, 1f);
+			clipBar.ClipRect = new Rect (clipBar.ClipRect.x + fillSpeed / 100f, 0f, 1f, 1f);
 		}
 		yield return new WaitForSeconds (0.5f);
 		// Any typeOfLoading other than 0 or 1 loads the Shop.

@@ -8,7 +8,7 @@ public class NotificeController : MonoBehaviour
 {
   public tk2dTextMesh textmesh;
   public int type;
-  float a = 1.0f;
+  float alpha = 1.0f;
 
   void Start()
   {
@@ -197,10 +197,10 @@ public class NotificeController : MonoBehaviour
   /// </summary>
   void displaytextMesh()
   {
-    a -= 0.05f;
+    alpha -= 0.05f;
     Invoke("displaytextMesh", 0.1f);
-    textmesh.color = new Color(1, 0, 0, a);
-    if (a < 0)
+    textmesh.color = new Color(1, 0, 0, alpha);
+    if (alpha < 0)
     {
       Destroy(gameObject);
       GameManager.ListNoti.Remove(gameObject);
