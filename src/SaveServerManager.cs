@@ -51,7 +51,7 @@ public class SaveServerManager : MonoBehaviour {
 				lists.Add(DataController.ItemBags[a]);
 			}
 		}
-		yield return StartCoroutine(UploadItemDataPVP(lists, "items",userID.ToString()));
+		yield return StartCoroutine(UploadItemDataPVP(lists, "items",userID));
 	}
 
 	IEnumerator SaveSequence()
@@ -157,8 +157,7 @@ public class SaveServerManager : MonoBehaviour {
 		else 
 		{
 			web.SaveToFile(GameManager.userID);
-			int num = web.Load<int>(tag);  
-			callback(num);
+			callback(web.Load<int>(tag));
 		}
 	}
 	public IEnumerator DownloadIntDataOld(System.Action<int> callback, string tag)
@@ -176,8 +175,7 @@ public class SaveServerManager : MonoBehaviour {
 		else 
 		{
 			web.SaveToFile(GameManager.userID);
-			int num = web.Load<int>(tag);  
-			callback(num);
+			callback(web.Load<int>(tag));
 		}
 	}
 	public IEnumerator UploadArrayIntData(int[] data, string tag) {
