@@ -501,8 +501,7 @@ public class DemonSave : MonoBehaviour
         {
             Debug.LogError("loaded"+tag);
             web.SaveToFile(_myFile);
-            int result = web.Load<int>(tag);
-            callback(result);
+            callback(web.Load<int>(tag));
         }
     }
     public IEnumerator DownloadIntDataOld(System.Action<int> callback, string tag)
@@ -519,8 +518,7 @@ public class DemonSave : MonoBehaviour
         else
         {
             web.SaveToFile(_myFile);
-            int result = web.Load<int>(tag);
-            callback(result);
+            callback(web.Load<int>(tag));
         }
     }
     public IEnumerator UploadArrayIntData(int[] data, string tag)
