@@ -141,18 +141,17 @@ public class SaveGameController : MonoBehaviour
 
         if (ES2.Exists(key))
         {
-            var newSettings = ES2.LoadArray<int>(key);
+            var stored = ES2.LoadArray<int>(key);
             // An empty stored array is not padded and comes back empty.
-            if (newSettings.Length < _value.Length && newSettings.Length > 0)
+            if (stored.Length < _value.Length && stored.Length > 0)
             {
-                List<int> countList = new List<int>();
-                countList = newSettings.ToList<int>();
-                for (int i = 0; i < _value.Length - newSettings.Length; i++)
+                List<int> padded = stored.ToList<int>();
+                for (int i = 0; i < _value.Length - stored.Length; i++)
                 {
-                    countList.Add(_defaultValue);
+                    padded.Add(_defaultValue);
                 }
-                newSettings = countList.ToArray();
-                SaveArrayInt(newSettings, key);
+                stored = padded.ToArray();
+                SaveArrayInt(stored, key);
                 return ES2.LoadArray<int>(key);
             }
             else
@@ -164,17 +163,16 @@ public class SaveGameController : MonoBehaviour
         {
             // Padded data read from the file location is saved to the default location and read
             // back from there, which moves the key over.
-            var newSettings2 = ES2.LoadArray<int>(key, _settingOld);
-            if (newSettings2.Length < _value.Length && newSettings2.Length > 0)
+            var storedInFile = ES2.LoadArray<int>(key, _settingOld);
+            if (storedInFile.Length < _value.Length && storedInFile.Length > 0)
             {
-                List<int> countList = new List<int>();
-                countList = newSettings2.ToList<int>();
-                for (int i = 0; i < _value.Length - newSettings2.Length; i++)
+                List<int> padded = storedInFile.ToList<int>();
+                for (int i = 0; i < _value.Length - storedInFile.Length; i++)
                 {
-                    countList.Add(_defaultValue);
+                    padded.Add(_defaultValue);
                 }
-                newSettings2 = countList.ToArray();
-                SaveArrayInt(newSettings2, key);
+                storedInFile = padded.ToArray();
+                SaveArrayInt(storedInFile, key);
                 return ES2.LoadArray<int>(key);
             }
             else
