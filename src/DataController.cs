@@ -40,8 +40,8 @@ public class DataController : MonoBehaviour
         Items.Clear();
         for (int i = 0; i < blackSmith.Count; i++)
         {
-            // Every catalogue entry gets index 0; per-instance state such as stars, lock and
-            // timers also starts at zero here.
+            // Every catalogue entry gets index 0; per-instance state such as jewel slots,
+            // specials and increases also starts at zero here.
             int index = 0;
             int levelID = blackSmith[i]["levelID"].AsInt;
             int typeOfItem = blackSmith[i]["itemType"].AsInt;
@@ -59,32 +59,32 @@ public class DataController : MonoBehaviour
             int levelWorn = blackSmith[i]["levelWear"].AsInt;
             string name = blackSmith[i]["name"].Value;
 
-            int isSelecting = 0;
-            int starNumber = 0;
-            int energyStar = 0;
-            int IsLocked = 0;
-            int isChest = 0;
-            int isOpen = 0;
-            int quality = 0;
+            int soldOut = 0;
+            int jewel1 = 0;
+            int jewel2 = 0;
+            int jewel3 = 0;
+            int typejewel1 = 0;
+            int typejewel2 = 0;
+            int typejewel3 = 0;
 
-            // The buy price shown starts equal to coinCost, while the separate priceBuy field is
-            // kept apart as cf_priceBuy.
-            int priceBuy = coinCost;
-            int cf_priceBuy = blackSmith[i]["priceBuy"].AsInt;
+            // The upgrade price starts equal to coinCost, while the buy price is read from the
+            // separate priceBuy field.
+            int priceUpgrade = coinCost;
+            int priceBuy = blackSmith[i]["priceBuy"].AsInt;
             // The cf_ copies keep the base stats as read, so later changes to the live values can
             // be compared against the catalogue figures.
             float cf_hp = hp;
             int cf_attack = attack;
             int cf_armor = armor;
 
-            int DecreaseCoinByTime = 0;
-            int Coin_Vat = 0;
-            int TimeBeginToPresent = 0;
-            int Duration = 0;
-            int StartTime = 0;
+            int numberSpecial = 0;
+            int percentSpecial = 0;
+            int Increase1 = 0;
+            int Increase2 = 0;
+            int Increase3 = 0;
 
-            Info MyInfo = Info.Create(color, enchant, hp, attack, armor, crit, coinCost, priceSell, levelWorn, priceBuy, cf_priceBuy, name, starNumber, energyStar, IsLocked, isChest, isOpen, quality, DecreaseCoinByTime, Coin_Vat, TimeBeginToPresent, Duration, StartTime);
-            Items.Add(ItemController.Create(index, levelID, typeOfItem, MyInfo, isUsing, OrderNumber, cfgTypes, isSelecting, cf_hp, cf_attack, cf_armor));
+            Info MyInfo = Info.Create(color, enchant, hp, attack, armor, crit, coinCost, priceSell, levelWorn, priceUpgrade, priceBuy, name, jewel1, jewel2, jewel3, typejewel1, typejewel2, typejewel3, numberSpecial, percentSpecial, Increase1, Increase2, Increase3);
+            Items.Add(ItemController.Create(index, levelID, typeOfItem, MyInfo, isUsing, OrderNumber, cfgTypes, soldOut, cf_hp, cf_attack, cf_armor));
         }
     }
 
@@ -96,17 +96,17 @@ public class DataController : MonoBehaviour
         for (int i = 0; i < blackSmith.Count; i++)
         {
             int index = 0;
-            // Jewels start with energyStar 1 and index 0 whatever the data says.
+            // Jewels start with leveJewel 1 and index 0 whatever the data says.
             int typeOfItem = blackSmith[i]["jewelType"].AsInt;
             int isUsing = blackSmith[i]["isUse"].AsInt;
             int increase = blackSmith[i]["increase"].AsInt;
             int priceSell = blackSmith[i]["priceSell"].AsInt;
             string Name = blackSmith[i]["name"].Value;
 
-            int isPicking = 0;
-            int energyStar = 1;
+            int posInList = 0;
+            int leveJewel = 1;
 
-            InfoJewel MyInfo = InfoJewel.Create(index, typeOfItem, isUsing, increase, priceSell, Name, isPicking, energyStar);
+            InfoJewel MyInfo = InfoJewel.Create(index, typeOfItem, isUsing, increase, priceSell, Name, posInList, leveJewel);
             Jewels.Add(MyInfo);
         }
     }
