@@ -9,7 +9,7 @@ public class AdsVideoController : MonoBehaviour {
 	public static InterstitialAd interstitial;
 	public static RewardBasedVideoAd rewardBasedVideo;
 	public static SystemWin Win;
-	private static InfoJewel Jewels;
+	private static InfoJewel jewelTemplate;
 	static int randomIncrease;
 	void Start()
 	{
@@ -207,8 +207,8 @@ public class AdsVideoController : MonoBehaviour {
 	static void AddJewelsToList()
 	{
 		GameManager.CountListJewels ++;
-		Jewels = DataController.GetInfoJewelBytype (GameManager.BonusGift);
-		InfoJewel aNewJewel = InfoJewel.Create (GameManager.CountListJewels ,GameManager.BonusGift,0,randomIncrease,Jewels.priceSell,Jewels.nameJewel,DataController.JewelBags.Count,1);
+		jewelTemplate = DataController.GetInfoJewelBytype (GameManager.BonusGift);
+		InfoJewel aNewJewel = InfoJewel.Create (GameManager.CountListJewels ,GameManager.BonusGift,0,randomIncrease,jewelTemplate.priceSell,jewelTemplate.nameJewel,DataController.JewelBags.Count,1);
 		DataController.JewelBags.Add(aNewJewel);
 	}
 }
