@@ -127,9 +127,8 @@ public class EnemyController : MonoBehaviour
     private void SetDataEnemy()
     {
         // Increase damage and increase hp
-        var dameIncrease =
-            (int)GameManager.damageEnemy[typeOfEnemy] * this.dameIncrease[(int)GameManager.stage];
-        damageEnemy = (int)dameIncrease;
+        damageEnemy =
+            (int)((int)GameManager.damageEnemy[typeOfEnemy] * dameIncrease[(int)GameManager.stage]);
         //Region of increase health
         HealthMaxEnemy =
             (float)GameManager.healthEnemy[typeOfEnemy] * (float)GameManager.HesoHealth[(int)GameManager.stage];
