@@ -140,7 +140,7 @@ public class BossController : MonoBehaviour
         }
         // typeOfBoss indexes GameManager.damageEnemy and healthEnemy directly, so it must be a
         // valid index into both.
-        damageBoss = (int)GameManager.damageEnemy[typeOfBoss];
+        damageBoss = GameManager.damageEnemy[typeOfBoss];
         currentBoss = damageBoss;
         // From stage 200 on, damage is multiplied by type: 24-30 ×8, 33 and up ×2, all others ×3.
         // Example: base 50 for type 25 gives 400. isBigBoss also selects the larger item drop and
@@ -172,7 +172,7 @@ public class BossController : MonoBehaviour
         // HealthMaxBoss counts down as the live health from here on. currentHealthBoss keeps the
         // starting total and is used to scale the health bar. Example: base 200 × multiplier 5
         // gives 1000 for both.
-        HealthMaxBoss = (float)GameManager.healthEnemy[typeOfBoss] * (float)GameManager.HesoHealth[(int)GameManager.stage];
+        HealthMaxBoss = (float)GameManager.healthEnemy[typeOfBoss] * GameManager.HesoHealth[(int)GameManager.stage];
         currentHealthBoss = HealthMaxBoss;
     }
 

@@ -131,7 +131,7 @@ public class EnemyController : MonoBehaviour
             (int)((int)GameManager.damageEnemy[typeOfEnemy] * dameIncrease[(int)GameManager.stage]);
         //Region of increase health
         HealthMaxEnemy =
-            (float)GameManager.healthEnemy[typeOfEnemy] * (float)GameManager.HesoHealth[(int)GameManager.stage];
+            (float)GameManager.healthEnemy[typeOfEnemy] * GameManager.HesoHealth[(int)GameManager.stage];
         // From here on, currentHealthMax holds the maximum and HealthMaxEnemy holds the remaining
         // health, despite their names.
         currentHealthMax = HealthMaxEnemy;
@@ -659,18 +659,18 @@ public class EnemyController : MonoBehaviour
             rdCrit = UnityEngine.Random.Range(0, 100);
             if (rdCrit >= 100 - (GameManager.CritPlayer + increaseCrit)) //tỉ lệ chí mạng
             {
-                currentDmg = (int)(damage * 2);
+                currentDmg = damage * 2;
                 isCritttt = true;
             }
             else
             {
-                currentDmg = (int)damage;
+                currentDmg = damage;
                 isCritttt = false;
             }
         }
         else
         {
-            currentDmg = (int)damage;
+            currentDmg = damage;
             isCritttt = false;
         }
 

@@ -245,10 +245,10 @@ public class InstanceEnemyController : MonoBehaviour
 
       if (GameManager.Tutorial == 1)
       {
-        GameObject Tutorial1 = Instantiate(Tutorial, btnMenu.transform.position, Quaternion.identity) as GameObject;
+        GameObject Tutorial1 = Instantiate(Tutorial, btnMenu.transform.position, Quaternion.identity);
         Tutorial1.transform.parent = btnMenu.transform;
         Tutorial1.transform.localPosition = Vector3.zero;
-        GameObject pointIntanceManTut = Instantiate(manTutorial, pointIntanceMAnTuto.position, Quaternion.identity) as GameObject;
+        GameObject pointIntanceManTut = Instantiate(manTutorial, pointIntanceMAnTuto.position, Quaternion.identity);
         pointIntanceManTut.transform.parent = pointIntanceMAnTuto;
         pointIntanceManTut.transform.localPosition = new Vector3(0, 1.5f, 0);
       }
@@ -386,7 +386,7 @@ public class InstanceEnemyController : MonoBehaviour
     {
       GameManager.expPlayer += ExpStage;
       ExpOfPlayer.ClipRect = new Rect(ExpOfPlayer.ClipRect.x + ((float)ExpStage / GameManager.ExpMaxlvPlayer[GameManager.lvPlayer - 1]), 0, 1, 1);
-      GameObject Exp = Instantiate(systemExp, Player.transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity) as GameObject;
+      GameObject Exp = Instantiate(systemExp, Player.transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity);
       Exp.GetComponent<TextmeshBlood>().Blood = ExpStage;
       if (GameManager.expPlayer >= GameManager.ExpMaxlvPlayer[GameManager.lvPlayer - 1])
       {
