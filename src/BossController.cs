@@ -49,7 +49,7 @@ public class BossController : MonoBehaviour
     public GameObject coin;
     public GameObject ItemDrop;
     public GameObject Jewels;
-    private int currentBoss;
+    private int baseDamageBoss;
     bool isBigBoss;
     bool isMove;
     private bool isComplete = true;
@@ -141,30 +141,30 @@ public class BossController : MonoBehaviour
         // typeOfBoss indexes GameManager.damageEnemy and healthEnemy directly, so it must be a
         // valid index into both.
         damageBoss = GameManager.damageEnemy[typeOfBoss];
-        currentBoss = damageBoss;
+        baseDamageBoss = damageBoss;
         // From stage 200 on, damage is multiplied by type: 24-30 ×8, 33 and up ×2, all others ×3.
         // Example: base 50 for type 25 gives 400. isBigBoss also selects the larger item drop and
         // the lower jewel chance on death.
         if ((int)GameManager.stage < 200)
         {
-            damageBoss = currentBoss;
+            damageBoss = baseDamageBoss;
             isBigBoss = false;
         }
         else
         {
             if (typeOfBoss >= 24 && typeOfBoss < 31)
             {
-                damageBoss = currentBoss * 8;
+                damageBoss = baseDamageBoss * 8;
                 isBigBoss = true;
             }
             else if (typeOfBoss >= 33)
             {
-                damageBoss = currentBoss * 2;
+                damageBoss = baseDamageBoss * 2;
                 isBigBoss = true;
             }
             else
             {
-                damageBoss = currentBoss * 3;
+                damageBoss = baseDamageBoss * 3;
                 isBigBoss = true;
             }
         }
@@ -544,18 +544,18 @@ public class BossController : MonoBehaviour
     /// Pushes the body toward the target at most once per animation cycle. AnimationComplete clears
     /// isMove.
     /// </summary>
-    void MoveBoss(float a)
+    void MoveBoss(float force)
     {
         if (!isMove)
         {
             if (transform.position.x < _target.transform.position.x)
             {
-                GetComponent<Rigidbody2D>().AddForce(Vector2.right * a);
+                GetComponent<Rigidbody2D>().AddForce(Vector2.right * force);
 
             }
             else
             {
-                GetComponent<Rigidbody2D>().AddForce(-Vector2.right * a);
+                GetComponent<Rigidbody2D>().AddForce(-Vector2.right * force);
             }
 
             isMove = true;
