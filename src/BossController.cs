@@ -1152,8 +1152,8 @@ public class BossController : MonoBehaviour
         // with a random upward push.
         for (int i = 0; i < 20; i++)
         {
-            GameObject cc = Instantiate(coin, posInstance, Quaternion.identity);
-            cc.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
+            GameObject coinDrop = Instantiate(coin, posInstance, Quaternion.identity);
+            coinDrop.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
             yield return new WaitForSeconds(0.005f);
         }
     }
@@ -1185,10 +1185,10 @@ public class BossController : MonoBehaviour
 
     void InstanceJewels()
     {
-        GameObject item = Instantiate(Jewels, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
+        GameObject jewel = Instantiate(Jewels, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
         int type = UnityEngine.Random.Range(0, 4);
-        item.GetComponent<JewelDropController>().typeOfItem = type;
-        item.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
+        jewel.GetComponent<JewelDropController>().typeOfItem = type;
+        jewel.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
     }
 
     /// <summary>

@@ -930,9 +930,9 @@ public class EnemyController : MonoBehaviour
         Vector3 posInstance = transform.position + new Vector3(0, 0.5f, 0);
         for (int i = 0; i < 10; i++)
         {
-            var cc = Instantiate(coin, posInstance, Quaternion.identity);
-            cc.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.4f, 0.4f), Random.Range(1.5f, 2f)) *
-                                                    380);
+            var coinDrop = Instantiate(coin, posInstance, Quaternion.identity);
+            coinDrop.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.4f, 0.4f), Random.Range(1.5f, 2f)) *
+                                                          380);
             // The short wait staggers the ten coins so they do not spawn overlapping in one frame.
             yield return new WaitForSeconds(0.005f);
         }

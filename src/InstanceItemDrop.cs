@@ -16,7 +16,7 @@ public class InstanceItemDrop : MonoBehaviour
   GameObject jewelDr;
 
   int countAll;
-  int a;
+  int jewelIndex;
   int addCounAll;
   // Use this for initialization
   void Start()
@@ -52,7 +52,7 @@ public class InstanceItemDrop : MonoBehaviour
   }
   IEnumerator StartInstanceJewel()
   {
-    // Jewel slots continue from the item count, while a indexes JewelDropsInGamePlay from 0.
+    // Jewel slots continue from the item count, while jewelIndex indexes JewelDropsInGamePlay from 0.
     for (int i = DataController.ItemDropsInGamePlay.Count; i < countAll - 1 + addCounAll; i++)
     {
       yield return new WaitForSeconds(0.1f);
@@ -60,8 +60,8 @@ public class InstanceItemDrop : MonoBehaviour
       jewelDr.transform.localPosition = transform.position + new Vector3(-0.375f * (countAll - 1) + 0.75f * i, 0, 0);
 
       jewelDr.transform.parent = transform;
-      jewelDr.GetComponent<JewelDropShow>().typeOfItem = DataController.JewelDropsInGamePlay[a].typeOfItem;
-      a++;
+      jewelDr.GetComponent<JewelDropShow>().typeOfItem = DataController.JewelDropsInGamePlay[jewelIndex].typeOfItem;
+      jewelIndex++;
     }
     // The coin is placed only after the jewels, in the last slot, countAll - 1.
     InstanceCoinDrop();

@@ -46,10 +46,10 @@ public class JewelDropController : MonoBehaviour
         {
             GameManager.CountListJewels++;
             Jewels = DataController.GetInfoJewelBytype(typeOfItem);
-            InfoJewel jString = InfoJewel.Create(GameManager.CountListJewels, typeOfItem, 0, randomIncrease, Jewels.priceSell, Jewels.nameJewel, DataController.JewelBags.Count, 1);
-            DataController.JewelBags.Add(jString);
+            InfoJewel jewel = InfoJewel.Create(GameManager.CountListJewels, typeOfItem, 0, randomIncrease, Jewels.priceSell, Jewels.nameJewel, DataController.JewelBags.Count, 1);
+            DataController.JewelBags.Add(jewel);
             // The same entry goes into both lists, so the drop list refers to bag objects.
-            DataController.JewelDropsInGamePlay.Add(jString);
+            DataController.JewelDropsInGamePlay.Add(jewel);
         }
         else
         {
