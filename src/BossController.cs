@@ -49,7 +49,7 @@ public class BossController : MonoBehaviour
     public GameObject coin;
     public GameObject ItemDrop;
     public GameObject Jewels;
-    private int currentBoss;
+    private int baseDamageBoss;
     bool isBigBoss;
     bool isMove;
     private bool isComplete = true;
@@ -140,31 +140,31 @@ public class BossController : MonoBehaviour
         }
         // typeOfBoss indexes GameManager.damageEnemy and healthEnemy directly, so it must be a
         // valid index into both.
-        damageBoss = (int)GameManager.damageEnemy[typeOfBoss];
-        currentBoss = damageBoss;
+        damageBoss = GameManager.damageEnemy[typeOfBoss];
+        baseDamageBoss = damageBoss;
         // From stage 200 on, damage is multiplied by type: 24-30 ×8, 33 and up ×2, all others ×3.
         // Example: base 50 for type 25 gives 400. isBigBoss also selects the larger item drop and
         // the lower jewel chance on death.
         if ((int)GameManager.stage < 200)
         {
-            damageBoss = currentBoss;
+            damageBoss = baseDamageBoss;
             isBigBoss = false;
         }
         else
         {
             if (typeOfBoss >= 24 && typeOfBoss < 31)
             {
-                damageBoss = currentBoss * 8;
+                damageBoss = baseDamageBoss * 8;
                 isBigBoss = true;
             }
             else if (typeOfBoss >= 33)
             {
-                damageBoss = currentBoss * 2;
+                damageBoss = baseDamageBoss * 2;
                 isBigBoss = true;
             }
             else
             {
-                damageBoss = currentBoss * 3;
+                damageBoss = baseDamageBoss * 3;
                 isBigBoss = true;
             }
         }
@@ -172,7 +172,7 @@ public class BossController : MonoBehaviour
         // HealthMaxBoss counts down as the live health from here on. currentHealthBoss keeps the
         // starting total and is used to scale the health bar. Example: base 200 × multiplier 5
         // gives 1000 for both.
-        HealthMaxBoss = (float)GameManager.healthEnemy[typeOfBoss] * (float)GameManager.HesoHealth[(int)GameManager.stage];
+        HealthMaxBoss = (float)GameManager.healthEnemy[typeOfBoss] * GameManager.HesoHealth[(int)GameManager.stage];
         currentHealthBoss = HealthMaxBoss;
     }
 
@@ -544,18 +544,18 @@ public class BossController : MonoBehaviour
     /// Pushes the body toward the target at most once per animation cycle. AnimationComplete clears
     /// isMove.
     /// </summary>
-    void MoveBoss(float a)
+    void MoveBoss(float force)
     {
         if (!isMove)
         {
             if (transform.position.x < _target.transform.position.x)
             {
-                GetComponent<Rigidbody2D>().AddForce(Vector2.right * a);
+                GetComponent<Rigidbody2D>().AddForce(Vector2.right * force);
 
             }
             else
             {
-                GetComponent<Rigidbody2D>().AddForce(-Vector2.right * a);
+                GetComponent<Rigidbody2D>().AddForce(-Vector2.right * force);
             }
 
             isMove = true;
@@ -1152,8 +1152,8 @@ public class BossController : MonoBehaviour
         // with a random upward push.
         for (int i = 0; i < 20; i++)
         {
-            GameObject cc = Instantiate(coin, posInstance, Quaternion.identity);
-            cc.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
+            GameObject coinDrop = Instantiate(coin, posInstance, Quaternion.identity);
+            coinDrop.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
             yield return new WaitForSeconds(0.005f);
         }
     }
@@ -1185,10 +1185,10 @@ public class BossController : MonoBehaviour
 
     void InstanceJewels()
     {
-        GameObject item = Instantiate(Jewels, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
+        GameObject jewel = Instantiate(Jewels, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
         int type = UnityEngine.Random.Range(0, 4);
-        item.GetComponent<JewelDropController>().typeOfItem = type;
-        item.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
+        jewel.GetComponent<JewelDropController>().typeOfItem = type;
+        jewel.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(1.5f, 2f)) * 380);
     }
 
     /// <summary>

@@ -127,12 +127,11 @@ public class EnemyController : MonoBehaviour
     private void SetDataEnemy()
     {
         // Increase damage and increase hp
-        var dameIncrease =
-            (int)GameManager.damageEnemy[typeOfEnemy] * this.dameIncrease[(int)GameManager.stage];
-        damageEnemy = (int)dameIncrease;
+        damageEnemy =
+            (int)((int)GameManager.damageEnemy[typeOfEnemy] * dameIncrease[(int)GameManager.stage]);
         //Region of increase health
         HealthMaxEnemy =
-            (float)GameManager.healthEnemy[typeOfEnemy] * (float)GameManager.HesoHealth[(int)GameManager.stage];
+            (float)GameManager.healthEnemy[typeOfEnemy] * GameManager.HesoHealth[(int)GameManager.stage];
         // From here on, currentHealthMax holds the maximum and HealthMaxEnemy holds the remaining
         // health, despite their names.
         currentHealthMax = HealthMaxEnemy;
@@ -660,18 +659,18 @@ public class EnemyController : MonoBehaviour
             rdCrit = UnityEngine.Random.Range(0, 100);
             if (rdCrit >= 100 - (GameManager.CritPlayer + increaseCrit)) //tỉ lệ chí mạng
             {
-                currentDmg = (int)(damage * 2);
+                currentDmg = damage * 2;
                 isCritttt = true;
             }
             else
             {
-                currentDmg = (int)damage;
+                currentDmg = damage;
                 isCritttt = false;
             }
         }
         else
         {
-            currentDmg = (int)damage;
+            currentDmg = damage;
             isCritttt = false;
         }
 
@@ -931,9 +930,9 @@ public class EnemyController : MonoBehaviour
         Vector3 posInstance = transform.position + new Vector3(0, 0.5f, 0);
         for (int i = 0; i < 10; i++)
         {
-            var cc = Instantiate(coin, posInstance, Quaternion.identity);
-            cc.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.4f, 0.4f), Random.Range(1.5f, 2f)) *
-                                                    380);
+            var coinDrop = Instantiate(coin, posInstance, Quaternion.identity);
+            coinDrop.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.4f, 0.4f), Random.Range(1.5f, 2f)) *
+                                                          380);
             // The short wait staggers the ten coins so they do not spawn overlapping in one frame.
             yield return new WaitForSeconds(0.005f);
         }
