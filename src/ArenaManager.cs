@@ -37,7 +37,7 @@ public class ArenaManager : Photon.MonoBehaviour
             Hashtable hashtable = new Hashtable();
             hashtable["TimeOut"] = 0;
            
-            PhotonNetwork.JoinRandomRoom(hashtable, 5);
+            PhotonNetwork.JoinRandomRoom(hashtable, _maxPlayer);
 
         }
 
@@ -58,7 +58,7 @@ public class ArenaManager : Photon.MonoBehaviour
         Hashtable hashtable = new Hashtable();
         hashtable["TimeOut"] = 0;
        
-        PhotonNetwork.JoinRandomRoom(hashtable, 5);
+        PhotonNetwork.JoinRandomRoom(hashtable, _maxPlayer);
         
     }
     public virtual void OnJoinedLobby()
@@ -70,7 +70,7 @@ public class ArenaManager : Photon.MonoBehaviour
         Hashtable hashtable = new Hashtable();
         hashtable["TimeOut"] = 0;
       
-        PhotonNetwork.JoinRandomRoom(hashtable, 5);
+        PhotonNetwork.JoinRandomRoom(hashtable, _maxPlayer);
     }
     public virtual void OnPhotonRandomJoinFailed()
     {
@@ -87,7 +87,7 @@ public class ArenaManager : Photon.MonoBehaviour
         roomOptions.CustomRoomPropertiesForLobby = new string[1] { "TimeOut" };
         // Keep equal to the expected player count passed to JoinRandomRoom, or joining and
         // creating disagree on room size.
-        roomOptions.MaxPlayers = 5;
+        roomOptions.MaxPlayers = _maxPlayer;
         PhotonNetwork.CreateRoom(null, roomOptions, null);
     }
     public virtual void OnFailedToConnectToPhoton(DisconnectCause cause)
