@@ -300,7 +300,7 @@ public class UIArena  : Photon.PunBehaviour,IPunObservable
 	public override void OnJoinedRoom()
 	{
 		// Spawn at a fixed point; the fighter is linked later through SetDataPlayer.
-		GameObject _player =  PhotonNetwork.Instantiate("Network/GamePlay/Player",new Vector3(-3.87f,-1.91f,0),transform.rotation,0);
+		PhotonNetwork.Instantiate("Network/GamePlay/Player",new Vector3(-3.87f,-1.91f,0),transform.rotation,0);
 	}
 
 	public GameObject _joytick;
