@@ -116,36 +116,36 @@ public class UIArena  : Photon.PunBehaviour,IPunObservable
 		if (isCount) {
 			// Seconds left of the 600-second match, from shared network time; e.g. start 1000, now
 			// 1450 gives 150, shown as 02:30.
-			int Timesss = (maxTinme - ((int)PhotonNetwork.time - _timeStart));
+			int secondsLeft = (maxTinme - ((int)PhotonNetwork.time - _timeStart));
 			// At zero or less the match ends as a win for every client that has not already lost.
-			if (Timesss < 0) {
+			if (secondsLeft < 0) {
 				if (!checkLose && !checkWin) {
 					CheckWinStage ();
 				}
 			} else {
-				int valueMin = Timesss / 60;
-				int valueSec = Timesss % 60;
-				string valuesec;
+				int valueMin = secondsLeft / 60;
+				int valueSec = secondsLeft % 60;
+				string secondsText;
 				if (valueSec < 10) {
-					valuesec = "0" + valueSec;
+					secondsText = "0" + valueSec;
 				} else {
-					valuesec = "" + valueSec;
+					secondsText = "" + valueSec;
 				}
 				// A leading "0" below ten minutes; the very start shows 10:00.
-				_txtTime.text = (valueMin < 10 ? "0" : "") + valueMin + ":" + valuesec;
+				_txtTime.text = (valueMin < 10 ? "0" : "") + valueMin + ":" + secondsText;
 				if (PhotonNetwork.isMasterClient) {
 					// Acts once per new second, since Update runs many times within one second;
 					// second zero is skipped.
-					if ((Timesss != 0) && (Timesss != _timeLocal)) {
-						_timeLocal = Timesss;
+					if ((secondsLeft != 0) && (secondsLeft != _timeLocal)) {
+						_timeLocal = secondsLeft;
 						// One drop every ten seconds of match time, spawned by the master only so
 						// each drop exists once in the room.
-						if (Timesss % 10 == 0) {
+						if (secondsLeft % 10 == 0) {
 							InstanceItemDrop ();
 						}
 						// Under 100 seconds left, the room is flagged "TimeOut" and the flag is
 						// set again on each later second.
-						if (Timesss < timeJoin) {
+						if (secondsLeft < timeJoin) {
 							Hashtable hash = new Hashtable ();
 							hash.Add ("TimeOut", 1);
 							PhotonNetwork.room.SetCustomProperties (hash);
@@ -169,21 +169,21 @@ public class UIArena  : Photon.PunBehaviour,IPunObservable
 	
 
 		//Type
-		int ran = Random.Range (0, 4);
+		int type = Random.Range (0, 4);
 		//Choice random normal or hp...
-		int ran1 = Random.Range (0, 5);
-		int ran2 = 0;
-		if (ran1 > 0 && ran1 < 5) {
-			ran2 = Random.Range (0, 15);
-		} else if (ran1 == 0) {
-			ran2 = Random.Range (0, 11);
+		int kind = Random.Range (0, 5);
+		int id = 0;
+		if (kind > 0 && kind < 5) {
+			id = Random.Range (0, 15);
+		} else if (kind == 0) {
+			id = Random.Range (0, 11);
 		}
 		// Scene object, so the drop stays when the master leaves; x falls in 0..49 as an integer.
 		GameObject itemDrop = PhotonNetwork.InstantiateSceneObject ("Network/GamePlay/ItemDropPVP", new Vector3 (Random.Range (0, 50), 4.5f, 0), Quaternion.identity, 0, null);
 
 		// Inactive while StartItem sets it up, so its enable logic sees the chosen values.
 		itemDrop.SetActive (false);
-		itemDrop.GetComponent<ItemDropPVP> ().StartItem (ran1, ran, ran2);
+		itemDrop.GetComponent<ItemDropPVP> ().StartItem (kind, type, id);
 		itemDrop.SetActive (true);
 	}
 
