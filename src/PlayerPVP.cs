@@ -71,11 +71,11 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     Transform attack;
     Transform attackBow;
     Transform skillBow;
-    int CurrentOfWeapon;
+    int previousWeapon;
 
     public GameObject CMR;
     public GameObject lightThumb;
-    int ab = 0;
+    int weaponsShown = 0;
     public GameObject EffDualBlade, blood, systemBlood, LockSkill, HPBAR;
     GameObject Special;
     public GameObject btnAtk, _prefabcombo, systemJoytick;
@@ -215,13 +215,13 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (wearPVP[0] != typeOfWeapon)
         {
-            CurrentOfWeapon = typeOfWeapon;
+            previousWeapon = typeOfWeapon;
             typeOfWeapon = wearPVP[0];
             distanceCanAttackAll = indexDistance[typeOfWeapon];
 
-            if (ab != 0 && CurrentOfWeapon < 12)
-                pla[CurrentOfWeapon].SetActive(false);
-            ab++;
+            if (weaponsShown != 0 && previousWeapon < 12)
+                pla[previousWeapon].SetActive(false);
+            weaponsShown++;
             pla[typeOfWeapon].SetActive(true);
             if (typeOfWeapon == 5)
             {
