@@ -1317,9 +1317,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1379,9 +1377,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1474,9 +1470,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1914,8 +1908,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     }
     void changeDamage()
     {
-        float d = Random.Range(8f * randomDamage / 10f, randomDamage);
-        damagePlayer = (int)d;
+        damagePlayer = (int)Random.Range(8f * randomDamage / 10f, randomDamage);
     }
     IEnumerator IncreaseDefense()
     {
