@@ -1928,7 +1928,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     [PunRPC]
     void CallHitPlayer(int currentdamage)
     {
-        int d1 = (int)(currentdamage * rateArmor / NumberDef);
+        int reducedDamage = (int)(currentdamage * rateArmor / NumberDef);
         if (GameManager.isCritPlayerEnemyPVP)
         {
             increaseCrit = 40;
@@ -1939,18 +1939,18 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
             int check = Random.Range(0, 100);
             if (check >= 100 - (GameManager.CritPlayerEnemyPVP + increaseCrit))
             {
-                currentDmg = d1 * 2;
+                currentDmg = reducedDamage * 2;
                 isCritttt = true;
             }
             else
             {
-                currentDmg = d1;
+                currentDmg = reducedDamage;
                 isCritttt = false;
             }
         }
         else
         {
-            currentDmg = d1;
+            currentDmg = reducedDamage;
             isCritttt = false;
         }
         if (currentDmg < 50) currentDmg = 50;
