@@ -71,11 +71,11 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     Transform attack;
     Transform attackBow;
     Transform skillBow;
-    int CurrentOfWeapon;
+    int previousWeapon;
 
     public GameObject CMR;
     public GameObject lightThumb;
-    int ab = 0;
+    int weaponsShown = 0;
     public GameObject EffDualBlade, blood, systemBlood, LockSkill, HPBAR;
     GameObject Special;
     public GameObject btnAtk, _prefabcombo, systemJoytick;
@@ -215,13 +215,13 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (wearPVP[0] != typeOfWeapon)
         {
-            CurrentOfWeapon = typeOfWeapon;
+            previousWeapon = typeOfWeapon;
             typeOfWeapon = wearPVP[0];
             distanceCanAttackAll = indexDistance[typeOfWeapon];
 
-            if (ab != 0 && CurrentOfWeapon < 12)
-                pla[CurrentOfWeapon].SetActive(false);
-            ab++;
+            if (weaponsShown != 0 && previousWeapon < 12)
+                pla[previousWeapon].SetActive(false);
+            weaponsShown++;
             pla[typeOfWeapon].SetActive(true);
             if (typeOfWeapon == 5)
             {
@@ -1317,9 +1317,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1379,9 +1377,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1474,9 +1470,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (photonView.isMine)
         {
-            float b = damage;
-            float d = Random.Range(0.8f * b, b);
-            damage = (int)d;
+            damage = (int)Random.Range(0.8f * damage, damage);
             //So Sanh Bien
             for (int i = 0; i < GameManager.AllEnemy.Count; i++)
             {
@@ -1914,8 +1908,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     }
     void changeDamage()
     {
-        float d = Random.Range(8f * randomDamage / 10f, randomDamage);
-        damagePlayer = (int)d;
+        damagePlayer = (int)Random.Range(8f * randomDamage / 10f, randomDamage);
     }
     IEnumerator IncreaseDefense()
     {
@@ -1935,7 +1928,7 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
     [PunRPC]
     void CallHitPlayer(int currentdamage)
     {
-        int d1 = (int)(currentdamage * rateArmor / NumberDef);
+        int reducedDamage = (int)(currentdamage * rateArmor / NumberDef);
         if (GameManager.isCritPlayerEnemyPVP)
         {
             increaseCrit = 40;
@@ -1946,18 +1939,18 @@ public class PlayerPVP : Photon.MonoBehaviour, IPunObservable
             int check = Random.Range(0, 100);
             if (check >= 100 - (GameManager.CritPlayerEnemyPVP + increaseCrit))
             {
-                currentDmg = d1 * 2;
+                currentDmg = reducedDamage * 2;
                 isCritttt = true;
             }
             else
             {
-                currentDmg = d1;
+                currentDmg = reducedDamage;
                 isCritttt = false;
             }
         }
         else
         {
-            currentDmg = d1;
+            currentDmg = reducedDamage;
             isCritttt = false;
         }
         if (currentDmg < 50) currentDmg = 50;
