@@ -170,7 +170,7 @@ public class PlayerController : MonoBehaviour
         // comes back at step 10 when the player jumps.
         if (GameManager.Tutorial == 0)
         {
-            mantuto = Instantiate(manTutorial, pointIntanceMAnTuto.position, Quaternion.identity) as GameObject;
+            mantuto = Instantiate(manTutorial, pointIntanceMAnTuto.position, Quaternion.identity);
             mantuto.transform.parent = pointIntanceMAnTuto;
             StartCoroutine(Tutorial1());
             systemJoytick.SetActive(false);
@@ -187,7 +187,7 @@ public class PlayerController : MonoBehaviour
     IEnumerator Tutorial1()
     {
         yield return new WaitForSeconds(2f);
-        _tuto = Instantiate(Tutorial, btnAtk.transform.position, Quaternion.identity) as GameObject;
+        _tuto = Instantiate(Tutorial, btnAtk.transform.position, Quaternion.identity);
         _tuto.transform.parent = btnAtk.transform;
         _tuto.transform.localPosition = Vector3.zero;
     }
@@ -245,7 +245,7 @@ public class PlayerController : MonoBehaviour
             Boxskill[1].GetComponent<Collider>().enabled = true;
             Boxskill[2].GetComponent<Collider>().enabled = true;
             Boxskill[3].GetComponent<Collider>().enabled = false;
-            GameObject dd = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity) as GameObject;
+            GameObject dd = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity);
             dd.transform.parent = Boxskill[3].transform;
         }
         else
@@ -258,11 +258,11 @@ public class PlayerController : MonoBehaviour
                     Boxskill[1].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
                     Boxskill[2].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
                     Boxskill[3].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
-                    GameObject dd1 = Instantiate(LockSkill, Boxskill[1].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd1 = Instantiate(LockSkill, Boxskill[1].transform.position, Quaternion.identity);
                     dd1.transform.parent = Boxskill[1].transform;
-                    GameObject dd2 = Instantiate(LockSkill, Boxskill[2].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd2 = Instantiate(LockSkill, Boxskill[2].transform.position, Quaternion.identity);
                     dd2.transform.parent = Boxskill[2].transform;
-                    GameObject dd3 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd3 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity);
                     dd3.transform.parent = Boxskill[3].transform;
                     break;
                 case (1):
@@ -272,9 +272,9 @@ public class PlayerController : MonoBehaviour
 
                     Boxskill[2].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
                     Boxskill[3].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
-                    GameObject dd4 = Instantiate(LockSkill, Boxskill[2].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd4 = Instantiate(LockSkill, Boxskill[2].transform.position, Quaternion.identity);
                     dd4.transform.parent = Boxskill[2].transform;
-                    GameObject dd5 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd5 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity);
                     dd5.transform.parent = Boxskill[3].transform;
                     break;
                 case (2):
@@ -282,7 +282,7 @@ public class PlayerController : MonoBehaviour
                     Boxskill[2].GetComponent<Collider>().enabled = true;
                     Boxskill[3].GetComponent<Collider>().enabled = false;
                     Boxskill[3].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.7f);
-                    GameObject dd6 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity) as GameObject;
+                    GameObject dd6 = Instantiate(LockSkill, Boxskill[3].transform.position, Quaternion.identity);
                     dd6.transform.parent = Boxskill[3].transform;
                     break;
                 case (3):
@@ -946,13 +946,13 @@ public class PlayerController : MonoBehaviour
                 {
                     if (isright == false)
                     {
-                        GameObject tor = Instantiate(Tornado, transform.position + new Vector3(-1, 0, 0), Quaternion.identity) as GameObject;
+                        GameObject tor = Instantiate(Tornado, transform.position + new Vector3(-1, 0, 0), Quaternion.identity);
                         tor.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500f);
                         tor.GetComponent<ProjectileController>().damage = damagePlayer * 3;
                     }
                     else
                     {
-                        GameObject tor = Instantiate(Tornado, transform.position + new Vector3(1, 0, 0), Quaternion.identity) as GameObject;
+                        GameObject tor = Instantiate(Tornado, transform.position + new Vector3(1, 0, 0), Quaternion.identity);
                         tor.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500f);
                         tor.GetComponent<ProjectileController>().damage = damagePlayer * 3;
                     }
@@ -1134,14 +1134,14 @@ public class PlayerController : MonoBehaviour
                     AudioController.Instance.SoundPhoenix();
                     if (isright == false)
                     {
-                        GameObject phoenix = Instantiate(skill2Mage, transform.position - new Vector3(1.5f, -1.5f, 0), Quaternion.identity) as GameObject;
+                        GameObject phoenix = Instantiate(skill2Mage, transform.position - new Vector3(1.5f, -1.5f, 0), Quaternion.identity);
                         phoenix.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
                         phoenix.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500f);
                         phoenix.GetComponent<ProjectileController>().damage = damagePlayer * 2;
                     }
                     else
                     {
-                        GameObject phoenix = Instantiate(skill2Mage, transform.position + new Vector3(1.5f, 1.5f, 0), Quaternion.identity) as GameObject;
+                        GameObject phoenix = Instantiate(skill2Mage, transform.position + new Vector3(1.5f, 1.5f, 0), Quaternion.identity);
                         phoenix.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
                         phoenix.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500f);
                         phoenix.GetComponent<ProjectileController>().damage = damagePlayer * 2;
@@ -1275,7 +1275,7 @@ public class PlayerController : MonoBehaviour
                     AudioController.Instance.SoundPlayerMage();
                     if (isright == false)
                     {
-                        GameObject mage1 = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity) as GameObject;
+                        GameObject mage1 = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity);
                         mage1.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
 
                         mage1.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500f);
@@ -1285,7 +1285,7 @@ public class PlayerController : MonoBehaviour
                     }
                     else
                     {
-                        GameObject mage1 = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity) as GameObject;
+                        GameObject mage1 = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity);
                         mage1.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
 
                         mage1.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500f);
@@ -1492,7 +1492,7 @@ public class PlayerController : MonoBehaviour
         HealthClipPlayer.ClipRect = new Rect(HealthClipPlayer.ClipRect.x - ((float)damage / (float)currentHealthMaxPlayer), 0f, 1f, 1f);
         if ( isDeath == false)
         {
-            GameObject blood = Instantiate(systemBlood, transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity) as GameObject;
+            GameObject blood = Instantiate(systemBlood, transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity);
             blood.GetComponent<TextmeshBlood>().Blood = -damage;
 
         }
@@ -1750,7 +1750,7 @@ public class PlayerController : MonoBehaviour
     {
         if (isright == false)
         {
-            GameObject swordSkill = Instantiate(skillSword, transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject swordSkill = Instantiate(skillSword, transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity);
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
             // changeDamage gives a fresh roll for the projectile and leaves damagePlayer at the base,
             // so the next hit rolls again from the base and does not compound.
@@ -1759,7 +1759,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            GameObject swordSkill = Instantiate(skillSword, transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject swordSkill = Instantiate(skillSword, transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity);
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
             swordSkill.GetComponent<ProjectileController>().damage = changeDamage() * 3;
             swordSkill.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 400f);
@@ -1770,14 +1770,14 @@ public class PlayerController : MonoBehaviour
     {
         if (isright == false)
         {
-            GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity);
             nam.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
             nam.GetComponent<ProjectileController>().damage = changeDamage() * 2;
             nam.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 600f);
         }
         else
         {
-            GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject nam = Instantiate(S1Bow, attackBow.position, Quaternion.identity);
             nam.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
             nam.GetComponent<ProjectileController>().damage = changeDamage() * 2;
             nam.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 600f);
@@ -1787,12 +1787,12 @@ public class PlayerController : MonoBehaviour
     {
         if (isright == false)
         {
-            GameObject mua = Instantiate(S2Bow, transform.position - new Vector3(4.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject mua = Instantiate(S2Bow, transform.position - new Vector3(4.5f, 0, 0), Quaternion.identity);
             mua.GetComponent<ProjectileController>().damage = changeDamage() * 5 / 2;
         }
         else
         {
-            GameObject mua = Instantiate(S2Bow, transform.position + new Vector3(4.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject mua = Instantiate(S2Bow, transform.position + new Vector3(4.5f, 0, 0), Quaternion.identity);
             mua.GetComponent<ProjectileController>().damage = changeDamage() * 5 / 2;
         }
     }
@@ -1800,14 +1800,14 @@ public class PlayerController : MonoBehaviour
     {
         if (isright == false)
         {
-            GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity) as GameObject;
+            GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity);
             phong.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 1000f);
             phong.GetComponent<ProjectileController>().damage = changeDamage() / 2;
             phong.transform.localScale = new Vector3(1f, 1f, 1f);
         }
         else
         {
-            GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity) as GameObject;
+            GameObject phong = Instantiate(S3Bow, skillBow.position, Quaternion.identity);
             phong.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 1000f);
             phong.GetComponent<ProjectileController>().damage = changeDamage() / 2;
             phong.transform.localScale = new Vector3(-1f, 1f, 1f);
@@ -1818,7 +1818,7 @@ public class PlayerController : MonoBehaviour
         AudioController.Instance.SoundPlayerBow();
         if (isright == false)
         {
-            GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity);
             luoi.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 850);
             luoi.GetComponent<ProjectileController>().damage = changeDamage();
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
@@ -1827,7 +1827,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject luoi = Instantiate(Bow, attackBow.position, Quaternion.identity);
 
             luoi.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 850f);
             luoi.GetComponent<ProjectileController>().damage = changeDamage();
@@ -1841,14 +1841,14 @@ public class PlayerController : MonoBehaviour
         AudioController.Instance.SoundPlayerBow();
         if (isright == false)
         {
-            GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity);
             luoi.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 850);
             luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.45f);
         }
         else
         {
-            GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity) as GameObject;
+            GameObject luoi = Instantiate(BowSpecial, attackBow.position, Quaternion.identity);
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
             luoi.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 850);
             luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
@@ -1860,14 +1860,14 @@ public class PlayerController : MonoBehaviour
         AudioController.Instance.SoundPlayerBow();
         if (isright == false)
         {
-            GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, -330))) as GameObject;
+            GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, -330)));
             luoi.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1.7f, -1f) * 350);
             luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
             Destroy(luoi, 0.5f);
         }
         else
         {
-            GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, 330))) as GameObject;
+            GameObject luoi = Instantiate(S1Bow, attackBow.position, Quaternion.Euler(new Vector3(0, 0, 330)));
             luoi.transform.localScale = new Vector3(-1f, 1f, 1f);
             luoi.GetComponent<Rigidbody2D>().AddForce(new Vector2(1.7f, -1f) * 350f);
             luoi.GetComponent<ProjectileController>().damage = changeDamage() * 3 / 2;
@@ -1978,7 +1978,7 @@ public class PlayerController : MonoBehaviour
         for (var i = 0; i < 5; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject bl = Instantiate(EffBlade, transform.position - new Vector3((1.5f + i), 0, 0), Quaternion.identity) as GameObject;
+            GameObject bl = Instantiate(EffBlade, transform.position - new Vector3((1.5f + i), 0, 0), Quaternion.identity);
             bl.GetComponent<ProjectileController>().damage = changeDamage() * 2 / 3;
             yield return new WaitForSeconds(0.1f);
         }
@@ -1990,7 +1990,7 @@ public class PlayerController : MonoBehaviour
         for (var i = 0; i < 5; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject bl = Instantiate(EffBlade, transform.position + new Vector3((1.5f + i), 0, 0), Quaternion.identity) as GameObject;
+            GameObject bl = Instantiate(EffBlade, transform.position + new Vector3((1.5f + i), 0, 0), Quaternion.identity);
             bl.GetComponent<ProjectileController>().damage = changeDamage() * 2 / 3;
             yield return new WaitForSeconds(0.1f);
         }
@@ -2013,7 +2013,7 @@ public class PlayerController : MonoBehaviour
         for (var i = 0; i < 3; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject ham = Instantiate(skillHammer, transform.position - new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity) as GameObject;
+            GameObject ham = Instantiate(skillHammer, transform.position - new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity);
             ham.GetComponent<ProjectileController>().damage = changeDamage() * 5;
             CMR.GetComponent<CameraFollow>().ShakeCamera1();
             yield return new WaitForSeconds(0.15f);
@@ -2024,7 +2024,7 @@ public class PlayerController : MonoBehaviour
         for (var i = 0; i < 3; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject ham = Instantiate(skillHammer, transform.position + new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity) as GameObject;
+            GameObject ham = Instantiate(skillHammer, transform.position + new Vector3((2f + 2.5f * i), 0, 0), Quaternion.identity);
             ham.GetComponent<ProjectileController>().damage = changeDamage() * 5;
             CMR.GetComponent<CameraFollow>().ShakeCamera1();
             yield return new WaitForSeconds(0.15f);
@@ -2069,7 +2069,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void UpLevel()
     {
-        GameObject efLevel = Instantiate(EffOfLevelUp, transform.position + new Vector3(0, 0.3f, 0), EffOfLevelUp.transform.rotation) as GameObject;
+        GameObject efLevel = Instantiate(EffOfLevelUp, transform.position + new Vector3(0, 0.3f, 0), EffOfLevelUp.transform.rotation);
         efLevel.transform.parent = transform;
         // Taking the old level's entry away keeps damage bonuses from other sources.
         damagePlayer = damagePlayer - (int)GameManager.arraydamagePlayer[(int)GameManager.lvPlayer - 2];
