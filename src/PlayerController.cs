@@ -1489,7 +1489,7 @@ public class PlayerController : MonoBehaviour
         HealthMaxPlayer -= damage;
         // The bar is clipped by shifting its x offset by the fraction of max health lost; 100
         // damage on a 2000 max moves it by 0.05.
-        HealthClipPlayer.ClipRect = new Rect(HealthClipPlayer.ClipRect.x - ((float)damage / (float)currentHealthMaxPlayer), 0f, 1f, 1f);
+        HealthClipPlayer.ClipRect = new Rect(HealthClipPlayer.ClipRect.x - ((float)damage / currentHealthMaxPlayer), 0f, 1f, 1f);
         if ( isDeath == false)
         {
             GameObject blood = Instantiate(systemBlood, transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity);
@@ -1564,7 +1564,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void AttackNone(int wayattack, int damage)
     {
-        float currentdamage = (float)damage;
+        float currentdamage = damage;
         // The float Random.Range includes both ends and the cast truncates, so 100 rolls 80 to 100
         // and 1 rolls to 0.
         float randomValue = UnityEngine.Random.Range(0.8f * currentdamage, currentdamage);
@@ -1622,7 +1622,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void AttackNone2Phia(float distanceCanAttack, int way, int damage)
     {
-        float currentdamage = (float)damage;
+        float currentdamage = damage;
         float randomValue = UnityEngine.Random.Range(0.8f * currentdamage, currentdamage);
         damage = (int)randomValue;
         for (int i = 0; i < GameManager.AllEnemy.Count; i++)
@@ -1699,7 +1699,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void SkillNone(float distanceCanAttack, int way, int damage)
     {
-        float currentdamage = (float)damage;
+        float currentdamage = damage;
         float randomValue = UnityEngine.Random.Range(0.8f * currentdamage, currentdamage);
         damage = (int)randomValue;
         for (int i = 0; i < GameManager.AllEnemy.Count; i++)
@@ -2109,7 +2109,7 @@ public class PlayerController : MonoBehaviour
             }
             else
             {
-                HealthClipPlayer.ClipRect = new Rect(HealthClipPlayer.ClipRect.x + ((float)lifeSteal / (float)currentHealthMaxPlayer), 0f, 1f, 1f);
+                HealthClipPlayer.ClipRect = new Rect(HealthClipPlayer.ClipRect.x + ((float)lifeSteal / currentHealthMaxPlayer), 0f, 1f, 1f);
             }
         }
 
