@@ -2148,8 +2148,7 @@ public class PlayerController : MonoBehaviour
     int changeDamage()
     {
         // Rolls from the base damage kept in randomDamage, so repeated calls never drift downward.
-        float randomValue = UnityEngine.Random.Range(0.8f * randomDamage, randomDamage);
-        return (int)randomValue;
+        return (int)UnityEngine.Random.Range(0.8f * randomDamage, randomDamage);
     }
     /// <summary>
     /// The shield halves incoming damage for 15 seconds.
