@@ -106,28 +106,28 @@ public class PlayerController : MonoBehaviour
         // every per-weapon table, so ids outside 0 to 12 would overrun those arrays.
         typeOfWeapon = GameManager.idWeapon;
 
-        GameObject typeWeapon = Instantiate(Resources.Load("Player/" + typeOfWeapon.ToString())) as GameObject;
-        typeWeapon.transform.parent = transform;
-        typeWeapon.transform.localPosition = Vector3.zero;
+        GameObject player = Instantiate(Resources.Load("Player/" + typeOfWeapon.ToString())) as GameObject;
+        player.transform.parent = transform;
+        player.transform.localPosition = Vector3.zero;
         // Only some weapon prefabs expose spawn points or a Special object. Code that uses attack,
         // attackBow, skillBow or Special assumes the matching weapon id, so any other weapon
         // reaching that code would find these fields null.
         if (typeOfWeapon == 5)
         {
-            attackBow = typeWeapon.GetComponent<BowPlayer>().attackBow;
-            skillBow = typeWeapon.GetComponent<BowPlayer>().skillBow;
+            attackBow = player.GetComponent<BowPlayer>().attackBow;
+            skillBow = player.GetComponent<BowPlayer>().skillBow;
         }
         else if (typeOfWeapon == 4)
         {
-            attack = typeWeapon.GetComponent<BowPlayer>().attack;
+            attack = player.GetComponent<BowPlayer>().attack;
         }
         else if (typeOfWeapon == 2)
         {
-            Special = typeWeapon.GetComponent<BowPlayer>().Special;
+            Special = player.GetComponent<BowPlayer>().Special;
         }
         else if (typeOfWeapon == 12)
         {
-            Special = typeWeapon.GetComponent<BowPlayer>().Special;
+            Special = player.GetComponent<BowPlayer>().Special;
         }
         if (typeOfWeapon == 8)
         {
