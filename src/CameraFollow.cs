@@ -19,12 +19,12 @@ public class CameraFollow : MonoBehaviour
     {
         // Following is paused so Update does not overwrite the tween's positions during the shake.
         isShake = true;
-        var rot = transform.DOShakePosition(0.7f, 0.4f, 20, 50).SetEase(Ease.Linear).OnComplete(Finish);
+        transform.DOShakePosition(0.7f, 0.4f, 20, 50).SetEase(Ease.Linear).OnComplete(Finish);
     }
     public void ShakeCamera1()
     {
         isShake = true;
-        var rot = transform.DOShakePosition(0.2f, 0.25f, 20, 40).SetEase(Ease.Linear).OnComplete(Finish);
+        transform.DOShakePosition(0.2f, 0.25f, 20, 40).SetEase(Ease.Linear).OnComplete(Finish);
     }
     /// <summary>
     /// Shake callbacks clear the flag; a second shake started mid-shake clears it when either
