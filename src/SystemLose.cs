@@ -7,9 +7,9 @@ public class SystemLose : MonoBehaviour
 {
 
 	private SkeletonAnimation skeletonAnimLose;
-	public UnityEngine.GameObject systemButton;
-	public UnityEngine.GameObject Bonus;
-	public UnityEngine.GameObject ItemDropShow;
+	public GameObject systemButton;
+	public GameObject Bonus;
+	public GameObject ItemDropShow;
 	// Use this for initialization
 	void Start ()
 	{

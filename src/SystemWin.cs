@@ -10,17 +10,17 @@ public class SystemWin : MonoBehaviour
 
 	private int[] numberDiamon = new int[]{ 20, 50, 75, 80, 100, 120, 160, 200, 240, 280, 320, 360, 400, 440, 500};
 	private int[] numberCoin = new int[]{ 1000, 2000, 3000, 5000, 8000, 12000, 15000, 18000, 20000, 25000, 30000, 35000, 40000, 45000, 50000};
-	public UnityEngine.GameObject systemButton;
-	public UnityEngine.GameObject Bonus;
-	public UnityEngine.GameObject ItemDropShow;
+	public GameObject systemButton;
+	public GameObject Bonus;
+	public GameObject ItemDropShow;
 	private int CoinInGame;
 	private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt CoinBonus;
 	private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GemBonus;
 	public tk2dTextMesh texhMeshBonusCoin;
 	public tk2dTextMesh texhMeshBonusGem;
 	public int currentstage;
-	public UnityEngine.GameObject btnNext;
-	public UnityEngine.GameObject btnVideo;
+	public GameObject btnNext;
+	public GameObject btnVideo;
 
 	// Use this for initialization
 	void Start ()
