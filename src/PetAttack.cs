@@ -178,8 +178,7 @@ public class PetAttack : MonoBehaviour
       isattack = false;
       isComplete = true;
 
-      int a = Random.Range(0, 2);
-      if (a < 1)
+      if (Random.Range(0, 2) < 1)
       {
         countAttack = 0;
       }
