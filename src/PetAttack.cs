@@ -195,8 +195,8 @@ public class PetAttack : MonoBehaviour
   void AttackNone(int wayattack, int damage)
   {
     float Max = damage;
-    float Min = Random.Range(0.8f * Max, Max);
-    damage = (int)Min;
+    float randomValue = Random.Range(0.8f * Max, Max);
+    damage = (int)randomValue;
 
     for (int i = 0; i < GameManager.AllEnemy.Count; i++) //quets danh sach quai can danh
     {
