@@ -51,12 +51,7 @@ public class EnterNamePVP : MonoBehaviour
 		{
 			if (texhMeshCode.text.Length > 3 && texhMeshCode.text.Length <= 12)
 			{
-				bool flag = false;
 				if (texhMeshCode.text.IndexOfAny(delimiters) >= 0)
-				{
-					flag = true;
-				}
-				if (flag)
 				{
 					InstanceNoti(13);
 				}
@@ -89,7 +84,7 @@ public class EnterNamePVP : MonoBehaviour
 
 	private void InstanceNoti(int typeNoti)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/Notifice"), new Vector3(0f, 1f, -2f), Quaternion.identity) as GameObject;
-		gameObject.GetComponent<NotificeController>().type = typeNoti;
+		GameObject notice = UnityEngine.Object.Instantiate(Resources.Load("UI/Notifice"), new Vector3(0f, 1f, -2f), Quaternion.identity) as GameObject;
+		notice.GetComponent<NotificeController>().type = typeNoti;
 	}
 }
