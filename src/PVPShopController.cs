@@ -308,27 +308,26 @@ public class PVPShopController : MonoBehaviour {
   }
 
   /// <summary>
-  /// Fields are separated by '#' in this order: name, picture, id, power, level, country. With
+  /// Fields are separated by '#' in this order: id, name, rank, power, level, country. With
   /// fewer than 6 fields the defaults are kept. int.Parse throws on non-numeric fields.
   /// </summary>
   private InfoPVPEnemy ConvertDataCompetitor(string data) {
-    string UserName = string.Empty;
-    string Usepng = string.Empty;
-    int useID = 0;
-    int Power = 0;
-    int Level = 0;
+    string userID = string.Empty;
+    string userName = string.Empty;
+    int rank = 0;
+    int power = 0;
+    int level = 0;
     string country = string.Empty;
     string[] info = data.Split('#');
     if (info.Length > 5) {
-      UserName = info[0];
-      Usepng = info[1];
-      useID = int.Parse(info[2]);
-      Power = int.Parse(info[3]);
-      Level = int.Parse(info[4]);
+      userID = info[0];
+      userName = info[1];
+      rank = int.Parse(info[2]);
+      power = int.Parse(info[3]);
+      level = int.Parse(info[4]);
       country = info[5];
     }
-    var mInfoPVP = new InfoPVPEnemy(UserName, Usepng, useID, Power, Level, country);
-    return mInfoPVP;
+    return new InfoPVPEnemy(userID, userName, rank, power, level, country);
   }
   int idbtn = 0;
   /// <summary>

@@ -64,25 +64,24 @@ public class TopPVP : MonoBehaviour {
     InfoPVPEnemy ConvertDataCompetitor(string data)
     {
 
-        string userName = string.Empty;
         string userID = string.Empty;
-        int LV = 0;
-        int userFover = 0;
-        int userRank = 0;
+        string userName = string.Empty;
+        int rank = 0;
+        int power = 0;
+        int level = 0;
         string Country = string.Empty;
         string[] str2Split;
         str2Split = data.Split('#');
         if (str2Split.Length > 5)
         {
-            userName = str2Split[0];
-            userID = str2Split[1];
-            LV = int.Parse(str2Split[2]);
-            userFover = int.Parse(str2Split[3]);
-            userRank = int.Parse(str2Split[4]);
+            userID = str2Split[0];
+            userName = str2Split[1];
+            rank = int.Parse(str2Split[2]);
+            power = int.Parse(str2Split[3]);
+            level = int.Parse(str2Split[4]);
             Country = str2Split[5];
         }
-        InfoPVPEnemy infoComperit = new InfoPVPEnemy(userName, userID, LV, userFover, userRank, Country);
-        return infoComperit;
+        return new InfoPVPEnemy(userID, userName, rank, power, level, Country);
     }
 
     void SetTop()
