@@ -431,13 +431,13 @@ public class EnemyPVP : MonoBehaviour
                 {
                     if (!isright)
                     {
-                        GameObject ton = Instantiate(Tornado, this.transform.position + new Vector3(-1f, 0, 0),Quaternion.identity) as GameObject;
+                        GameObject ton = Instantiate(Tornado, this.transform.position + new Vector3(-1f, 0, 0),Quaternion.identity);
                         ton.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500);
                         ton.GetComponent<ProjectileController>().damage = damagePlayerEnemy * 3;
                     }
                     else
                     {
-                        GameObject ton = Instantiate(Tornado, this.transform.position + new Vector3(1f, 0, 0),Quaternion.identity) as GameObject;
+                        GameObject ton = Instantiate(Tornado, this.transform.position + new Vector3(1f, 0, 0),Quaternion.identity);
                         ton.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500);
                         ton.GetComponent<ProjectileController>().damage = damagePlayerEnemy * 3;
                     }
@@ -615,14 +615,14 @@ public class EnemyPVP : MonoBehaviour
                     AudioController.Instance.SoundPhoenix();
                     if (!isright)
                     {
-                        GameObject firefrog = Instantiate(skill2Mage, this.transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+                        GameObject firefrog = Instantiate(skill2Mage, this.transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity);
                         firefrog.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
                         firefrog.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500);
                         firefrog.GetComponent<ProjectileController>().damage = damagePlayerEnemy*2;
                     }
                     else
                     {
-                        GameObject firefrog = Instantiate(skill2Mage, this.transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+                        GameObject firefrog = Instantiate(skill2Mage, this.transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity);
                         firefrog.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
                         firefrog.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500);
                         firefrog.GetComponent<ProjectileController>().damage = damagePlayerEnemy*2;
@@ -733,7 +733,7 @@ public class EnemyPVP : MonoBehaviour
                     AudioController.Instance.SoundPlayerMage();
                     if (!isright)
                     {
-                        GameObject firefrog = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity) as GameObject;
+                        GameObject firefrog = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity);
                         firefrog.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
                         firefrog.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * 500);
                         firefrog.GetComponent<ProjectileController>().damage = damagePlayerEnemy;
@@ -741,7 +741,7 @@ public class EnemyPVP : MonoBehaviour
                     }
                     else
                     {
-                        GameObject firefrog = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity) as GameObject;
+                        GameObject firefrog = Instantiate(skill1Mage, attack.transform.position, Quaternion.identity);
                         firefrog.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
                         firefrog.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 500);
                         firefrog.GetComponent<ProjectileController>().damage = damagePlayerEnemy;
@@ -1096,7 +1096,7 @@ public class EnemyPVP : MonoBehaviour
     //none phia truoc
     void AttackNone(int wayattack, int damage)
     {
-        float a = (float)damage;
+        float a = damage;
         // Every hit rolls between 80% and 100% of the given damage, then truncates. For example,
         // 100 gives 80..99, and rarely 100.
         float rd = Random.Range(0.8f * a, a);
@@ -1127,7 +1127,7 @@ public class EnemyPVP : MonoBehaviour
     /// </summary>
     void AttackNone2Phia(float distanceCanAttack, int way, int damage)
     {
-        float a = (float)damage;
+        float a = damage;
         float rd = Random.Range(0.8f * a, a);
         damage = (int)rd;
         if (player != null)
@@ -1171,7 +1171,7 @@ public class EnemyPVP : MonoBehaviour
     }
     void SkillNone(float distanceCanAttack, int way, int damage)
     {
-        float a = (float)damage;
+        float a = damage;
         float rd = Random.Range(0.8f * a, a);
         damage = (int)rd;
         if (player != null)
@@ -1197,7 +1197,7 @@ public class EnemyPVP : MonoBehaviour
     {
         if (!isright)
         {
-            GameObject swordSkill = Instantiate(skillSword, this.transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject swordSkill = Instantiate(skillSword, this.transform.position - new Vector3(1.5f, 0, 0), Quaternion.identity);
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = true;
             // changeDamage rerolls the stored damagePlayerEnemy from randomDamage each time, so
             // the base damage used elsewhere drifts between 80% and 100% of its start value.
@@ -1208,7 +1208,7 @@ public class EnemyPVP : MonoBehaviour
         }
         else
         {
-            GameObject swordSkill = Instantiate(skillSword, this.transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject swordSkill = Instantiate(skillSword, this.transform.position + new Vector3(1.5f, 0, 0), Quaternion.identity);
             swordSkill.GetComponent<SkeletonAnimation>().skeleton.flipX = false;
             changeDamage();
             swordSkill.GetComponent<ProjectileController>().damage = damagePlayerEnemy*3;
@@ -1359,7 +1359,7 @@ public class EnemyPVP : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject Bl = Instantiate(EffBlade, this.transform.position - new Vector3(1.5f + i*1f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject Bl = Instantiate(EffBlade, this.transform.position - new Vector3(1.5f + i*1f, 0, 0), Quaternion.identity);
             changeDamage();
             // Integer math: damage*2/3, for example 100 gives 66. Five blades spawn 1 unit apart,
             // 0.1 s apart.
@@ -1373,7 +1373,7 @@ public class EnemyPVP : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject Bl = Instantiate(EffBlade, this.transform.position + new Vector3(1.5f + i*1f, 0, 0), Quaternion.identity) as GameObject;
+            GameObject Bl = Instantiate(EffBlade, this.transform.position + new Vector3(1.5f + i*1f, 0, 0), Quaternion.identity);
             changeDamage();
             Bl.GetComponent<ProjectileController>().damage = damagePlayerEnemy*2/3;
             Bl.GetComponent<ProjectileController>().targetShoot = this.gameObject;
@@ -1386,7 +1386,7 @@ public class EnemyPVP : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject ham = Instantiate(skillHammer, this.transform.position - new Vector3(2+2.5f*i, 0, 0), Quaternion.identity) as GameObject;
+            GameObject ham = Instantiate(skillHammer, this.transform.position - new Vector3(2+2.5f*i, 0, 0), Quaternion.identity);
             changeDamage();
             // Three hammers spawn 2.5 units apart starting at 2, 0.15 s apart, each with 5x the
             // rerolled damage.
@@ -1400,7 +1400,7 @@ public class EnemyPVP : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             AudioController.Instance.SoundSkill2Hammer();
-            GameObject ham = Instantiate(skillHammer, this.transform.position + new Vector3(2 + 2.5f * i, 0, 0), Quaternion.identity) as GameObject;
+            GameObject ham = Instantiate(skillHammer, this.transform.position + new Vector3(2 + 2.5f * i, 0, 0), Quaternion.identity);
             changeDamage();
             ham.GetComponent<ProjectileController>().damage = damagePlayerEnemy*5;
             ham.GetComponent<ProjectileController>().targetShoot = this.gameObject;
