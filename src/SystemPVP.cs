@@ -77,7 +77,6 @@ public class SystemPVP : MonoBehaviour {
     {
         string versionCode = Application.version;
         string uploadUrl = "http://pvp.example/PvPBattle.php?getVersionCodeAndroid=" + versionCode;
-        uploadUrl = "http://pvp.example/PvPBattle.php?getVersionCodeAndroid=" + versionCode;
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)
@@ -278,9 +277,9 @@ public class SystemPVP : MonoBehaviour {
         }
         else
         {
-            var Time = JsonUtility.FromJson<TimeServer>(w.text);
-            MytimeZone = Time.time_zone.id;
-            Mycountry = Time.country_code.ToLower();
+            var timeServer = JsonUtility.FromJson<TimeServer>(w.text);
+            MytimeZone = timeServer.time_zone.id;
+            Mycountry = timeServer.country_code.ToLower();
             GameManager.MyCountry = Mycountry;
             Debug.Log(Mycountry + " va " + MytimeZone);
         }
