@@ -15,8 +15,7 @@ public class SystemUpgradeController : MonoBehaviour
 	private void OnEnable()
 	{
 		// During tutorial steps 3 and below the board skips the open tween.
-		bool flag = GameManager.Tutorial > 3;
-		if (flag)
+		if (GameManager.Tutorial > 3)
 		{
 			this.Board.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			this.Board.transform.DOScale(1f, 0.75f).SetEase(Ease.OutBack);
@@ -28,8 +27,7 @@ public class SystemUpgradeController : MonoBehaviour
 		// duplicates.
 		for (int i = 0; i < this.BoxItemRight.Length; i++)
 		{
-			bool flag2 = this.BoxItemRight[i].transform.childCount > 0;
-			if (flag2)
+			if (this.BoxItemRight[i].transform.childCount > 0)
 			{
 				UnityEngine.Object.Destroy(this.BoxItemRight[i].transform.GetChild(0).gameObject);
 			}
@@ -38,8 +36,7 @@ public class SystemUpgradeController : MonoBehaviour
 		{
 			// Only equipped items of any type but 5 are listed; BoxItemRight must have a slot for
 			// each.
-			bool flag3 = DataController.ItemBags[j].isUse == 1 && DataController.ItemBags[j].typeOfItem != 5;
-			if (flag3)
+			if (DataController.ItemBags[j].isUse == 1 && DataController.ItemBags[j].typeOfItem != 5)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ItemUpgrade, this.BoxItemRight[this.count].transform.position, Quaternion.identity);
 				gameObject.transform.parent = this.BoxItemRight[this.count].transform;
@@ -49,15 +46,13 @@ public class SystemUpgradeController : MonoBehaviour
 				this.count++;
 			}
 		}
-		bool flag4 = GameManager.IdtabUpgrade == 0;
-		if (flag4)
+		if (GameManager.IdtabUpgrade == 0)
 		{
 			this.textMeshCoinUpgrade.text = "0";
 			this.textMeshCoinUpgrade.Commit();
 		}
 		// Closing is blocked during tutorial steps 2 and 3; Craft re-enables it at step 4.
-		bool flag5 = GameManager.Tutorial == 2 || GameManager.Tutorial == 3;
-		if (flag5)
+		if (GameManager.Tutorial == 2 || GameManager.Tutorial == 3)
 		{
 			this.btnClose.GetComponent<Collider>().enabled = false;
 		}
@@ -76,8 +71,7 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	public void OnClickTapUpandCraft(int idbtn)
 	{
-		bool flag = this.BoxItem.transform.childCount > 0;
-		if (flag)
+		if (this.BoxItem.transform.childCount > 0)
 		{
 			UnityEngine.Object.Destroy(this.BoxItem.transform.GetChild(0).gameObject);
 		}
@@ -89,8 +83,7 @@ public class SystemUpgradeController : MonoBehaviour
 		}
 		for (int j = 0; j < 3; j++)
 		{
-			bool flag2 = j == idbtn;
-			if (flag2)
+			if (j == idbtn)
 			{
 				this.systemLeft[j].SetActive(true);
 				this.btnBigOn[j].SetActive(true);
@@ -103,16 +96,14 @@ public class SystemUpgradeController : MonoBehaviour
 				this.btnBigOff[j].SetActive(true);
 			}
 		}
-		bool flag3 = idbtn == 0;
-		if (flag3)
+		if (idbtn == 0)
 		{
 			this.systemItemUpgrade.SetActive(true);
 			this.systemJewel.SetActive(false);
 		}
 		else
 		{
-			bool flag4 = idbtn == 1;
-			if (flag4)
+			if (idbtn == 1)
 			{
 				this.systemItemUpgrade.SetActive(true);
 				this.systemJewel.SetActive(true);
@@ -121,8 +112,7 @@ public class SystemUpgradeController : MonoBehaviour
 				// reads as nothing chosen.
 				for (int k = 0; k < 3; k++)
 				{
-					bool flag5 = this.boxJewels[k].transform.childCount > 0;
-					if (flag5)
+					if (this.boxJewels[k].transform.childCount > 0)
 					{
 						UnityEngine.Object.Destroy(this.boxJewels[k].transform.GetChild(0).gameObject);
 					}
@@ -137,8 +127,7 @@ public class SystemUpgradeController : MonoBehaviour
 				// Fuse slots are reset to -1 so SetPrice and OnclickJoinJewel see both as empty.
 				for (int l = 0; l < 2; l++)
 				{
-					bool flag6 = this.BoxItemJoinRight[l].transform.childCount > 0;
-					if (flag6)
+					if (this.BoxItemJoinRight[l].transform.childCount > 0)
 					{
 						UnityEngine.Object.Destroy(this.BoxItemJoinRight[l].transform.GetChild(0).gameObject);
 					}
@@ -153,8 +142,7 @@ public class SystemUpgradeController : MonoBehaviour
 				this.systemJewel.GetComponent<SystemJewel>().Instance();
 			}
 		}
-		bool flag7 = GameManager.Tutorial == 3 && GameManager.TutorialNoSave == 2;
-		if (flag7)
+		if (GameManager.Tutorial == 3 && GameManager.TutorialNoSave == 2)
 		{
 			this.ShopCon.GetComponent<ShopController>().Movetutorial(6);
 		}
@@ -172,15 +160,13 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	public void InstanceItem(int id)
 	{
-		bool flag = this.BoxItem.transform.childCount > 0;
-		if (flag)
+		if (this.BoxItem.transform.childCount > 0)
 		{
 			UnityEngine.Object.Destroy(this.BoxItem.transform.GetChild(0).gameObject);
 		}
 		// A running move is completed first so its FinishMove lands the previous item before the
 		// next one starts.
-		bool flag2 = this._t != null && this._t.IsPlaying();
-		if (flag2)
+		if (this._t != null && this._t.IsPlaying())
 		{
 			this._t.Complete();
 		}
@@ -211,13 +197,11 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	public void SetBoxJewel()
 	{
-		bool flag = GameManager.idItem != -1;
-		if (flag)
+		if (GameManager.idItem != -1)
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				bool flag2 = this.boxJewels[i].transform.childCount > 0;
-				if (flag2)
+				if (this.boxJewels[i].transform.childCount > 0)
 				{
 					UnityEngine.Object.Destroy(this.boxJewels[i].transform.GetChild(0).gameObject);
 				}
@@ -233,8 +217,7 @@ public class SystemUpgradeController : MonoBehaviour
 			this.boxJewels[0].GetComponent<tk2dSprite>().SetSprite(this.nameBorder[this.its.Information.typejewel1]);
 			this.boxJewels[1].GetComponent<tk2dSprite>().SetSprite(this.nameBorder[this.its.Information.typejewel2]);
 			this.boxJewels[2].GetComponent<tk2dSprite>().SetSprite(this.nameBorder[this.its.Information.typejewel3]);
-			bool flag3 = this.its.Information.jewel1 != 0;
-			if (flag3)
+			if (this.its.Information.jewel1 != 0)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[0].transform.position, Quaternion.identity);
 				gameObject.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel1);
@@ -246,8 +229,7 @@ public class SystemUpgradeController : MonoBehaviour
 			{
 				this.boxJewels[0].GetComponent<Collider2D>().enabled = true;
 			}
-			bool flag4 = this.its.Information.jewel2 != 0;
-			if (flag4)
+			if (this.its.Information.jewel2 != 0)
 			{
 				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[1].transform.position, Quaternion.identity);
 				gameObject2.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel2);
@@ -259,8 +241,7 @@ public class SystemUpgradeController : MonoBehaviour
 			{
 				this.boxJewels[1].GetComponent<Collider2D>().enabled = true;
 			}
-			bool flag5 = this.its.Information.jewel3 != 0;
-			if (flag5)
+			if (this.its.Information.jewel3 != 0)
 			{
 				GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[2].transform.position, Quaternion.identity);
 				gameObject3.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel3);
@@ -274,8 +255,7 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			this.systemJewel.GetComponent<SystemJewel>().Instance();
 			// In tutorial step 3 only the first socket accepts a jewel.
-			bool flag6 = GameManager.Tutorial == 3;
-			if (flag6)
+			if (GameManager.Tutorial == 3)
 			{
 				this.boxJewels[1].GetComponent<Collider2D>().enabled = false;
 				this.boxJewels[2].GetComponent<Collider2D>().enabled = false;
@@ -286,12 +266,10 @@ public class SystemUpgradeController : MonoBehaviour
 	private void Settext()
 	{
 		this.its = DataController.GetListItemByID(GameManager.idItem);
-		bool flag = GameManager.IdtabUpgrade == 0;
-		if (flag)
+		if (GameManager.IdtabUpgrade == 0)
 		{
 			// Upgrade cap is (color + 1) * 5; color 2 caps at 15, after which MAX is shown.
-			bool flag2 = this.its.Information.levelUpgrade < (this.its.Information.color + 1) * 5;
-			if (flag2)
+			if (this.its.Information.levelUpgrade < (this.its.Information.color + 1) * 5)
 			{
 				this.coinUP = this.items.GetComponent<ItemUpgradeAndCraft>().coinUpgrade;
 				this.textMeshCoinUpgrade.text = this.coinUP.ToString();
@@ -320,11 +298,9 @@ public class SystemUpgradeController : MonoBehaviour
 	public void Craft()
 	{
 		AudioController.Instance.SoundbuttonAll();
-		bool flag = GameManager.idItem != -1;
-		if (flag)
+		if (GameManager.idItem != -1)
 		{
-			bool flag2 = GameManager.IndexposCraft[0] != -1;
-			if (flag2)
+			if (GameManager.IndexposCraft[0] != -1)
 			{
 				this.its.Information.jewel1 = GameManager.IdJewelss[0];
 				this.its.Information.Increase1 = GameManager.IncreaseCraft[0];
@@ -332,22 +308,19 @@ public class SystemUpgradeController : MonoBehaviour
 				// stored on the item.
 				DataController.JewelBags[GameManager.IdjewelCraft[0]].isUse = 1;
 			}
-			bool flag3 = GameManager.IndexposCraft[1] != -1;
-			if (flag3)
+			if (GameManager.IndexposCraft[1] != -1)
 			{
 				this.its.Information.jewel2 = GameManager.IdJewelss[1];
 				this.its.Information.Increase2 = GameManager.IncreaseCraft[1];
 				DataController.JewelBags[GameManager.IdjewelCraft[1]].isUse = 1;
 			}
-			bool flag4 = GameManager.IndexposCraft[2] != -1;
-			if (flag4)
+			if (GameManager.IndexposCraft[2] != -1)
 			{
 				this.its.Information.jewel3 = GameManager.IdJewelss[2];
 				this.its.Information.Increase3 = GameManager.IncreaseCraft[2];
 				DataController.JewelBags[GameManager.IdjewelCraft[2]].isUse = 1;
 			}
-			bool flag5 = GameManager.IndexposCraft[0] != -1 || GameManager.IndexposCraft[1] != -1 || GameManager.IndexposCraft[2] != -1;
-			if (flag5)
+			if (GameManager.IndexposCraft[0] != -1 || GameManager.IndexposCraft[1] != -1 || GameManager.IndexposCraft[2] != -1)
 			{
 				this.InstanceNotifice();
 				this.InstanceEff();
@@ -359,8 +332,7 @@ public class SystemUpgradeController : MonoBehaviour
 			AudioController.Instance.SoundError();
 		}
 		// This tutorial step runs even when no item is selected.
-		bool flag6 = GameManager.Tutorial == 4;
-		if (flag6)
+		if (GameManager.Tutorial == 4)
 		{
 			this.ShopCon.GetComponent<ShopController>().Movetutorial(7);
 			this.btnClose.GetComponent<Collider>().enabled = true;
@@ -387,8 +359,7 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	public void SetPrice()
 	{
-		bool flag = GameManager.typeJoinJewel[0] == GameManager.typeJoinJewel[1] && GameManager.levelJoinJewel[0] == GameManager.levelJoinJewel[1];
-		if (flag)
+		if (GameManager.typeJoinJewel[0] == GameManager.typeJoinJewel[1] && GameManager.levelJoinJewel[0] == GameManager.levelJoinJewel[1])
 		{
 			switch (GameManager.levelJoinJewel[0])
 			{
@@ -427,12 +398,10 @@ public class SystemUpgradeController : MonoBehaviour
 
 	private void OnclickJoinJewel()
 	{
-		bool flag = GameManager.typeJoinJewel[0] != -1 && GameManager.typeJoinJewel[1] != -1;
-		if (flag)
+		if (GameManager.typeJoinJewel[0] != -1 && GameManager.typeJoinJewel[1] != -1)
 		{
 			// Level 5 cannot fuse, matching the MAX price text.
-			bool flag2 = GameManager.totalGem >= this.PriceJoin && GameManager.typeJoinJewel[0] == GameManager.typeJoinJewel[1] && GameManager.levelJoinJewel[0] == GameManager.levelJoinJewel[1] && GameManager.levelJoinJewel[0] < 5;
-			if (flag2)
+			if (GameManager.totalGem >= this.PriceJoin && GameManager.typeJoinJewel[0] == GameManager.typeJoinJewel[1] && GameManager.levelJoinJewel[0] == GameManager.levelJoinJewel[1] && GameManager.levelJoinJewel[0] < 5)
 			{
 				GameManager.totalGem -= this.PriceJoin;
 				GameManager.MaxClip[7]++;
@@ -445,22 +414,19 @@ public class SystemUpgradeController : MonoBehaviour
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
 				// The notice type follows the first failed rule: mismatch 10, max level 11, too
 				// few gems 12.
-				bool flag3 = GameManager.typeJoinJewel[0] != GameManager.typeJoinJewel[1] || GameManager.levelJoinJewel[0] != GameManager.levelJoinJewel[1];
-				if (flag3)
+				if (GameManager.typeJoinJewel[0] != GameManager.typeJoinJewel[1] || GameManager.levelJoinJewel[0] != GameManager.levelJoinJewel[1])
 				{
 					gameObject.GetComponent<NotificeController>().type = 10;
 				}
 				else
 				{
-					bool flag4 = GameManager.levelJoinJewel[0] >= 5;
-					if (flag4)
+					if (GameManager.levelJoinJewel[0] >= 5)
 					{
 						gameObject.GetComponent<NotificeController>().type = 11;
 					}
 					else
 					{
-						bool flag5 = GameManager.totalGem < this.PriceJoin;
-						if (flag5)
+						if (GameManager.totalGem < this.PriceJoin)
 						{
 							gameObject.GetComponent<NotificeController>().type = 12;
 						}
@@ -482,8 +448,7 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	private void RandomInstance(int typeOfItem, int level)
 	{
-		bool flag = level == 2;
-		if (flag)
+		if (level == 2)
 		{
 			// Other types or levels outside 2 to 5 leave randomIncrease unchanged from the last
 			// roll.
@@ -515,8 +480,7 @@ public class SystemUpgradeController : MonoBehaviour
 				this.randomIncrease = UnityEngine.Random.Range(8, 12);
 			}
 		}
-		bool flag2 = level == 3;
-		if (flag2)
+		if (level == 3)
 		{
 			int num = typeOfItem;
 			int num3 = num;
@@ -546,8 +510,7 @@ public class SystemUpgradeController : MonoBehaviour
 				this.randomIncrease = UnityEngine.Random.Range(12, 16);
 			}
 		}
-		bool flag3 = level == 4;
-		if (flag3)
+		if (level == 4)
 		{
 			int num = typeOfItem;
 			int num4 = num;
@@ -577,8 +540,7 @@ public class SystemUpgradeController : MonoBehaviour
 				this.randomIncrease = UnityEngine.Random.Range(16, 21);
 			}
 		}
-		bool flag4 = level == 5;
-		if (flag4)
+		if (level == 5)
 		{
 			int num = typeOfItem;
 			int num5 = num;
@@ -653,8 +615,7 @@ public class SystemUpgradeController : MonoBehaviour
 	{
 		for (int i = 0; i < 2; i++)
 		{
-			bool flag = this.BoxItemJoinRight[i].transform.childCount > 0;
-			if (flag)
+			if (this.BoxItemJoinRight[i].transform.childCount > 0)
 			{
 				UnityEngine.Object.Destroy(this.BoxItemJoinRight[i].transform.GetChild(0).gameObject);
 			}
@@ -701,8 +662,7 @@ public class SystemUpgradeController : MonoBehaviour
 	{
 		for (int i = 0; i < 2; i++)
 		{
-			bool flag = GameManager.IdjewelJoin[i] != -1;
-			if (flag)
+			if (GameManager.IdjewelJoin[i] != -1)
 			{
 				this.BoxItemJoinRight[i].GetComponent<Collider2D>().enabled = false;
 			}
