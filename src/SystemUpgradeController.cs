@@ -452,15 +452,13 @@ public class SystemUpgradeController : MonoBehaviour
 		{
 			// Other types or levels outside 2 to 5 leave randomIncrease unchanged from the last
 			// roll.
-			int num = typeOfItem;
-			int num2 = num;
-			if (num2 != 0)
+			if (typeOfItem != 0)
 			{
-				if (num2 != 1)
+				if (typeOfItem != 1)
 				{
-					if (num2 != 2)
+					if (typeOfItem != 2)
 					{
-						if (num2 == 3)
+						if (typeOfItem == 3)
 						{
 							this.randomIncrease = UnityEngine.Random.Range(3, 5);
 						}
@@ -482,15 +480,13 @@ public class SystemUpgradeController : MonoBehaviour
 		}
 		if (level == 3)
 		{
-			int num = typeOfItem;
-			int num3 = num;
-			if (num3 != 0)
+			if (typeOfItem != 0)
 			{
-				if (num3 != 1)
+				if (typeOfItem != 1)
 				{
-					if (num3 != 2)
+					if (typeOfItem != 2)
 					{
-						if (num3 == 3)
+						if (typeOfItem == 3)
 						{
 							this.randomIncrease = UnityEngine.Random.Range(5, 7);
 						}
@@ -512,15 +508,13 @@ public class SystemUpgradeController : MonoBehaviour
 		}
 		if (level == 4)
 		{
-			int num = typeOfItem;
-			int num4 = num;
-			if (num4 != 0)
+			if (typeOfItem != 0)
 			{
-				if (num4 != 1)
+				if (typeOfItem != 1)
 				{
-					if (num4 != 2)
+					if (typeOfItem != 2)
 					{
-						if (num4 == 3)
+						if (typeOfItem == 3)
 						{
 							this.randomIncrease = UnityEngine.Random.Range(7, 9);
 						}
@@ -542,15 +536,13 @@ public class SystemUpgradeController : MonoBehaviour
 		}
 		if (level == 5)
 		{
-			int num = typeOfItem;
-			int num5 = num;
-			if (num5 != 0)
+			if (typeOfItem != 0)
 			{
-				if (num5 != 1)
+				if (typeOfItem != 1)
 				{
-					if (num5 != 2)
+					if (typeOfItem != 2)
 					{
-						if (num5 == 3)
+						if (typeOfItem == 3)
 						{
 							this.randomIncrease = UnityEngine.Random.Range(9, 11);
 						}
@@ -633,13 +625,11 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	public void SetDataItem(int indexPos)
 	{
-		int num = indexPos;
-		int num2 = num;
-		if (num2 != 0)
+		if (indexPos != 0)
 		{
-			if (num2 != 1)
+			if (indexPos != 1)
 			{
-				if (num2 == 2)
+				if (indexPos == 2)
 				{
 					this.its.Information.jewel3 = 0;
 					this.its.Information.Increase3 = 0;
