@@ -284,9 +284,9 @@ public class DialogInfomationItem : MonoBehaviour
 		boxJewels[2].GetComponent<tk2dSprite>().SetSprite(nameBorder[typejewel3]);
 		if (jewel1 != 0)
 		{
-			GameObject gameObject = Object.Instantiate(jewel, boxJewels[0].transform.position, Quaternion.identity);
-			gameObject.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel1][0]);
-			gameObject.transform.parent = boxJewels[0].transform;
+			GameObject jewelIcon = Object.Instantiate(jewel, boxJewels[0].transform.position, Quaternion.identity);
+			jewelIcon.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel1][0]);
+			jewelIcon.transform.parent = boxJewels[0].transform;
 			JewelText[0].SetActive(true);
 			if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
@@ -304,9 +304,9 @@ public class DialogInfomationItem : MonoBehaviour
 		}
 		if (jewel2 != 0)
 		{
-			GameObject gameObject2 = Object.Instantiate(jewel, boxJewels[1].transform.position, Quaternion.identity);
-			gameObject2.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel2][0]);
-			gameObject2.transform.parent = boxJewels[1].transform;
+			GameObject jewelIcon = Object.Instantiate(jewel, boxJewels[1].transform.position, Quaternion.identity);
+			jewelIcon.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel2][0]);
+			jewelIcon.transform.parent = boxJewels[1].transform;
 			JewelText[1].SetActive(true);
 			if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
@@ -324,9 +324,9 @@ public class DialogInfomationItem : MonoBehaviour
 		}
 		if (jewel3 != 0)
 		{
-			GameObject gameObject3 = Object.Instantiate(jewel, boxJewels[2].transform.position, Quaternion.identity);
-			gameObject3.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel3][0]);
-			gameObject3.transform.parent = boxJewels[2].transform;
+			GameObject jewelIcon = Object.Instantiate(jewel, boxJewels[2].transform.position, Quaternion.identity);
+			jewelIcon.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[typejewel3][0]);
+			jewelIcon.transform.parent = boxJewels[2].transform;
 			JewelText[2].SetActive(true);
 			if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
@@ -724,8 +724,8 @@ public class DialogInfomationItem : MonoBehaviour
 			return;
 		}
 		AudioController.Instance.SoundError();
-		GameObject gameObject = Object.Instantiate(Notifice, new Vector3(0f, 1.8f, -2f), Quaternion.identity);
-		GameManager.ListNoti.Add(gameObject);
+		GameObject notice = Object.Instantiate(Notifice, new Vector3(0f, 1.8f, -2f), Quaternion.identity);
+		GameManager.ListNoti.Add(notice);
 		// Stacks the notices upward by 0.4 units each, with the newest at Y 1.8. With three
 		// notices, they sit at 2.6, 2.2 and 1.8.
 		for (int i = 0; i < GameManager.ListNoti.Count; i++)

@@ -38,11 +38,11 @@ public class SystemUpgradeController : MonoBehaviour
 			// each.
 			if (DataController.ItemBags[j].isUse == 1 && DataController.ItemBags[j].typeOfItem != 5)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ItemUpgrade, this.BoxItemRight[this.count].transform.position, Quaternion.identity);
-				gameObject.transform.parent = this.BoxItemRight[this.count].transform;
-				gameObject.GetComponent<ItemUpgradeAndCraft>().SetData(DataController.ItemBags[j].ItemID);
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				GameManager.ListAllItemUpgrade.Add(gameObject);
+				GameObject itemIcon = UnityEngine.Object.Instantiate<GameObject>(this.ItemUpgrade, this.BoxItemRight[this.count].transform.position, Quaternion.identity);
+				itemIcon.transform.parent = this.BoxItemRight[this.count].transform;
+				itemIcon.GetComponent<ItemUpgradeAndCraft>().SetData(DataController.ItemBags[j].ItemID);
+				itemIcon.transform.localScale = new Vector3(1f, 1f, 1f);
+				GameManager.ListAllItemUpgrade.Add(itemIcon);
 				this.count++;
 			}
 		}
@@ -219,10 +219,10 @@ public class SystemUpgradeController : MonoBehaviour
 			this.boxJewels[2].GetComponent<tk2dSprite>().SetSprite(this.nameBorder[this.its.Information.typejewel3]);
 			if (this.its.Information.jewel1 != 0)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[0].transform.position, Quaternion.identity);
-				gameObject.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel1);
-				gameObject.GetComponent<JewelEquiped>().IndexPos = 0;
-				gameObject.transform.parent = this.boxJewels[0].transform;
+				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[0].transform.position, Quaternion.identity);
+				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel1);
+				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 0;
+				jewelIcon.transform.parent = this.boxJewels[0].transform;
 				this.boxJewels[0].GetComponent<Collider2D>().enabled = false;
 			}
 			else
@@ -231,10 +231,10 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			if (this.its.Information.jewel2 != 0)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[1].transform.position, Quaternion.identity);
-				gameObject2.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel2);
-				gameObject2.GetComponent<JewelEquiped>().IndexPos = 1;
-				gameObject2.transform.parent = this.boxJewels[1].transform;
+				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[1].transform.position, Quaternion.identity);
+				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel2);
+				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 1;
+				jewelIcon.transform.parent = this.boxJewels[1].transform;
 				this.boxJewels[1].GetComponent<Collider2D>().enabled = false;
 			}
 			else
@@ -243,10 +243,10 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			if (this.its.Information.jewel3 != 0)
 			{
-				GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[2].transform.position, Quaternion.identity);
-				gameObject3.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel3);
-				gameObject3.GetComponent<JewelEquiped>().IndexPos = 2;
-				gameObject3.transform.parent = this.boxJewels[2].transform;
+				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[2].transform.position, Quaternion.identity);
+				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel3);
+				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 2;
+				jewelIcon.transform.parent = this.boxJewels[2].transform;
 				this.boxJewels[2].GetComponent<Collider2D>().enabled = false;
 			}
 			else
@@ -342,8 +342,8 @@ public class SystemUpgradeController : MonoBehaviour
 	private void InstanceNotifice()
 	{
 		AudioController.Instance.SoundCraftSuccess();
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
-		gameObject.GetComponent<NotificeController>().type = 1;
+		GameObject notice = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
+		notice.GetComponent<NotificeController>().type = 1;
 		for (int i = 0; i < 3; i++)
 		{
 			GameManager.IndexposCraft[i] = -1;
@@ -411,28 +411,28 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			else
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
+				GameObject notice = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
 				// The notice type follows the first failed rule: mismatch 10, max level 11, too
 				// few gems 12.
 				if (GameManager.typeJoinJewel[0] != GameManager.typeJoinJewel[1] || GameManager.levelJoinJewel[0] != GameManager.levelJoinJewel[1])
 				{
-					gameObject.GetComponent<NotificeController>().type = 10;
+					notice.GetComponent<NotificeController>().type = 10;
 				}
 				else
 				{
 					if (GameManager.levelJoinJewel[0] >= 5)
 					{
-						gameObject.GetComponent<NotificeController>().type = 11;
+						notice.GetComponent<NotificeController>().type = 11;
 					}
 					else
 					{
 						if (GameManager.totalGem < this.PriceJoin)
 						{
-							gameObject.GetComponent<NotificeController>().type = 12;
+							notice.GetComponent<NotificeController>().type = 12;
 						}
 						else
 						{
-							gameObject.GetComponent<NotificeController>().type = 10;
+							notice.GetComponent<NotificeController>().type = 10;
 						}
 					}
 				}
@@ -587,14 +587,14 @@ public class SystemUpgradeController : MonoBehaviour
 		// shrunken count.
 		DataController.JewelBags.Remove(this.Jewels0);
 		DataController.JewelBags.Remove(this.Jewels1);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.BoxItem.transform.position, Quaternion.identity);
+		GameObject fusedJewel = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.BoxItem.transform.position, Quaternion.identity);
 		// The sprite uses the old level as index, as nameJewel is read with levelJoinJewel[0]
 		// before the increase.
-		gameObject.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[GameManager.typeJoinJewel[0]][GameManager.levelJoinJewel[0]]);
-		gameObject.transform.parent = this.BoxItem.transform;
+		fusedJewel.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[GameManager.typeJoinJewel[0]][GameManager.levelJoinJewel[0]]);
+		fusedJewel.transform.parent = this.BoxItem.transform;
 		this.RandomInstance(GameManager.typeJoinJewel[0], GameManager.levelJoinJewel[0] + 1);
 		this.AddJewelsToList(GameManager.typeJoinJewel[0], GameManager.levelJoinJewel[0] + 1);
-		UnityEngine.Object.Destroy(gameObject, 0.5f);
+		UnityEngine.Object.Destroy(fusedJewel, 0.5f);
 		// Slots are cleared only after the type and level above have been read, as CheckBoxJoin
 		// resets them to -1.
 		this.CheckBoxJoin();
