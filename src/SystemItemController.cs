@@ -129,24 +129,24 @@ public class SystemItemController : MonoBehaviour
     private void getColorRandom()
     {
         // Color odds out of 100: 1 is 55, 2 is 25, 3 is 17, 4 is 3.
-        int coinId = Random.Range(0, 100);
-        if (coinId < 10)
+        int colorRoll = Random.Range(0, 100);
+        if (colorRoll < 10)
         {
             randomColor = 1;
         }
-        else if (coinId >= 10 && coinId < 55)
+        else if (colorRoll >= 10 && colorRoll < 55)
         {
             randomColor = 1;
         }
-        else if (coinId >= 55 && coinId < 80)
+        else if (colorRoll >= 55 && colorRoll < 80)
         {
             randomColor = 2;
         }
-        else if (coinId >= 80 && coinId < 97)
+        else if (colorRoll >= 80 && colorRoll < 97)
         {
             randomColor = 3;
         }
-        else if (coinId >= 97 && coinId < 100)
+        else if (colorRoll >= 97 && colorRoll < 100)
         {
             randomColor = 4;
         }
@@ -488,9 +488,9 @@ public class SystemItemController : MonoBehaviour
     {
         // CountList is bumped first and used as the new item's id.
         GameManager.CountList++;
-        int coinId = Random.Range(0, 2);
-        int trapeziumId = Random.Range(0, 2);
-        int triateId = Random.Range(0, 2);
+        int socketRoll1 = Random.Range(0, 2);
+        int socketRoll2 = Random.Range(0, 2);
+        int socketRoll3 = Random.Range(0, 2);
         itemss = DataController.GetInfoItemBytype(DataController.ItemRefresh[idBuy].typeOfItem, DataController.ItemRefresh[idBuy].levelID, DataController.ItemRefresh[idBuy].Information.color);
         int numberSpecial;
         if (DataController.ItemRefresh[idBuy].typeOfItem == 0)
@@ -537,7 +537,7 @@ public class SystemItemController : MonoBehaviour
         switch (itemss.typeOfItem)
         {
             case 0:
-                if (coinId == 0)
+                if (socketRoll1 == 0)
                 {
                     itemss.Information.typejewel1 = 1;
                 }
@@ -545,7 +545,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel1 = 3;
                 }
-                if (trapeziumId == 0)
+                if (socketRoll2 == 0)
                 {
                     itemss.Information.typejewel2 = 1;
                 }
@@ -553,7 +553,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel2 = 3;
                 }
-                if (triateId == 0)
+                if (socketRoll3 == 0)
                 {
                     itemss.Information.typejewel3 = 1;
                 }
@@ -563,7 +563,7 @@ public class SystemItemController : MonoBehaviour
                 }
                 break;
             case 1:
-                if (coinId == 0)
+                if (socketRoll1 == 0)
                 {
                     itemss.Information.typejewel1 = 0;
                 }
@@ -571,7 +571,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel1 = 2;
                 }
-                if (trapeziumId == 0)
+                if (socketRoll2 == 0)
                 {
                     itemss.Information.typejewel2 = 0;
                 }
@@ -579,7 +579,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel2 = 2;
                 }
-                if (triateId == 0)
+                if (socketRoll3 == 0)
                 {
                     itemss.Information.typejewel3 = 0;
                 }
@@ -589,7 +589,7 @@ public class SystemItemController : MonoBehaviour
                 }
                 break;
             case 2:
-                if (coinId == 0)
+                if (socketRoll1 == 0)
                 {
                     itemss.Information.typejewel1 = 0;
                 }
@@ -597,7 +597,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel1 = 2;
                 }
-                if (trapeziumId == 0)
+                if (socketRoll2 == 0)
                 {
                     itemss.Information.typejewel2 = 0;
                 }
@@ -605,7 +605,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel2 = 2;
                 }
-                if (triateId == 0)
+                if (socketRoll3 == 0)
                 {
                     itemss.Information.typejewel3 = 0;
                 }
@@ -615,7 +615,7 @@ public class SystemItemController : MonoBehaviour
                 }
                 break;
             case 3:
-                if (coinId == 0)
+                if (socketRoll1 == 0)
                 {
                     itemss.Information.typejewel1 = 1;
                 }
@@ -623,7 +623,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel1 = 3;
                 }
-                if (trapeziumId == 0)
+                if (socketRoll2 == 0)
                 {
                     itemss.Information.typejewel2 = 1;
                 }
@@ -631,7 +631,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel2 = 3;
                 }
-                if (triateId == 0)
+                if (socketRoll3 == 0)
                 {
                     itemss.Information.typejewel3 = 1;
                 }
@@ -641,7 +641,7 @@ public class SystemItemController : MonoBehaviour
                 }
                 break;
             case 4:
-                if (coinId == 0)
+                if (socketRoll1 == 0)
                 {
                     itemss.Information.typejewel1 = 0;
                 }
@@ -649,7 +649,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel1 = 2;
                 }
-                if (trapeziumId == 0)
+                if (socketRoll2 == 0)
                 {
                     itemss.Information.typejewel2 = 0;
                 }
@@ -657,7 +657,7 @@ public class SystemItemController : MonoBehaviour
                 {
                     itemss.Information.typejewel2 = 2;
                 }
-                if (triateId == 0)
+                if (socketRoll3 == 0)
                 {
                     itemss.Information.typejewel3 = 0;
                 }

@@ -85,22 +85,22 @@ public class SystemSetController : MonoBehaviour
 		GameManager.CountList++;
 		// Each roll is 0 or 1 (Random.Range with ints excludes the max) and picks one of two
 		// socket types per socket.
-		int num = UnityEngine.Random.Range(0, 2);
-		int num2 = UnityEngine.Random.Range(0, 2);
-		int num3 = UnityEngine.Random.Range(0, 2);
+		int socketRoll1 = UnityEngine.Random.Range(0, 2);
+		int socketRoll2 = UnityEngine.Random.Range(0, 2);
+		int socketRoll3 = UnityEngine.Random.Range(0, 2);
 		this.itemGet = DataController.GetInfoItemBytype(type, levelItem, color);
-		int index;
+		int numberSpecial;
 		// Type 0 can roll special kind 7; other types roll kinds 0 to 6 only.
 		if (type == 0)
 		{
-			index = UnityEngine.Random.Range(0, 8);
+			numberSpecial = UnityEngine.Random.Range(0, 8);
 		}
 		else
 		{
-			index = UnityEngine.Random.Range(0, 7);
+			numberSpecial = UnityEngine.Random.Range(0, 7);
 		}
-		this.itemGet.Information.numberSpecial = index;
-		switch (index)
+		this.itemGet.Information.numberSpecial = numberSpecial;
+		switch (numberSpecial)
 		{
 		case 0:
 			// Upper bounds are exclusive, so kind 0 gives 3 to 8 percent and kind 6 gives 10 to
@@ -135,7 +135,7 @@ public class SystemSetController : MonoBehaviour
 		switch (type)
 		{
 		case 0:
-			if (num == 0)
+			if (socketRoll1 == 0)
 			{
 				this.itemGet.Information.typejewel1 = 1;
 			}
@@ -143,7 +143,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel1 = 3;
 			}
-			if (num2 == 0)
+			if (socketRoll2 == 0)
 			{
 				this.itemGet.Information.typejewel2 = 1;
 			}
@@ -151,7 +151,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel2 = 3;
 			}
-			if (num3 == 0)
+			if (socketRoll3 == 0)
 			{
 				this.itemGet.Information.typejewel3 = 1;
 			}
@@ -161,7 +161,7 @@ public class SystemSetController : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (num == 0)
+			if (socketRoll1 == 0)
 			{
 				this.itemGet.Information.typejewel1 = 0;
 			}
@@ -169,7 +169,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel1 = 2;
 			}
-			if (num2 == 0)
+			if (socketRoll2 == 0)
 			{
 				this.itemGet.Information.typejewel2 = 0;
 			}
@@ -177,7 +177,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel2 = 2;
 			}
-			if (num3 == 0)
+			if (socketRoll3 == 0)
 			{
 				this.itemGet.Information.typejewel3 = 0;
 			}
@@ -187,7 +187,7 @@ public class SystemSetController : MonoBehaviour
 			}
 			break;
 		case 2:
-			if (num == 0)
+			if (socketRoll1 == 0)
 			{
 				this.itemGet.Information.typejewel1 = 0;
 			}
@@ -195,7 +195,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel1 = 2;
 			}
-			if (num2 == 0)
+			if (socketRoll2 == 0)
 			{
 				this.itemGet.Information.typejewel2 = 0;
 			}
@@ -203,7 +203,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel2 = 2;
 			}
-			if (num3 == 0)
+			if (socketRoll3 == 0)
 			{
 				this.itemGet.Information.typejewel3 = 0;
 			}
@@ -213,7 +213,7 @@ public class SystemSetController : MonoBehaviour
 			}
 			break;
 		case 3:
-			if (num == 0)
+			if (socketRoll1 == 0)
 			{
 				this.itemGet.Information.typejewel1 = 1;
 			}
@@ -221,7 +221,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel1 = 3;
 			}
-			if (num2 == 0)
+			if (socketRoll2 == 0)
 			{
 				this.itemGet.Information.typejewel2 = 1;
 			}
@@ -229,7 +229,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel2 = 3;
 			}
-			if (num3 == 0)
+			if (socketRoll3 == 0)
 			{
 				this.itemGet.Information.typejewel3 = 1;
 			}
@@ -239,7 +239,7 @@ public class SystemSetController : MonoBehaviour
 			}
 			break;
 		case 4:
-			if (num == 0)
+			if (socketRoll1 == 0)
 			{
 				this.itemGet.Information.typejewel1 = 0;
 			}
@@ -247,7 +247,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel1 = 2;
 			}
-			if (num2 == 0)
+			if (socketRoll2 == 0)
 			{
 				this.itemGet.Information.typejewel2 = 0;
 			}
@@ -255,7 +255,7 @@ public class SystemSetController : MonoBehaviour
 			{
 				this.itemGet.Information.typejewel2 = 2;
 			}
-			if (num3 == 0)
+			if (socketRoll3 == 0)
 			{
 				this.itemGet.Information.typejewel3 = 0;
 			}
