@@ -42,7 +42,7 @@ public class CreateJewels : MonoBehaviour {
             {
                 Destroy(pos.transform.GetChild(0).gameObject);
             }
-            jewel = Instantiate(jewelEquiped, pos.transform.position, Quaternion.identity) as GameObject;
+            jewel = Instantiate(jewelEquiped, pos.transform.position, Quaternion.identity);
             int i = pos.GetComponent<IndexJewels>().indexPos;
             GameManager.IndexposCraft[i] = i;
             GameManager.IdjewelCraft[i] = numberInList;
@@ -64,7 +64,7 @@ public class CreateJewels : MonoBehaviour {
             {
                 Destroy(pos.transform.GetChild(0).gameObject);
             }
-            jewel = Instantiate(jewelEquipedJoin, pos.transform.position, Quaternion.identity) as GameObject;
+            jewel = Instantiate(jewelEquipedJoin, pos.transform.position, Quaternion.identity);
             int i = pos.GetComponent<IndexJewels>().indexPos;
             GameManager.typeJoinJewel[i] = types;
             GameManager.IdjewelJoin[i] = numberInList;

@@ -41,7 +41,7 @@ public class DragJewels : MonoBehaviour
             // The touch is projected 5 units into the scene so the copy stays in front of the
             // camera.
             Vector3 finger = gesture.GetTouchToWorldPoint(5f);
-            item_clone = Instantiate(Jewel, finger, Quaternion.identity) as GameObject;
+            item_clone = Instantiate(Jewel, finger, Quaternion.identity);
             item_clone.GetComponent<CreateJewels>().types = type;
             item_clone.GetComponent<CreateJewels>().IdJewel = IDjewel;
             item_clone.GetComponent<CreateJewels>().numberInList = postInL;

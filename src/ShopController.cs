@@ -133,7 +133,7 @@ public class ShopController : MonoBehaviour
 			mantuto = Instantiate(manTutorial, pointInstanceMan[0].position, Quaternion.identity);
 			mantuto.transform.parent = pointInstanceMan[0];
 			mantuto.transform.localPosition = new Vector3(0, 1.5f, 0);
-			_tuto = GameObject.Instantiate(Tutorial, btnBag.transform.position, Quaternion.identity) as GameObject;
+			_tuto = GameObject.Instantiate(Tutorial, btnBag.transform.position, Quaternion.identity);
 		}
 		else if (GameManager.Tutorial == 2)
 		{
@@ -142,7 +142,7 @@ public class ShopController : MonoBehaviour
 			mantuto = Instantiate(manTutorial, pointInstanceMan[0].position, Quaternion.identity);
 			mantuto.transform.parent = pointInstanceMan[0];
 			mantuto.transform.localPosition = new Vector3(0, 1.5f, 0);
-			_tuto = GameObject.Instantiate(Tutorial, btnUpgrade.transform.position, Quaternion.identity) as GameObject;
+			_tuto = GameObject.Instantiate(Tutorial, btnUpgrade.transform.position, Quaternion.identity);
 		}
 		else if (GameManager.Tutorial == 3)
 		{
@@ -151,7 +151,7 @@ public class ShopController : MonoBehaviour
 			mantuto = Instantiate(manTutorial, pointInstanceMan[0].position, Quaternion.identity);
 			mantuto.transform.parent = pointInstanceMan[0];
 			mantuto.transform.localPosition = new Vector3(0, 1.5f, 0);
-			_tuto = GameObject.Instantiate(Tutorial, btnCraft.transform.position, Quaternion.identity) as GameObject;
+			_tuto = GameObject.Instantiate(Tutorial, btnCraft.transform.position, Quaternion.identity);
 		}
 		isGetAll = false;
 		// isGetAll becomes true when any daily reward slot is still -1 or 0, meaning something is
@@ -825,7 +825,7 @@ public class ShopController : MonoBehaviour
 	public void DeleteHandAndInstance()
 	{
 		Destroy(handTutorial);
-		_tuto = GameObject.Instantiate(Tutorial, btnCraftIN.transform.position, Quaternion.identity) as GameObject;
+		_tuto = GameObject.Instantiate(Tutorial, btnCraftIN.transform.position, Quaternion.identity);
 	}
 	public void OnclickCloseUpgrade()
 	{
