@@ -924,9 +924,7 @@ public class ShopController : MonoBehaviour
 		}
 
 		texhMeshCoin.text = GameManager.totalCoin.ToString();
-		string str1 = texhMeshCoin.ToString();
 		texhMeshGem.text = GameManager.totalGem.ToString();
-		string str2 = texhMeshGem.ToString();
 	}
 
 
