@@ -36,7 +36,7 @@ public class DialogInfomationItem : MonoBehaviour
 
 	public int levelWear;
 
-	private string name;
+	private string itemName;
 
 	public int levelUpgrade;
 
@@ -199,7 +199,7 @@ public class DialogInfomationItem : MonoBehaviour
 		crit = Items.Information.crit;
 		priceSell = Items.Information.priceSell;
 		levelWear = Items.Information.levelWear;
-		name = Items.Information.name;
+		itemName = Items.Information.name;
 		typeOfWp = Items.typesOfWeapon;
 		levelUpgrade = Items.Information.levelUpgrade;
 		jewel1 = Items.Information.jewel1;
@@ -243,7 +243,7 @@ public class DialogInfomationItem : MonoBehaviour
 		crit = Items.Information.crit;
 		priceSell = Items.Information.priceSell;
 		levelWear = Items.Information.levelWear;
-		name = Items.Information.name;
+		itemName = Items.Information.name;
 		typeOfWp = Items.typesOfWeapon;
 		levelUpgrade = Items.Information.levelUpgrade;
 		systemJewels.SetActive(false);
@@ -394,7 +394,7 @@ public class DialogInfomationItem : MonoBehaviour
 		}
 		else
 		{
-			textMeshInfo[6].text = name;
+			textMeshInfo[6].text = itemName;
 			textMeshInfo[6].Commit();
 		}
 		if (typeOfItem == 5)
