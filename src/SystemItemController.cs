@@ -17,9 +17,9 @@ public class SystemItemController : MonoBehaviour
     private ItemController itemGet;
     private int[] arraynumberRandom = new int[3];
     /// <summary>
-    /// 14400 seconds is four hours between free refreshes, despite the name.
+    /// 14400 seconds is four hours between free refreshes.
     /// </summary>
-    private int _timeOneDay = 14400;
+    private int _freeRefreshSeconds = 14400;
     private void Start()
     {
         GameManager.ListNoti.Clear();
@@ -192,10 +192,10 @@ public class SystemItemController : MonoBehaviour
         // Any running countdown is killed first so two tweens never update the label together.
         _countDownTime.Kill();
         _timeCoutdownlocal = (int)(System.DateTime.Now.TimeOfDay.TotalSeconds - GameManager.TimeRefreshItem);
-        _timeCoutdownlocalShow = _timeOneDay - _timeCoutdownlocal;
+        _timeCoutdownlocalShow = _freeRefreshSeconds - _timeCoutdownlocal;
         // Free if the stored time is not earlier today, four hours have passed, or the day of year
         // changed, so midnight always makes it free.
-        if (System.DateTime.Now.TimeOfDay.TotalSeconds <= GameManager.TimeRefreshItem || _timeCoutdownlocal >= _timeOneDay || System.DateTime.Now.DayOfYear != GameManager.DayRefreshItem)
+        if (System.DateTime.Now.TimeOfDay.TotalSeconds <= GameManager.TimeRefreshItem || _timeCoutdownlocal >= _freeRefreshSeconds || System.DateTime.Now.DayOfYear != GameManager.DayRefreshItem)
         {
             if (Application.systemLanguage == SystemLanguage.Vietnamese)
             {
