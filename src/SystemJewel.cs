@@ -76,15 +76,15 @@ public class SystemJewel : MonoBehaviour {
     {
         int IComparer<GameObject>.Compare(GameObject a, GameObject b)
         {
-            int t = a.GetComponent<JewelController>().typeOfItem;
-            int q = b.GetComponent<JewelController>().typeOfItem;
-            if (t == q)
+            int typeA = a.GetComponent<JewelController>().typeOfItem;
+            int typeB = b.GetComponent<JewelController>().typeOfItem;
+            if (typeA == typeB)
             {
-                int l1 = a.GetComponent<JewelController>().level;
-                int l2 = b.GetComponent<JewelController>().level;
-                return l2.CompareTo(l1).CompareTo(q.CompareTo(t));
+                int levelA = a.GetComponent<JewelController>().level;
+                int levelB = b.GetComponent<JewelController>().level;
+                return levelB.CompareTo(levelA).CompareTo(typeB.CompareTo(typeA));
             }
-            return q.CompareTo(t);
+            return typeB.CompareTo(typeA);
 
         }
     }
