@@ -38,7 +38,7 @@ public class SystemUpgradeController : MonoBehaviour
 			// each.
 			if (DataController.ItemBags[j].isUse == 1 && DataController.ItemBags[j].typeOfItem != 5)
 			{
-				GameObject itemIcon = UnityEngine.Object.Instantiate<GameObject>(this.ItemUpgrade, this.BoxItemRight[this.count].transform.position, Quaternion.identity);
+				GameObject itemIcon = UnityEngine.Object.Instantiate(this.ItemUpgrade, this.BoxItemRight[this.count].transform.position, Quaternion.identity);
 				itemIcon.transform.parent = this.BoxItemRight[this.count].transform;
 				itemIcon.GetComponent<ItemUpgradeAndCraft>().SetData(DataController.ItemBags[j].ItemID);
 				itemIcon.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -170,7 +170,7 @@ public class SystemUpgradeController : MonoBehaviour
 		{
 			this._t.Complete();
 		}
-		this.items = UnityEngine.Object.Instantiate<GameObject>(this.ItemNotUpgrade, this.IconItem.transform.position, Quaternion.identity);
+		this.items = UnityEngine.Object.Instantiate(this.ItemNotUpgrade, this.IconItem.transform.position, Quaternion.identity);
 		this._t = this.items.transform.DOMove(this.BoxItem.transform.position, 0.5f, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.FinishMove));
 		this.items.GetComponent<ItemUpgradeAndCraft>().SetData(id);
 		GameManager.idItem = id;
@@ -219,7 +219,7 @@ public class SystemUpgradeController : MonoBehaviour
 			this.boxJewels[2].GetComponent<tk2dSprite>().SetSprite(this.nameBorder[this.its.Information.typejewel3]);
 			if (this.its.Information.jewel1 != 0)
 			{
-				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[0].transform.position, Quaternion.identity);
+				GameObject jewelIcon = UnityEngine.Object.Instantiate(this.jewel, this.boxJewels[0].transform.position, Quaternion.identity);
 				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel1);
 				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 0;
 				jewelIcon.transform.parent = this.boxJewels[0].transform;
@@ -231,7 +231,7 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			if (this.its.Information.jewel2 != 0)
 			{
-				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[1].transform.position, Quaternion.identity);
+				GameObject jewelIcon = UnityEngine.Object.Instantiate(this.jewel, this.boxJewels[1].transform.position, Quaternion.identity);
 				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel2);
 				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 1;
 				jewelIcon.transform.parent = this.boxJewels[1].transform;
@@ -243,7 +243,7 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			if (this.its.Information.jewel3 != 0)
 			{
-				GameObject jewelIcon = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.boxJewels[2].transform.position, Quaternion.identity);
+				GameObject jewelIcon = UnityEngine.Object.Instantiate(this.jewel, this.boxJewels[2].transform.position, Quaternion.identity);
 				jewelIcon.GetComponent<JewelEquiped>().SetData(this.its.Information.jewel3);
 				jewelIcon.GetComponent<JewelEquiped>().IndexPos = 2;
 				jewelIcon.transform.parent = this.boxJewels[2].transform;
@@ -342,7 +342,7 @@ public class SystemUpgradeController : MonoBehaviour
 	private void InstanceNotifice()
 	{
 		AudioController.Instance.SoundCraftSuccess();
-		GameObject notice = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
+		GameObject notice = UnityEngine.Object.Instantiate(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
 		notice.GetComponent<NotificeController>().type = 1;
 		for (int i = 0; i < 3; i++)
 		{
@@ -411,7 +411,7 @@ public class SystemUpgradeController : MonoBehaviour
 			}
 			else
 			{
-				GameObject notice = UnityEngine.Object.Instantiate<GameObject>(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
+				GameObject notice = UnityEngine.Object.Instantiate(this.Notifice, new Vector3(0f, 0f, -2f), Quaternion.identity);
 				// The notice type follows the first failed rule: mismatch 10, max level 11, too
 				// few gems 12.
 				if (GameManager.typeJoinJewel[0] != GameManager.typeJoinJewel[1] || GameManager.levelJoinJewel[0] != GameManager.levelJoinJewel[1])
@@ -587,7 +587,7 @@ public class SystemUpgradeController : MonoBehaviour
 		// shrunken count.
 		DataController.JewelBags.Remove(this.Jewels0);
 		DataController.JewelBags.Remove(this.Jewels1);
-		GameObject fusedJewel = UnityEngine.Object.Instantiate<GameObject>(this.jewel, this.BoxItem.transform.position, Quaternion.identity);
+		GameObject fusedJewel = UnityEngine.Object.Instantiate(this.jewel, this.BoxItem.transform.position, Quaternion.identity);
 		// The sprite uses the old level as index, as nameJewel is read with levelJoinJewel[0]
 		// before the increase.
 		fusedJewel.GetComponent<tk2dSprite>().SetSprite(GameManager.nameJewel[GameManager.typeJoinJewel[0]][GameManager.levelJoinJewel[0]]);
@@ -668,7 +668,7 @@ public class SystemUpgradeController : MonoBehaviour
 	/// </summary>
 	private void InstanceEff()
 	{
-		GameObject _effectJewel = UnityEngine.Object.Instantiate<GameObject>(this._eff);
+		GameObject _effectJewel = UnityEngine.Object.Instantiate(this._eff);
 		_effectJewel.transform.parent = this._craftTransform;
 		_effectJewel.transform.localScale = new Vector3(1f, 1f, 1f);
 		_effectJewel.transform.localPosition = Vector3.zero;
