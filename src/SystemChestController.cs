@@ -37,12 +37,11 @@ public class SystemChestController : MonoBehaviour
             if (countItem < 40)
             {
                 GameManager.totalGem -= priceOneChest[indexButton];
-                int _idchest = uiitem.gameObject.GetComponent<IndexController>().index;
                 // Gems are taken before the BonusChest object exists; the reward itself is
                 // produced by BonusChest from numberItem and idChest.
                 GameObject tempBonus = Instantiate(Bonus, new Vector3(0,0,-1),Quaternion.identity);
                 tempBonus.GetComponent<BonusChest>().numberItem = 1;
-                tempBonus.GetComponent<BonusChest>().idChest = _idchest;
+                tempBonus.GetComponent<BonusChest>().idChest = indexButton;
                 countItem += 1;
             }
             else {
@@ -72,10 +71,9 @@ public class SystemChestController : MonoBehaviour
             if (countItem <= 30)
             {
                 GameManager.totalGem -= priceTenChest[indexButton];
-                int _idchest = uiitem.gameObject.GetComponent<IndexController>().index;
                 GameObject tempBonus = Instantiate(Bonus, new Vector3(0, 0, -1), Quaternion.identity);
                 tempBonus.GetComponent<BonusChest>().numberItem = 10;
-                tempBonus.GetComponent<BonusChest>().idChest = _idchest;
+                tempBonus.GetComponent<BonusChest>().idChest = indexButton;
                 countItem += 10;
             }
             else
