@@ -261,7 +261,7 @@ public class ItemBonus : MonoBehaviour {
 
         // The rolled special and slot types are copied into a new Info so the bag item gets its
         // own values.
-        Info infoDialog = Info.Create(itemGet.Information.color,itemGet.Information.levelUpgrade
+        Info info = Info.Create(itemGet.Information.color,itemGet.Information.levelUpgrade
         ,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor,itemGet.Information.crit,itemGet.Information.coinCost
         ,itemGet.Information.priceSell,itemGet.Information.levelWear,itemGet.Information.priceUpgrade
         ,itemGet.Information.priceBuy,itemGet.Information.name,itemGet.Information.jewel1,itemGet.Information.jewel2,itemGet.Information.jewel3,itemGet.Information.typejewel1,itemGet.Information.typejewel2,itemGet.Information.typejewel3,
@@ -269,7 +269,7 @@ public class ItemBonus : MonoBehaviour {
 
         // The current ItemBags count is passed in before the Add, so it matches the new item's
         // index in the list.
-        ItemController Item = ItemController.Create(GameManager.CountList, levelItem,typesItemDrop,infoDialog, 0, DataController.ItemBags.Count,0, 0
+        ItemController Item = ItemController.Create(GameManager.CountList, levelItem,typesItemDrop,info, 0, DataController.ItemBags.Count,0, 0
         , itemGet.Information.hp, itemGet.Information.attack, itemGet.Information.armor ); 
         DataController.ItemBags.Add(Item);// add ItemBox vào danh sách quản lý
     }

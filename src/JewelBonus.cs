@@ -71,8 +71,7 @@ public class JewelBonus : MonoBehaviour
             // the bag count before the add.
             GameManager.CountListJewels++;
             Jewels = DataController.GetInfoJewelBytype(typeOfItem);
-            InfoJewel jString = InfoJewel.Create(GameManager.CountListJewels, typeOfItem, 0, randomIncrease, Jewels.priceSell, Jewels.nameJewel, DataController.JewelBags.Count, 1);
-           DataController.JewelBags.Add(jString);
+            DataController.JewelBags.Add(InfoJewel.Create(GameManager.CountListJewels, typeOfItem, 0, randomIncrease, Jewels.priceSell, Jewels.nameJewel, DataController.JewelBags.Count, 1));
         }
 
     }
