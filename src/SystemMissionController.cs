@@ -16,7 +16,7 @@ public class SystemMissionController : MonoBehaviour {
     public GameObject pointRed;
     public GameObject pointRed1;
     public GameObject Notifice;
-    private int counta;
+    private int dailyDone;
     public GameObject Board;
 
     private int[][] maxOfMax = new int[][]{
@@ -37,39 +37,39 @@ public class SystemMissionController : MonoBehaviour {
 private void OnEnable()
     {
         Board.transform.DOScale(1, 0.75f).SetEase(Ease.OutBack);
-        counta = 0;
+        dailyDone = 0;
         for (int i = 0; i < 7; i++)
         {
             if (GameManager.MaxClipDaily[i] >= maxOfMaxDaily[i])
             {
-                counta++;
+                dailyDone++;
             }
         }
-        GameManager.MaxClipDaily[7] = counta;
+        GameManager.MaxClipDaily[7] = dailyDone;
         OnclickMainQuest();
     }
     private void Update()
     {
-        int t = 0;
+        int mainReady = 0;
         for (int i = 0; i < 8; i++)
         {
             if (GameManager.receive[i] < 5 && GameManager.MaxClip[i] >= maxOfMax[i][GameManager.receive[i]])
             {
-                t = 1;
+                mainReady = 1;
                 break;
             }
         }
-        int g = 0;
+        int dailyReady = 0;
         for (int i = 0; i < 8; i++)
         {
             if (GameManager.receiveDaily[i] == 0 && GameManager.MaxClipDaily[i] >= maxOfMaxDaily[i])
             {
-                g = 1;
+                dailyReady = 1;
                 break;
             }
         }
 
-        if (t == 1)
+        if (mainReady == 1)
         {
             pointRed.SetActive(true);
         }
@@ -77,7 +77,7 @@ private void OnEnable()
         {
             pointRed.SetActive(false);
         }
-        if (g == 1)
+        if (dailyReady == 1)
         {
             pointRed1.SetActive(true);
         }
