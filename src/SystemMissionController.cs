@@ -121,8 +121,8 @@ private void OnEnable()
                 if (CheckMyConnection.GetHtmlFromUri("http://google.com") == String.Empty || !CheckMyConnection.GetHtmlFromUri("http://google.com").Contains("schema.org/WebPage"))
                 {
                     AudioController.Instance.SoundError();
-                    GameObject item = Instantiate(Notifice, new Vector3(0, 0, -2), Quaternion.identity) as GameObject;
-                    item.GetComponent<NotificeController>().type = 2;
+                    GameObject notice = Instantiate(Notifice, new Vector3(0, 0, -2), Quaternion.identity);
+                    notice.GetComponent<NotificeController>().type = 2;
                     GameManager._hasNetwork = false;
                 }
                 else
@@ -140,8 +140,8 @@ private void OnEnable()
             catch (Exception)
             {
                 AudioController.Instance.SoundError();
-                GameObject item = Instantiate(Notifice, new Vector3(0, 0, -2), Quaternion.identity) as GameObject;
-                item.GetComponent<NotificeController>().type = 2;
+                GameObject notice = Instantiate(Notifice, new Vector3(0, 0, -2), Quaternion.identity);
+                notice.GetComponent<NotificeController>().type = 2;
                 GameManager._hasNetwork = false;
             }
         }
