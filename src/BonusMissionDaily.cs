@@ -64,16 +64,16 @@ public class BonusMissionDaily : MonoBehaviour
         {
             buttonReceive.SetActive(false);
             clip.ClipRect = new Rect(0, 0, 1, 1);
-            texhMeshMission1.text = (maxClip).ToString();
+            texhMeshMission1.text = maxClip.ToString();
             texhMeshMission1.Commit();
         }
         if (Application.systemLanguage == SystemLanguage.Vietnamese)
         {
-            nameMission.text = GameManager.nameMissionDailyVN[typeOfMission].ToString();
+            nameMission.text = GameManager.nameMissionDailyVN[typeOfMission];
         }
         else
         {
-            nameMission.text = GameManager.nameMissionDaily[typeOfMission].ToString();
+            nameMission.text = GameManager.nameMissionDaily[typeOfMission];
         }
         nameMission.Commit();
     }

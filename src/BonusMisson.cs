@@ -94,7 +94,7 @@ public class BonusMisson : MonoBehaviour
             texhMeshCoin.Commit();
             texhMeshMission1.text = GameManager.MaxClip[typeOfMission].ToString();
             texhMeshMission1.Commit();
-            texhMeshMax.text = ("/" + maxClip[GameManager.receive[typeOfMission]]).ToString();
+            texhMeshMax.text = "/" + maxClip[GameManager.receive[typeOfMission]];
             texhMeshMax.Commit();
         }
         else
@@ -116,7 +116,7 @@ public class BonusMisson : MonoBehaviour
             texhMeshnameMission.Commit();
             texhMeshMission1.text = maxClip[GameManager.receive[typeOfMission]-1].ToString();
             texhMeshMission1.Commit();
-            texhMeshMax.text = ("/" + maxClip[GameManager.receive[typeOfMission]-1]).ToString();
+            texhMeshMax.text = "/" + maxClip[GameManager.receive[typeOfMission]-1];
             texhMeshMax.Commit();
         }
         // The icon shows a gem only for tier 4, matching the gem payout in OnclickReceive.
