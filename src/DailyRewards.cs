@@ -319,9 +319,9 @@ public class DailyRewards : MonoBehaviour
         GameManager.CountList++;
         // Each value is 0 or 1, because Random.Range with ints never returns the upper bound. The
         // values are read only for types 0 to 4.
-        var randomSpecialOne1 = Random.Range(0, 2);
-        var randomSpecialOne2 = Random.Range(0, 2);
-        var randomSpecialOne3 = Random.Range(0, 2);
+        var randomJewel1 = Random.Range(0, 2);
+        var randomJewel2 = Random.Range(0, 2);
+        var randomJewel3 = Random.Range(0, 2);
         itemGet = DataController.GetInfoItemBytype(type, levelItem, color);
 
         int rannumber;
@@ -368,71 +368,71 @@ public class DailyRewards : MonoBehaviour
         switch (type)
         {
             case 0:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 1;
                 else
                     itemGet.Information.typejewel1 = 3;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 1;
                 else
                     itemGet.Information.typejewel2 = 3;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 1;
                 else
                     itemGet.Information.typejewel3 = 3;
                 break;
             case 1:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
                 break;
             case 2:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
                 break;
             case 3:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 1;
                 else
                     itemGet.Information.typejewel1 = 3;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 1;
                 else
                     itemGet.Information.typejewel2 = 3;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 1;
                 else
                     itemGet.Information.typejewel3 = 3;
                 break;
             case 4:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
