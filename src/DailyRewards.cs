@@ -482,8 +482,7 @@ public class DailyRewards : MonoBehaviour
     private void ShowNotifice()
     {
         // The newest notice sits at y 1.8 and older ones are pushed up.
-        var Instan = Instantiate(Notifice, new Vector3(0f, 1.8f, -2), Quaternion.identity);
-        GameManager.ListNoti.Add(Instan);
+        GameManager.ListNoti.Add(Instantiate(Notifice, new Vector3(0f, 1.8f, -2), Quaternion.identity));
 
         // Notice i goes to 1.8 + 0.4 × (count − i − 1). With three notices, they sit at 2.6, 2.2
         // and 1.8, oldest on top.
@@ -525,10 +524,9 @@ public class DailyRewards : MonoBehaviour
             Jewels = DataController.GetInfoJewelBytype(i);
             // JewelBags.Count is read before the Add, so the stored position is the jewel's index
             // in the list.
-            var jew = InfoJewel.Create(GameManager.CountListJewels, i, 0, randomIncrease, Jewels.priceSell,
+            DataController.JewelBags.Add(InfoJewel.Create(GameManager.CountListJewels, i, 0, randomIncrease, Jewels.priceSell,
                 Jewels.nameJewel, DataController.JewelBags.Count,
-                1);
-            DataController.JewelBags.Add(jew);
+                1));
         }
     }
 }
