@@ -61,7 +61,7 @@ public class Giftcode : MonoBehaviour {
 					// These indices spawn the bonus effect object and grant the reward without
 					// checking bag space.
 					if (a == 0 || a == 1 || (a > 8 && a < 11)) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 						GameManager.BonusGiftcode [a] += 1;
 						ReceiveBonus ();
@@ -69,15 +69,15 @@ public class Giftcode : MonoBehaviour {
 						// Codes that add one item need fewer than 40 free items; when the bag is
 						// full, the code stays unused and can be tried again.
 						if (countItem < 40) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 							GameManager.BonusGiftcode [a] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
 					} else if (a==8) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 						GameManager.BonusGiftcode [a] += 1;
 						ReceiveBonus ();
@@ -85,15 +85,15 @@ public class Giftcode : MonoBehaviour {
 						// Code 4 adds eight jewels (two rounds of four), so it is allowed only
 						// while 22 or fewer unused jewels are held.
 						if (counJewel <=22) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 							GameManager.BonusGiftcode [a] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
 					} else if (a==20) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 						GameManager.BonusGiftcode [a] += 1;
 						ReceiveBonus ();
@@ -101,12 +101,12 @@ public class Giftcode : MonoBehaviour {
 						// Codes 21 to 28 add five items each, so they need 35 or fewer free items to
 						// stay within 40.
 						if (countItem <= 35) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
 							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
 							GameManager.BonusGiftcode [a] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
 					}
 					else {
@@ -116,11 +116,11 @@ public class Giftcode : MonoBehaviour {
 						ReceiveBonus ();
 					}
 				} else {
-					GameObject Notificeobject = (GameObject)Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
+					GameObject Notificeobject = Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
 					Notificeobject.GetComponent<NotificeController> ().type = 3;
 				}
 			} else {
-				GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3(0f,0.75f,-2f), Quaternion.identity);
+				GameObject Notificeobject = Instantiate (Notifice, new Vector3(0f,0.75f,-2f), Quaternion.identity);
 				Notificeobject.GetComponent<NotificeController> ().type = 4;
 			}
 			// The input is cleared after any matched or unmatched code, but not when the field was
@@ -129,7 +129,7 @@ public class Giftcode : MonoBehaviour {
 			texhMeshCode.text = string.Empty;
 			texhMeshCode.Commit ();
 		} else {
-			GameObject Notificeobject = (GameObject)Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
+			GameObject Notificeobject = Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
 			Notificeobject.GetComponent<NotificeController> ().type = 5;
 		}
 	}
