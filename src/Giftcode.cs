@@ -14,7 +14,7 @@ public class Giftcode : MonoBehaviour {
 	public tk2dUITextInput textIP;
 	public GameObject Notifice;
 	public GameObject systemBonusGiftCode;
-	int a=0;
+	int indexCode=0;
 	ItemController itemGet;
 
 	int countItem;
@@ -40,70 +40,70 @@ public class Giftcode : MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 	void OnclickAccept(){
-		// a is the index of the matched code and is used again by ReceiveBonus, so it must be set
+		// indexCode is the index of the matched code and is used again by ReceiveBonus, so it must be set
 		// before that call.
-		bool check =false;
-		a = 0;
+		bool matched =false;
+		indexCode = 0;
 		if (texhMeshCode.text != string.Empty) {
 			for (int i = 0; i < GameManager.codeGame.Length; i++) {
 				// Only the typed text is lowercased, so codeGame entries must be stored in
 				// lowercase to ever match.
 				if (texhMeshCode.text.ToLower() == GameManager.codeGame [i]) {
-					check =true;
-					a = i;
+					matched =true;
+					indexCode = i;
 					break;
 				}
 			}
-			if (check == true) {
+			if (matched == true) {
 				// -1 means this code has not been used; the increment below marks it as redeemed
 				// so a second attempt gets notice type 3.
-				if (GameManager.BonusGiftcode [a] == -1) {
+				if (GameManager.BonusGiftcode [indexCode] == -1) {
 					// These indices spawn the bonus effect object and grant the reward without
 					// checking bag space.
-					if (a == 0 || a == 1 || (a > 8 && a < 11)) {
+					if (indexCode == 0 || indexCode == 1 || (indexCode > 8 && indexCode < 11)) {
 						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					} else if ((a > 1 && a < 4) || a == 5 || a == 6 || a == 7 || (a > 14 && a < 20)) {
+					} else if ((indexCode > 1 && indexCode < 4) || indexCode == 5 || indexCode == 6 || indexCode == 7 || (indexCode > 14 && indexCode < 20)) {
 						// Codes that add one item need fewer than 40 free items; when the bag is
 						// full, the code stays unused and can be tried again.
 						if (countItem < 40) {
 							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
 							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
-					} else if (a==8) {
+					} else if (indexCode==8) {
 						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					}else if (a==4) {
+					}else if (indexCode==4) {
 						// Code 4 adds eight jewels (two rounds of four), so it is allowed only
 						// while 22 or fewer unused jewels are held.
 						if (counJewel <=22) {
 							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
 							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
-					} else if (a==20) {
+					} else if (indexCode==20) {
 						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					} else if (a>20 && a<29) {
+					} else if (indexCode>20 && indexCode<29) {
 						// Codes 21 to 28 add five items each, so they need 35 or fewer free items to
 						// stay within 40.
 						if (countItem <= 35) {
 							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
 							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
@@ -112,7 +112,7 @@ public class Giftcode : MonoBehaviour {
 					else {
 						// Remaining indices (11 to 14 and 29 and above) are marked used and
 						// granted with no bonus effect object.
-						GameManager.BonusGiftcode [a] += 1;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
 					}
 				} else {
@@ -137,11 +137,11 @@ public class Giftcode : MonoBehaviour {
 		Application.OpenURL ("fb://facewebmodal/f?href=https://www.facebook.com/SampleStudioPage/");
 	}
 	/// <summary>
-	/// Grants the reward for index a; the case numbers must stay aligned with the order of
+	/// Grants the reward for index indexCode; the case numbers must stay aligned with the order of
 	/// GameManager.codeGame.
 	/// </summary>
 	void ReceiveBonus(){
-		switch (a) {
+		switch (indexCode) {
 		case 0:
 			GameManager.totalCoin += 50000;
 			break;
