@@ -433,9 +433,9 @@ public class Giftcode : MonoBehaviour {
 	/// </summary>
 	public void AddItemToList(int type,int levelItem,int color){//id vk,lvweg,kl
 		GameManager.CountList += 1;
-		int RandomPer1 = Random.Range (0,2);
-		int RandomPer2 = Random.Range (0,2);
-		int RandomPer3 = Random.Range (0,2);
+		int randomJewel1 = Random.Range (0,2);
+		int randomJewel2 = Random.Range (0,2);
+		int randomJewel3 = Random.Range (0,2);
 		itemGet = DataController.GetInfoItemBytype (type,levelItem,color);
 		int Bai;
 		if (type ==0) {
@@ -478,98 +478,98 @@ public class Giftcode : MonoBehaviour {
 		case 0:
 			// Weapons and gloves get jewel socket types 1 or 3; head, armor and legs get 0 or 2,
 			// each socket chosen at random.
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 1;
 			} else {
 				itemGet.Information.typejewel1 = 3;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 1;
 			} else {
 				itemGet.Information.typejewel2 = 3;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 1;
 			} else {
 				itemGet.Information.typejewel3 = 3;
 			}
 			break;
 		case 1://mu
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		case 2://ao
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		case 3://gang
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 1;
 			} else {
 				itemGet.Information.typejewel1 = 3;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 1;
 			} else {
 				itemGet.Information.typejewel2 = 3;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 1;
 			} else {
 				itemGet.Information.typejewel3 = 3;
 			}
 			break;
 		case 4://quan
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		}
-		Info Texts = Info.Create (itemGet.Information.color,itemGet.Information.levelUpgrade,itemGet.Information.hp,itemGet.Information.attack,
+		Info info = Info.Create (itemGet.Information.color,itemGet.Information.levelUpgrade,itemGet.Information.hp,itemGet.Information.attack,
 			itemGet.Information.armor,itemGet.Information.crit,itemGet.Information.coinCost,itemGet.Information.priceSell,itemGet.Information.levelWear,
 			itemGet.Information.priceUpgrade,itemGet.Information.priceBuy, itemGet.Information.name,itemGet.Information.jewel1,itemGet.Information.jewel2,itemGet.Information.jewel3,
 			itemGet.Information.typejewel1,itemGet.Information.typejewel2,itemGet.Information.typejewel3,itemGet.Information.numberSpecial,itemGet.Information.percentSpecial,
 			itemGet.Information.Increase1,itemGet.Information.Increase2,itemGet.Information.Increase3);
 		// The item's index is the bag count before Add, so it matches its position in ItemBags.
-		ItemController temp = ItemController.Create(GameManager.CountList,levelItem,type,Texts,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor);
+		ItemController temp = ItemController.Create(GameManager.CountList,levelItem,type,info,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor);
 		DataController.ItemBags.Add (temp);
 	}
 	/// <summary>
