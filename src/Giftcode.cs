@@ -569,8 +569,7 @@ public class Giftcode : MonoBehaviour {
 			itemGet.Information.typejewel1,itemGet.Information.typejewel2,itemGet.Information.typejewel3,itemGet.Information.numberSpecial,itemGet.Information.percentSpecial,
 			itemGet.Information.Increase1,itemGet.Information.Increase2,itemGet.Information.Increase3);
 		// The item's index is the bag count before Add, so it matches its position in ItemBags.
-		ItemController temp = ItemController.Create(GameManager.CountList,levelItem,type,info,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor);
-		DataController.ItemBags.Add (temp);
+		DataController.ItemBags.Add (ItemController.Create(GameManager.CountList,levelItem,type,info,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor));
 	}
 	/// <summary>
 	/// Counts only items whose isUse is 0, so equipped gear does not count toward the bag limits.
@@ -609,8 +608,7 @@ public class Giftcode : MonoBehaviour {
 				}
 				GameManager.CountListJewels += 1;
 				Jewels = DataController.GetInfoJewelBytype (i);
-				InfoJewel temp = InfoJewel.Create (GameManager.CountListJewels,i,0,randomIncrease,Jewels.priceSell, Jewels.nameJewel,DataController.JewelBags.Count,1);
-				DataController.JewelBags.Add (temp);
+				DataController.JewelBags.Add (InfoJewel.Create (GameManager.CountListJewels,i,0,randomIncrease,Jewels.priceSell, Jewels.nameJewel,DataController.JewelBags.Count,1));
 			}
 		}
 	}
