@@ -319,9 +319,9 @@ public class DailyRewards : MonoBehaviour
         GameManager.CountList++;
         // Each value is 0 or 1, because Random.Range with ints never returns the upper bound. The
         // values are read only for types 0 to 4.
-        var randomSpecialOne1 = Random.Range(0, 2);
-        var randomSpecialOne2 = Random.Range(0, 2);
-        var randomSpecialOne3 = Random.Range(0, 2);
+        var randomJewel1 = Random.Range(0, 2);
+        var randomJewel2 = Random.Range(0, 2);
+        var randomJewel3 = Random.Range(0, 2);
         itemGet = DataController.GetInfoItemBytype(type, levelItem, color);
 
         int rannumber;
@@ -368,71 +368,71 @@ public class DailyRewards : MonoBehaviour
         switch (type)
         {
             case 0:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 1;
                 else
                     itemGet.Information.typejewel1 = 3;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 1;
                 else
                     itemGet.Information.typejewel2 = 3;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 1;
                 else
                     itemGet.Information.typejewel3 = 3;
                 break;
             case 1:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
                 break;
             case 2:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
                 break;
             case 3:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 1;
                 else
                     itemGet.Information.typejewel1 = 3;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 1;
                 else
                     itemGet.Information.typejewel2 = 3;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 1;
                 else
                     itemGet.Information.typejewel3 = 3;
                 break;
             case 4:
-                if (randomSpecialOne1 == 0)
+                if (randomJewel1 == 0)
                     itemGet.Information.typejewel1 = 0;
                 else
                     itemGet.Information.typejewel1 = 2;
-                if (randomSpecialOne2 == 0)
+                if (randomJewel2 == 0)
                     itemGet.Information.typejewel2 = 0;
                 else
                     itemGet.Information.typejewel2 = 2;
-                if (randomSpecialOne3 == 0)
+                if (randomJewel3 == 0)
                     itemGet.Information.typejewel3 = 0;
                 else
                     itemGet.Information.typejewel3 = 2;
@@ -482,8 +482,7 @@ public class DailyRewards : MonoBehaviour
     private void ShowNotifice()
     {
         // The newest notice sits at y 1.8 and older ones are pushed up.
-        var Instan = Instantiate(Notifice, new Vector3(0f, 1.8f, -2), Quaternion.identity);
-        GameManager.ListNoti.Add(Instan);
+        GameManager.ListNoti.Add(Instantiate(Notifice, new Vector3(0f, 1.8f, -2), Quaternion.identity));
 
         // Notice i goes to 1.8 + 0.4 × (count − i − 1). With three notices, they sit at 2.6, 2.2
         // and 1.8, oldest on top.
@@ -525,10 +524,9 @@ public class DailyRewards : MonoBehaviour
             Jewels = DataController.GetInfoJewelBytype(i);
             // JewelBags.Count is read before the Add, so the stored position is the jewel's index
             // in the list.
-            var jew = InfoJewel.Create(GameManager.CountListJewels, i, 0, randomIncrease, Jewels.priceSell,
+            DataController.JewelBags.Add(InfoJewel.Create(GameManager.CountListJewels, i, 0, randomIncrease, Jewels.priceSell,
                 Jewels.nameJewel, DataController.JewelBags.Count,
-                1);
-            DataController.JewelBags.Add(jew);
+                1));
         }
     }
 }

@@ -14,7 +14,7 @@ public class Giftcode : MonoBehaviour {
 	public tk2dUITextInput textIP;
 	public GameObject Notifice;
 	public GameObject systemBonusGiftCode;
-	int a=0;
+	int indexCode=0;
 	ItemController itemGet;
 
 	int countItem;
@@ -40,87 +40,87 @@ public class Giftcode : MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 	void OnclickAccept(){
-		// a is the index of the matched code and is used again by ReceiveBonus, so it must be set
+		// indexCode is the index of the matched code and is used again by ReceiveBonus, so it must be set
 		// before that call.
-		bool check =false;
-		a = 0;
+		bool matched =false;
+		indexCode = 0;
 		if (texhMeshCode.text != string.Empty) {
 			for (int i = 0; i < GameManager.codeGame.Length; i++) {
 				// Only the typed text is lowercased, so codeGame entries must be stored in
 				// lowercase to ever match.
 				if (texhMeshCode.text.ToLower() == GameManager.codeGame [i]) {
-					check =true;
-					a = i;
+					matched =true;
+					indexCode = i;
 					break;
 				}
 			}
-			if (check == true) {
+			if (matched == true) {
 				// -1 means this code has not been used; the increment below marks it as redeemed
 				// so a second attempt gets notice type 3.
-				if (GameManager.BonusGiftcode [a] == -1) {
+				if (GameManager.BonusGiftcode [indexCode] == -1) {
 					// These indices spawn the bonus effect object and grant the reward without
 					// checking bag space.
-					if (a == 0 || a == 1 || (a > 8 && a < 11)) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+					if (indexCode == 0 || indexCode == 1 || (indexCode > 8 && indexCode < 11)) {
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					} else if ((a > 1 && a < 4) || a == 5 || a == 6 || a == 7 || (a > 14 && a < 20)) {
+					} else if ((indexCode > 1 && indexCode < 4) || indexCode == 5 || indexCode == 6 || indexCode == 7 || (indexCode > 14 && indexCode < 20)) {
 						// Codes that add one item need fewer than 40 free items; when the bag is
 						// full, the code stays unused and can be tried again.
 						if (countItem < 40) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
-					} else if (a==8) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+					} else if (indexCode==8) {
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					}else if (a==4) {
+					}else if (indexCode==4) {
 						// Code 4 adds eight jewels (two rounds of four), so it is allowed only
 						// while 22 or fewer unused jewels are held.
 						if (counJewel <=22) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
-					} else if (a==20) {
-						GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-						GameManager.BonusGiftcode [a] += 1;
+					} else if (indexCode==20) {
+						GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+						ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
-					} else if (a>20 && a<29) {
+					} else if (indexCode>20 && indexCode<29) {
 						// Codes 21 to 28 add five items each, so they need 35 or fewer free items to
 						// stay within 40.
 						if (countItem <= 35) {
-							GameObject ObjectGiftCode = (GameObject)Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
-							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = a;
-							GameManager.BonusGiftcode [a] += 1;
+							GameObject ObjectGiftCode = Instantiate (systemBonusGiftCode, Vector3.zero, Quaternion.identity);
+							ObjectGiftCode.GetComponent<BonusGiftCode> ().typeOfBonus = indexCode;
+							GameManager.BonusGiftcode [indexCode] += 1;
 							ReceiveBonus ();
 						} else {
-							GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
+							Instantiate (Notifice, new Vector3 (0f, 0.75f, -2f), Quaternion.identity);
 						}
 					}
 					else {
 						// Remaining indices (11 to 14 and 29 and above) are marked used and
 						// granted with no bonus effect object.
-						GameManager.BonusGiftcode [a] += 1;
+						GameManager.BonusGiftcode [indexCode] += 1;
 						ReceiveBonus ();
 					}
 				} else {
-					GameObject Notificeobject = (GameObject)Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
+					GameObject Notificeobject = Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
 					Notificeobject.GetComponent<NotificeController> ().type = 3;
 				}
 			} else {
-				GameObject Notificeobject = (GameObject)Instantiate (Notifice, new Vector3(0f,0.75f,-2f), Quaternion.identity);
+				GameObject Notificeobject = Instantiate (Notifice, new Vector3(0f,0.75f,-2f), Quaternion.identity);
 				Notificeobject.GetComponent<NotificeController> ().type = 4;
 			}
 			// The input is cleared after any matched or unmatched code, but not when the field was
@@ -129,7 +129,7 @@ public class Giftcode : MonoBehaviour {
 			texhMeshCode.text = string.Empty;
 			texhMeshCode.Commit ();
 		} else {
-			GameObject Notificeobject = (GameObject)Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
+			GameObject Notificeobject = Instantiate (Notifice,new Vector3(0f,0.75f,-2f),Quaternion.identity);
 			Notificeobject.GetComponent<NotificeController> ().type = 5;
 		}
 	}
@@ -137,11 +137,11 @@ public class Giftcode : MonoBehaviour {
 		Application.OpenURL ("fb://facewebmodal/f?href=https://www.facebook.com/SampleStudioPage/");
 	}
 	/// <summary>
-	/// Grants the reward for index a; the case numbers must stay aligned with the order of
+	/// Grants the reward for index indexCode; the case numbers must stay aligned with the order of
 	/// GameManager.codeGame.
 	/// </summary>
 	void ReceiveBonus(){
-		switch (a) {
+		switch (indexCode) {
 		case 0:
 			GameManager.totalCoin += 50000;
 			break;
@@ -433,9 +433,9 @@ public class Giftcode : MonoBehaviour {
 	/// </summary>
 	public void AddItemToList(int type,int levelItem,int color){//id vk,lvweg,kl
 		GameManager.CountList += 1;
-		int RandomPer1 = Random.Range (0,2);
-		int RandomPer2 = Random.Range (0,2);
-		int RandomPer3 = Random.Range (0,2);
+		int randomJewel1 = Random.Range (0,2);
+		int randomJewel2 = Random.Range (0,2);
+		int randomJewel3 = Random.Range (0,2);
 		itemGet = DataController.GetInfoItemBytype (type,levelItem,color);
 		int Bai;
 		if (type ==0) {
@@ -478,99 +478,98 @@ public class Giftcode : MonoBehaviour {
 		case 0:
 			// Weapons and gloves get jewel socket types 1 or 3; head, armor and legs get 0 or 2,
 			// each socket chosen at random.
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 1;
 			} else {
 				itemGet.Information.typejewel1 = 3;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 1;
 			} else {
 				itemGet.Information.typejewel2 = 3;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 1;
 			} else {
 				itemGet.Information.typejewel3 = 3;
 			}
 			break;
 		case 1://mu
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		case 2://ao
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		case 3://gang
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 1;
 			} else {
 				itemGet.Information.typejewel1 = 3;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 1;
 			} else {
 				itemGet.Information.typejewel2 = 3;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 1;
 			} else {
 				itemGet.Information.typejewel3 = 3;
 			}
 			break;
 		case 4://quan
-			if (RandomPer1 == 0) {
+			if (randomJewel1 == 0) {
 				itemGet.Information.typejewel1 = 0;
-			} else if (RandomPer1 == 1) {
+			} else if (randomJewel1 == 1) {
 				itemGet.Information.typejewel1 = 2;
 			}
-			if (RandomPer2 == 0) {
+			if (randomJewel2 == 0) {
 				itemGet.Information.typejewel2 = 0;
-			} else if (RandomPer2 == 1) {
+			} else if (randomJewel2 == 1) {
 				itemGet.Information.typejewel2 = 2;
 			}
-			if (RandomPer3 == 0) {
+			if (randomJewel3 == 0) {
 				itemGet.Information.typejewel3 = 0;
-			} else if (RandomPer3 == 1) {
+			} else if (randomJewel3 == 1) {
 				itemGet.Information.typejewel3 = 2;
 			}
 			break;
 		}
-		Info Texts = Info.Create (itemGet.Information.color,itemGet.Information.levelUpgrade,itemGet.Information.hp,itemGet.Information.attack,
+		Info info = Info.Create (itemGet.Information.color,itemGet.Information.levelUpgrade,itemGet.Information.hp,itemGet.Information.attack,
 			itemGet.Information.armor,itemGet.Information.crit,itemGet.Information.coinCost,itemGet.Information.priceSell,itemGet.Information.levelWear,
 			itemGet.Information.priceUpgrade,itemGet.Information.priceBuy, itemGet.Information.name,itemGet.Information.jewel1,itemGet.Information.jewel2,itemGet.Information.jewel3,
 			itemGet.Information.typejewel1,itemGet.Information.typejewel2,itemGet.Information.typejewel3,itemGet.Information.numberSpecial,itemGet.Information.percentSpecial,
 			itemGet.Information.Increase1,itemGet.Information.Increase2,itemGet.Information.Increase3);
 		// The item's index is the bag count before Add, so it matches its position in ItemBags.
-		ItemController temp = ItemController.Create(GameManager.CountList,levelItem,type,Texts,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor);
-		DataController.ItemBags.Add (temp);
+		DataController.ItemBags.Add (ItemController.Create(GameManager.CountList,levelItem,type,info,0,DataController.ItemBags.Count,0,0,itemGet.Information.hp,itemGet.Information.attack,itemGet.Information.armor));
 	}
 	/// <summary>
 	/// Counts only items whose isUse is 0, so equipped gear does not count toward the bag limits.
@@ -609,8 +608,7 @@ public class Giftcode : MonoBehaviour {
 				}
 				GameManager.CountListJewels += 1;
 				Jewels = DataController.GetInfoJewelBytype (i);
-				InfoJewel temp = InfoJewel.Create (GameManager.CountListJewels,i,0,randomIncrease,Jewels.priceSell, Jewels.nameJewel,DataController.JewelBags.Count,1);
-				DataController.JewelBags.Add (temp);
+				DataController.JewelBags.Add (InfoJewel.Create (GameManager.CountListJewels,i,0,randomIncrease,Jewels.priceSell, Jewels.nameJewel,DataController.JewelBags.Count,1));
 			}
 		}
 	}
